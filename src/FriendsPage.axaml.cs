@@ -7,7 +7,7 @@ using Britetia.Avalonia.Controls;
 
 using FluentAvalonia.UI.Controls;
 using FluentIcons.Common;
-using FluentIcons.Avalonia.Fluent.MarkupExtensions;
+using FluentIcons.Avalonia.Fluent.Markup;
 using Avalonia.Input;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;

@@ -15,7 +15,7 @@ public partial class OfferItemsView : UserControl
         InitializeComponent();
     }
 
-    private void OnValueChanged(NumberBox box, NumberBoxValueChangedEventArgs e)
+    private void OnValueChanged(FANumberBox box, FANumberBoxValueChangedEventArgs e)
     {
         Console.WriteLine($"{e.OldValue} -> {e.NewValue}");
     }

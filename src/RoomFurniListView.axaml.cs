@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Linq;
 
 using Avalonia.Controls;
+using Avalonia.Input;
 using Avalonia.Interactivity;
 
 using Britetia.ViewModels;

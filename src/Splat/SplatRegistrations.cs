@@ -60,14 +60,14 @@ static class SplatRegistrations
     /// again for the same type adds a newer entry. GetService then returns the newer entry, while
     /// anything already holding the old instance keeps it.
     /// </summary>
-    public static void RegisterConstant<T>(T instance) =>
+    public static void RegisterConstant<T>(T instance) where T : class =>
         Locator.CurrentMutable.RegisterConstant<T>(instance);
 
     /// <summary>
     /// Only callers that pass the same contract string to GetService see this instance. The
     /// contract-less registration of the same type stays separate.
     /// </summary>
-    public static void RegisterConstant<T>(T instance, string contract) =>
+    public static void RegisterConstant<T>(T instance, string contract) where T : class =>
         Locator.CurrentMutable.RegisterConstant<T>(instance, contract);
 
     /// <summary>

@@ -1,0 +1,8 @@
+using Avalonia.Controls;
+
+namespace Britetia.Avalonia.Views;
+
+public partial class MainWindow : Window
+{
+    public MainWindow() => InitializeComponent();
+}

@@ -1,0 +1,8 @@
+namespace Britetia.Command.Modules;
+
+public sealed class InfoCommands : Britetia.Command.CommandModule
+{
+    public InfoCommands()
+    {
+    }
+}

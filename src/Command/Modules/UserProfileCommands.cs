@@ -1,0 +1,8 @@
+namespace Britetia.Command.Modules;
+
+public sealed class UserProfileCommands : Britetia.Command.CommandModule
+{
+    public UserProfileCommands()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Britetia.Components;
+
+public sealed class AntiWalkComponent
+{
+    public AntiWalkComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config)
+    {
+    }
+}

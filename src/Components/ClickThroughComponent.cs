@@ -1,0 +1,8 @@
+namespace Britetia.Components;
+
+public sealed class ClickThroughComponent
+{
+    public ClickThroughComponent(Britetia.Extension.IExtension extension)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Britetia.Controllers;
+
+public sealed class RoomModerationController
+{
+    public RoomModerationController(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Services.Abstractions.IOperationManager operationManager, Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.RoomManager roomManager)
+    {
+    }
+}

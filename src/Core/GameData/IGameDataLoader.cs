@@ -1,0 +1,5 @@
+namespace Britetia.Core.GameData;
+
+public interface IGameDataLoader
+{
+}

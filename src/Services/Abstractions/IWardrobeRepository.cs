@@ -1,0 +1,5 @@
+namespace Britetia.Services.Abstractions;
+
+public interface IWardrobeRepository
+{
+}

@@ -1,0 +1,17 @@
+using Britetia.Services.Abstractions;
+
+namespace Britetia.Services;
+
+/// <summary>The app data folder: Britetia under the user's config folder.</summary>
+public sealed class AppPathService : IAppPathProvider
+{
+    public string AppDataPath
+    {
+        get
+        {
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Britetia");
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}

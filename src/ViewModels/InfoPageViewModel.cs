@@ -1,0 +1,8 @@
+namespace Britetia.ViewModels;
+
+public sealed class InfoPageViewModel : ReactiveUI.ReactiveObject
+{
+    public InfoPageViewModel()
+    {
+    }
+}

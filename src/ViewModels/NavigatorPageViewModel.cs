@@ -1,0 +1,8 @@
+namespace Britetia.ViewModels;
+
+public sealed class NavigatorPageViewModel : ReactiveUI.ReactiveObject
+{
+    public NavigatorPageViewModel()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Britetia.ViewModels;
+
+public sealed class OfferItemsViewModel : ReactiveUI.ReactiveObject
+{
+    public OfferItemsViewModel()
+    {
+    }
+}

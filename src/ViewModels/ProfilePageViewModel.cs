@@ -1,0 +1,8 @@
+namespace Britetia.ViewModels;
+
+public sealed class ProfilePageViewModel : ReactiveUI.ReactiveObject
+{
+    public ProfilePageViewModel()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Britetia.ViewModels;
+
+public sealed class RoomInfoViewModel : ReactiveUI.ReactiveObject
+{
+    public RoomInfoViewModel(Britetia.Extension.IExtension extension, Britetia.Core.Game.RoomManager roomManager)
+    {
+    }
+}
