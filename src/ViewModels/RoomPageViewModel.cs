@@ -1,8 +1,19 @@
+using Britetia.Core.Game;
+
+using ReactiveUI;
+
 namespace Britetia.ViewModels;
 
-public sealed class RoomPageViewModel : ReactiveUI.ReactiveObject
+/// <summary>The Room page: its info, avatars, visitors, bans and furni tabs.</summary>
+public sealed class RoomPageViewModel : ReactiveObject
 {
-    public RoomPageViewModel(Britetia.Core.Game.RoomManager roomManager, Britetia.ViewModels.RoomInfoViewModel roomInfoViewModel, Britetia.ViewModels.RoomAvatarsViewModel roomAvatarsViewModel, Britetia.ViewModels.RoomVisitorsViewModel roomVisitorsViewModel, Britetia.ViewModels.RoomBansViewModel roomBansViewModel, Britetia.ViewModels.RoomFurniViewModel roomFurniViewModel)
-    {
-    }
+    public RoomPageViewModel(RoomManager roomManager, RoomInfoViewModel roomInfoViewModel, RoomAvatarsViewModel roomAvatarsViewModel,
+        RoomVisitorsViewModel roomVisitorsViewModel, RoomBansViewModel roomBansViewModel, RoomFurniViewModel roomFurniViewModel) =>
+        (RoomInfo, RoomAvatars, RoomVisitors, RoomBans, RoomFurni) = (roomInfoViewModel, roomAvatarsViewModel, roomVisitorsViewModel, roomBansViewModel, roomFurniViewModel);
+
+    public RoomInfoViewModel RoomInfo { get; }
+    public RoomAvatarsViewModel RoomAvatars { get; }
+    public RoomVisitorsViewModel RoomVisitors { get; }
+    public RoomBansViewModel RoomBans { get; }
+    public RoomFurniViewModel RoomFurni { get; }
 }
