@@ -35,6 +35,7 @@ public static class Bootstrapper
         r.RegisterConstant<IConfiguration>(config);
         r.RegisterConstant(GEarthOptions.From(config));
         r.RegisterConstant<IMessageManager>(new MessageManager());
+        r.RegisterConstant<Core.GameData.IGameDataLoader>(new Core.GameData.HttpGameDataLoader(config, loggerFactory));
         r.Register(() => application.ApplicationLifetime, typeof(IApplicationLifetime));
         r.RegisterConstant(application);
         r.RegisterConstant<IDialogService>(new DialogService(

@@ -1,8 +1,9 @@
 namespace Britetia.ViewModels;
 
-public sealed class GameDataPageViewModel : ReactiveUI.ReactiveObject
+/// <summary>The Game data page: furni, texts and variables tabs.</summary>
+public sealed class GameDataPageViewModel(FurniDataViewModel furniDataViewModel, ExternalTextsViewModel externalTextsViewModel, ExternalVariablesViewModel externalVariablesViewModel) : ReactiveUI.ReactiveObject
 {
-    public GameDataPageViewModel(Britetia.ViewModels.FurniDataViewModel furniDataViewModel, Britetia.ViewModels.ExternalTextsViewModel externalTextsViewModel, Britetia.ViewModels.ExternalVariablesViewModel externalVariablesViewModel)
-    {
-    }
+    public FurniDataViewModel Furni => furniDataViewModel;
+    public ExternalTextsViewModel Texts => externalTextsViewModel;
+    public ExternalVariablesViewModel Variables => externalVariablesViewModel;
 }
