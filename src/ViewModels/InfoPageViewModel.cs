@@ -1,8 +1,9 @@
 namespace Britetia.ViewModels;
 
+/// <summary>The Info page: the program's name and version from its assembly.</summary>
 public sealed class InfoPageViewModel : ReactiveUI.ReactiveObject
 {
-    public InfoPageViewModel()
-    {
-    }
+    private static readonly System.Reflection.AssemblyName Assembly = typeof(InfoPageViewModel).Assembly.GetName();
+    public string Name => Assembly.Name!;
+    public string Version => Assembly.Version!.ToString(3);
 }

@@ -1,8 +1,10 @@
+using Britetia.Configuration;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.ViewModels;
 
-public sealed class SettingsPageViewModel : ReactiveUI.ReactiveObject
+/// <summary>The Settings page: edits the program's AppConfig.</summary>
+public sealed class SettingsPageViewModel(IConfigProvider<AppConfig> config) : ReactiveUI.ReactiveObject
 {
-    public SettingsPageViewModel(Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config)
-    {
-    }
+    public AppConfig Config => config.Value;
 }
