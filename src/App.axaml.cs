@@ -17,6 +17,10 @@ public partial class App : Application
 
     public override void OnFrameworkInitializationCompleted()
     {
+#if DEBUG
+        Resources["IsDebug"] = true;
+#endif
+        AsyncImageLoader.ImageLoader.AsyncImageLoader = Avalonia.Services.BritetiaImageLoader.Instance;
         Bootstrapper.Register(Environment.GetCommandLineArgs().Skip(1).ToArray(), this);
         SplatRegistrations.SetupIOC();
         Locator.Current.GetRequiredService<GlobalExceptionHandler>();

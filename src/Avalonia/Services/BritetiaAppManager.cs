@@ -33,7 +33,7 @@ public sealed class BritetiaAppManager(ILoggerFactory loggerFactory, IHostApplic
         remoteExtension.Connected += (_, e) =>
         {
             _logger.LogInformation("Connected to {Host} with the {ClientType} client.", e.Host, e.ClientType);
-            uiContext.Invoke(() => application.Resources["IsModern"] = e.ClientType.IsModern());
+            uiContext.Invoke(() => (application.Resources["IsModern"], application.Resources["IsOrigins"]) = (e.ClientType.IsModern(), !e.ClientType.IsModern()));
             _ = gameDataManager.LoadAsync(e.Host);
         };
         profileManager.Updated += (_, user) => uiContext.Invoke(() => window.Title = $"Britetia - {user.Name}");
