@@ -1,8 +1,92 @@
+using System.Collections.ObjectModel;
+
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Core.GameData;
+using Britetia.Extension;
+
+using ReactiveUI;
+using ReactiveUI.Primitives;
+
 namespace Britetia.ViewModels;
 
-public sealed class RoomGiftsViewModel : ReactiveUI.ReactiveObject
+/// <summary>The gifts among the room's floor items: peek at their contents, locate one in the room.</summary>
+public sealed class RoomGiftsViewModel : ReactiveObject
 {
-    public RoomGiftsViewModel(Britetia.Extension.IExtension extension, Britetia.Core.GameData.IGameDataManager gameDataManager, Britetia.Core.Game.RoomManager roomManager)
+    private static readonly string[] GiftKeys = ["MESSAGE", "PURCHASER_NAME", "PRODUCT_CODE"];
+    private readonly RoomManager _room;
+    private GiftViewModel? _targetGift;
+
+    public RoomGiftsViewModel(IExtension extension, IGameDataManager gameDataManager, RoomManager roomManager)
     {
+        (GameData, _room) = (gameDataManager, roomManager);
+        Gifts.CollectionChanged += (_, _) => this.RaisePropertyChanged(nameof(IsEmpty));
+        PeekAllCmd = ReactiveCommand.Create(() => { foreach (var g in Gifts.Where(g => g.CanPeek)) g.Peek(); });
+        LocateGiftCmd = ReactiveCommand.CreateFromTask<GiftViewModel?>(LocateAsync);
+    }
+
+    internal IGameDataManager GameData { get; }
+    public ObservableCollection<GiftViewModel> Gifts { get; } = [];
+    public bool IsEmpty => Gifts.Count == 0;
+    public GiftViewModel? TargetGift { get => _targetGift; set => this.RaiseAndSetIfChanged(ref _targetGift, value); }
+    public ReactiveCommand<RxVoid, RxVoid> PeekAllCmd { get; }
+    public ReactiveCommand<GiftViewModel?, RxVoid> LocateGiftCmd { get; }
+
+    /// <summary>Keeps the gifts among the furni, keeping what was peeked.</summary>
+    internal void Sync(IEnumerable<Furni> furni)
+    {
+        var gifts = furni.Where(f => f.Type == ItemType.Floor && GiftKeys.Any(f.Data.Map.ContainsKey)).Select(f => f.Id).ToHashSet();
+        foreach (var g in Gifts.Where(g => !gifts.Remove(g.Furni.Id)).ToList()) Gifts.Remove(g);
+        foreach (var f in furni.Where(f => gifts.Contains(f.Id) && f.Type == ItemType.Floor)) Gifts.Add(new GiftViewModel(f, GameData));
+    }
+
+    /// <summary>Hides the other furni in the client for a few seconds, so the gift stands alone.</summary>
+    private async Task LocateAsync(GiftViewModel? gift)
+    {
+        if (gift is null) return;
+        var others = _room.Furni.Where(f => f != gift.Furni && !f.IsHidden).ToList();
+        foreach (var f in others) _room.HideFurni(f);
+        await Task.Delay(3000);
+        foreach (var f in others) _room.ShowFurni(f);
+    }
+}
+
+/// <summary>A gift in the room: its sender and message, and its contents once peeked.</summary>
+public sealed class GiftViewModel : ReactiveObject
+{
+    private readonly IGameDataManager _gameData;
+    private FurniInfo? _info;
+    private bool _isPeeking;
+
+    public GiftViewModel(Furni furni, IGameDataManager gameData)
+    {
+        (Furni, _gameData) = (furni, gameData);
+        PeekCmd = ReactiveCommand.Create(Peek);
+    }
+
+    public Furni Furni { get; }
+    private string Get(string key) => Furni.Data.Map.TryGetValue(key, out var v) ? v : "";
+    public string SenderName => Get("PURCHASER_NAME");
+    public string SenderFigure => Get("PURCHASER_FIGURE");
+    public string Message => Get("MESSAGE");
+    public string ProductCode => Get("PRODUCT_CODE");
+    public bool CanPeek => ProductCode != "";
+    public bool IsPeeking { get => _isPeeking; private set => this.RaiseAndSetIfChanged(ref _isPeeking, value); }
+    public string ItemName => _info is { Name.Length: > 0 } ? _info.Name : ProductCode;
+    public string? ItemImageUrl => FurniViewModel.IconUrl(_gameData, _info);
+    public string ExtraParameter => Get("EXTRA_PARAM");
+    public bool IsTrophy => _info?.Category == "trophy" || ProductCode.Contains("trophy");
+    /// <summary>A trophy's extra parameter: its message, or "name TAB date TAB message".</summary>
+    private string[] TrophyParts => IsTrophy ? ExtraParameter.Split('\t') : [];
+    public string TrophyMessage => TrophyParts.LastOrDefault() ?? "";
+    public string TrophyDate => TrophyParts.Length > 2 ? TrophyParts[1] : "";
+    public ReactiveCommand<RxVoid, RxVoid> PeekCmd { get; }
+
+    public void Peek()
+    {
+        _info = _gameData.GetFurni(ProductCode);
+        foreach (var p in new[] { nameof(ItemName), nameof(ItemImageUrl), nameof(IsTrophy), nameof(TrophyMessage), nameof(TrophyDate) })
+            this.RaisePropertyChanged(p);
+        IsPeeking = true;
     }
 }
