@@ -41,6 +41,7 @@ public sealed class Avatar
     public Tile Location { get; set; }
     public Directions Direction { get; set; }
     public bool IsHidden { get; set; }
+    internal byte[] Tail { get; set; } = [];
 }
 
 public sealed record ChatMessage(ChatType Type, int Index, Avatar? Avatar, string Text, int Bubble, DateTime Time);
@@ -54,6 +55,17 @@ public sealed class ItemData
     public string Value { get; set; } = "";
     public IReadOnlyDictionary<string, string> Map { get; set; } = new Dictionary<string, string>();
     public IReadOnlyList<string> Strings { get; set; } = [];
+    public int UniqueSerial { get; set; }
+    public int UniqueSeries { get; set; }
+}
+
+/// <summary>A gift box's data (map keys MESSAGE, PURCHASER_NAME, PURCHASER_FIGURE, PRODUCT_CODE, EXTRA_PARAM).</summary>
+public sealed record GiftData(string Message, string SenderName, string SenderFigure, string ProductCode, string ExtraParam)
+{
+    public static GiftData? From(ItemData d) => d.Map.ContainsKey("PRODUCT_CODE")
+        ? new(Get(d, "MESSAGE"), Get(d, "PURCHASER_NAME"), Get(d, "PURCHASER_FIGURE"), Get(d, "PRODUCT_CODE"), Get(d, "EXTRA_PARAM"))
+        : null;
+    static string Get(ItemData d, string key) => d.Map.GetValueOrDefault(key, "");
 }
 
 /// <summary>A floor (Location, Direction) or wall (WallLocation) item in the room.</summary>
@@ -69,6 +81,7 @@ public sealed class Furni
     public string WallLocation { get; set; } = "";
     public ItemData Data { get; set; } = new();
     public bool IsHidden { get; set; }
+    internal byte[] Raw { get; set; } = [];
 }
 
 public sealed class InventoryItem

@@ -1,4 +1,6 @@
+using System.Collections.Concurrent;
 using Britetia.Extension;
+using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;
@@ -6,15 +8,59 @@ namespace Britetia.Core.Game;
 /// <summary>The user's furni inventory: loaded on request (all FurniList fragments), then kept current.</summary>
 public sealed class InventoryManager
 {
+    private readonly IExtension _extension;
+    private readonly ConcurrentDictionary<long, InventoryItem> _items = new();
+    private List<InventoryItem> _pending = [];
+    private TaskCompletionSource<IReadOnlyCollection<InventoryItem>>? _load;
+
     public InventoryManager(IExtension extension, RoomManager roomManager, TradeManager tradeManager, ILoggerFactory loggerFactory)
     {
+        _extension = extension;
+        var logger = loggerFactory.CreateLogger<InventoryManager>();
+        On("FurniList", p =>
+        {
+            int total = p.ReadInt(), index = p.ReadInt();
+            if (index == 0) _pending = [];
+            _pending.AddRange(Parsers.List(p, Parsers.ReadInventoryItem));
+            if (index < total - 1) return;
+            _items.Clear();
+            foreach (var i in _pending) _items[i.ItemId] = i;
+            IsLoaded = true;
+            logger.LogInformation("Inventory loaded: {Count} items", _items.Count);
+            Loaded?.Invoke(this, EventArgs.Empty);
+            Interlocked.Exchange(ref _load, null)?.TrySetResult(Items);
+        });
+        On("FurniListAddOrUpdate", p =>
+        {
+            var i = Parsers.ReadInventoryItem(p);
+            bool known = _items.ContainsKey(i.ItemId);
+            _items[i.ItemId] = i;
+            (known ? ItemUpdated : ItemAdded)?.Invoke(this, i);
+        });
+        On("FurniListRemove", p =>
+        {
+            if (_items.TryRemove(p.ReadInt(), out var i)) ItemRemoved?.Invoke(this, i);
+        });
+        On("FurniListInvalidate", _ =>
+        {
+            IsLoaded = false;
+            Invalidated?.Invoke(this, EventArgs.Empty);
+        });
     }
 
     public bool IsLoaded { get; private set; }
-    public IReadOnlyCollection<InventoryItem> Items => [];
+    public IReadOnlyCollection<InventoryItem> Items => _items.Values.ToList();
 
     /// <summary>Asks the game for the inventory and completes when all fragments arrived.</summary>
-    public Task<IReadOnlyCollection<InventoryItem>> LoadAsync(CancellationToken cancellationToken = default) => Task.FromResult(Items);
+    public Task<IReadOnlyCollection<InventoryItem>> LoadAsync(CancellationToken cancellationToken = default)
+    {
+        var load = new TaskCompletionSource<IReadOnlyCollection<InventoryItem>>(TaskCreationOptions.RunContinuationsAsynchronously);
+        load = Interlocked.CompareExchange(ref _load, load, null) ?? load;
+        _extension.Send(Direction.Out, "RequestFurniInventory");
+        return load.Task.WaitAsync(cancellationToken);
+    }
+
+    private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
     public event EventHandler? Loaded;
     public event EventHandler<InventoryItem>? ItemAdded;

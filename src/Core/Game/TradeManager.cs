@@ -1,4 +1,5 @@
 using Britetia.Extension;
+using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;
@@ -6,8 +7,41 @@ namespace Britetia.Core.Game;
 /// <summary>The open trade: its partner and both offers.</summary>
 public sealed class TradeManager
 {
+    private readonly IExtension _extension;
+
     public TradeManager(IExtension extension, ProfileManager profileManager, RoomManager roomManager, ILoggerFactory loggerFactory)
     {
+        _extension = extension;
+        var logger = loggerFactory.CreateLogger<TradeManager>();
+        On("TradingOpen", p =>
+        {
+            int userId = p.ReadInt();
+            p.ReadInt();
+            int otherId = p.ReadInt();
+            Partner = roomManager.GetAvatar(userId == profileManager.UserData?.Id ? otherId : userId);
+            (IsTrading, OwnOffer, PartnerOffer) = (true, [], []);
+            logger.LogInformation("Trade opened with {Partner}", Partner?.Name);
+            Opened?.Invoke(this, EventArgs.Empty);
+        });
+        On("TradingItemList", p =>
+        {
+            for (int n = 0; n < 2; n++)
+            {
+                int userId = p.ReadInt();
+                var items = Parsers.List(p, Parsers.ReadTradeItem);
+                p.Position += 8;
+                if (userId == profileManager.UserData?.Id) OwnOffer = items;
+                else PartnerOffer = items;
+            }
+            Updated?.Invoke(this, EventArgs.Empty);
+        });
+        foreach (var name in new[] { "TradingClose", "TradingCompleted" })
+            On(name, _ =>
+            {
+                (IsTrading, Partner, OwnOffer, PartnerOffer) = (false, null, [], []);
+                logger.LogInformation("Trade closed");
+                Closed?.Invoke(this, EventArgs.Empty);
+            });
     }
 
     public bool IsTrading { get; private set; }
@@ -16,10 +50,16 @@ public sealed class TradeManager
     public IReadOnlyList<InventoryItem> PartnerOffer { get; private set; } = [];
 
     /// <summary>Asks the game to open a trade with the avatar (OpenTrading).</summary>
-    public void OpenTrade(Avatar avatar) { }
+    public void OpenTrade(Avatar avatar) => _extension.Send(Direction.Out, "OpenTrading", avatar.Index);
     /// <summary>Offers the items in the open trade (AddItemsToTrade).</summary>
-    public void Offer(IEnumerable<InventoryItem> items) { }
-    public void Close() { }
+    public void Offer(IEnumerable<InventoryItem> items)
+    {
+        var ids = items.Select(i => (object)(int)i.ItemId).ToList();
+        _extension.Send(Direction.Out, "AddItemsToTrade", [ids.Count, .. ids]);
+    }
+    public void Close() => _extension.Send(Direction.Out, "CloseTrading");
+
+    private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
     public event EventHandler? Opened;
     public event EventHandler? Updated;
