@@ -59,15 +59,6 @@ public sealed class ItemData
     public int UniqueSeries { get; set; }
 }
 
-/// <summary>A gift box's data (map keys MESSAGE, PURCHASER_NAME, PURCHASER_FIGURE, PRODUCT_CODE, EXTRA_PARAM).</summary>
-public sealed record GiftData(string Message, string SenderName, string SenderFigure, string ProductCode, string ExtraParam)
-{
-    public static GiftData? From(ItemData d) => d.Map.ContainsKey("PRODUCT_CODE")
-        ? new(Get(d, "MESSAGE"), Get(d, "PURCHASER_NAME"), Get(d, "PURCHASER_FIGURE"), Get(d, "PRODUCT_CODE"), Get(d, "EXTRA_PARAM"))
-        : null;
-    static string Get(ItemData d, string key) => d.Map.GetValueOrDefault(key, "");
-}
-
 /// <summary>A floor (Location, Direction) or wall (WallLocation) item in the room.</summary>
 public sealed class Furni
 {
