@@ -18,7 +18,7 @@ public sealed class TradeManager
             int userId = p.ReadInt();
             p.ReadInt();
             int otherId = p.ReadInt();
-            Partner = roomManager.GetAvatar(userId == profileManager.UserData?.Id ? otherId : userId);
+            Partner = roomManager.GetAvatar((long)(userId == profileManager.UserData?.Id ? otherId : userId));
             (IsTrading, OwnOffer, PartnerOffer) = (true, [], []);
             logger.LogInformation("Trade opened with {Partner}", Partner?.Name);
             Opened?.Invoke(this, EventArgs.Empty);
