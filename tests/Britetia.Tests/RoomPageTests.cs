@@ -50,6 +50,64 @@ public sealed class RoomPageTests
         }
     }
 
+    private static string[] Lines(string scenario) =>
+        [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.Length > 0 && l[0] != '#')];
+
+    private static async Task Replay(Harness h, params IEnumerable<string> lines)
+    {
+        foreach (var line in lines) await h.SendAsync(line);
+    }
+
+    [Fact]
+    public async Task InfoLoadsWhileEnteringThenShowsDataUntilLeft()
+    {
+        await using var h = await Harness.StartAsync();
+        var g = Build(h);
+        var info = new RoomInfoViewModel(h.Extension, g.Room);
+        var room = Lines("room.txt");
+        await Replay(h, room[0]);
+        Assert.True(info.IsInRoom && info.IsLoading && info.Data is null);
+        await Replay(h, room[1]);
+        Assert.Equal(("Test Room", false), (info.Data!.Name, info.IsLoading));
+        Assert.EndsWith("/hhus/12345.png", info.ThumbnailUrl);
+        await Replay(h, "{in:CloseConnection}");
+        Assert.False(info.IsInRoom || info.Data is not null);
+    }
+
+    [Fact]
+    public async Task AvatarsListUsersAndKickSendsKickUser()
+    {
+        await using var h = await Harness.StartAsync();
+        var g = Build(h);
+        var vm = new RoomAvatarsViewModel(h.Extension, g.Fake, g.Fake, null!, null!, null!, g.Ops, null!, g.Moderation, null!, g.Profile, g.Room, null!);
+        await Replay(h, [Lines("login.txt")[0], .. Lines("room.txt")]);
+        Assert.Equal(["Tester", "Alice"], vm.Avatars.Select(a => a.Name));
+        vm.SelectedAvatar = vm.Avatars[0];
+        Assert.False(((ICommand)vm.KickCmd).CanExecute(null));
+        vm.SelectedAvatar = vm.Avatars[1];
+        ((ICommand)vm.KickCmd).Execute(null);
+        Assert.Equal(2, (await h.NextSentAsync("KickUser")).Reader().ReadInt());
+    }
+
+    [Fact]
+    public async Task VisitorsCountVisitsFilterAndClearOnLeaving()
+    {
+        await using var h = await Harness.StartAsync();
+        var g = Build(h);
+        var vm = new RoomVisitorsViewModel(g.Fake, h.LoggerFactory, g.Fake, h.Extension, g.Profile, g.Room);
+        await Replay(h, [Lines("login.txt")[0], .. Lines("room.txt"), "{in:UserRemove}{s:\"1\"}"]);
+        var alice = Assert.Single(vm.Visitors);
+        Assert.NotNull(alice.LastLeft);
+        await Replay(h, "{in:Users}{i:1}{i:2}{s:\"Alice\"}{s:\"\"}{s:\"\"}{i:1}{i:6}{i:6}{s:\"0.0\"}{i:4}{i:1}{s:\"F\"}{i:-1}{i:-1}{s:\"\"}{s:\"\"}{i:50}{b:false}");
+        Assert.Equal(2, alice.Visits);
+        vm.FilterText = "bob";
+        Assert.Empty(vm.Visitors);
+        vm.FilterText = "ALI";
+        Assert.Single(vm.Visitors);
+        await Replay(h, "{in:CloseConnection}");
+        Assert.Empty(vm.Visitors);
+    }
+
     [Fact]
     public async Task BansLoadFilterAndUnbanSelected()
     {
