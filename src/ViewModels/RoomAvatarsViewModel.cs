@@ -70,7 +70,7 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         BanCmd = ReactiveCommand.CreateFromTask<BanDuration>(async d =>
         {
             var a = SelectedAvatar!;
-            if (await dialogService.ShowMessageBoxAsync(this, $"Ban {a.Name} ({d})?", "Ban", MessageBoxButton.YesNo, MessageBoxImage.Warning) == true)
+            if (await dialogService.ShowMessageBoxAsync(null!, $"Ban {a.Name} ({d})?", "Ban", MessageBoxButton.YesNo, MessageBoxImage.Warning) == true)
                 await roomModerationController.Ban([a.Avatar], d);
         }, canBan);
         BounceCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Bounce([SelectedAvatar!.Avatar]), canBan);
