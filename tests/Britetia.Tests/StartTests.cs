@@ -3,6 +3,8 @@ using Avalonia.Headless;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
 
+using Britetia.Avalonia.Controls;
+using Britetia.Avalonia.Converters;
 using Britetia.Avalonia.Views;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
@@ -42,4 +44,15 @@ public class StartTests
         }).Select(p => p.Title).ToList();
         Assert.True(failed.Count == 0, "No view shown for: " + string.Join(", ", failed));
     }, CancellationToken.None);
+
+    [Fact]
+    public void AvatarUrlAndTextConvertersFollowTheirRules()
+    {
+        Assert.Equal("https://www.habbo.com/habbo-imaging/avatarimage?figure=hd-1%2F2&direction=4&head_direction=4&headonly=1&size=m",
+            AvatarImage.BuildUrl(null, "hd-1/2", "bob", 4, true));
+        Assert.EndsWith("?user=bob&direction=2&head_direction=2&size=m", AvatarImage.BuildUrl(null, "", "bob", 2, false));
+        Assert.Null(AvatarImage.BuildUrl(null, null, null, 2, false));
+        var text = new MultiValueConverter { Converters = { new HabboStringConverter(), new WhitespaceNewlineConverter { Threshold = 3 } } };
+        Assert.Equal("<a> & b\nc  d\ne", text.Convert("&lt;a&gt; &amp; b   c  d\re\u0002", typeof(string), null, null!));
+    }
 }

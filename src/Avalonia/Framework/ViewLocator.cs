@@ -12,6 +12,6 @@ public sealed class ViewLocator : ViewLocatorBase
         var type = new[] { name + "View", name + "Page", name }
             .Select(n => typeof(ViewLocator).Assembly.GetType("Britetia.Avalonia.Views." + n))
             .FirstOrDefault(t => t is not null);
-        return type?.AssemblyQualifiedName ?? "Britetia.Avalonia.Views." + name + "View";
+        return type?.FullName ?? "Britetia.Avalonia.Views." + name + "View";
     }
 }
