@@ -1,8 +1,38 @@
+using Britetia.Configuration;
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
+using Microsoft.Extensions.Logging;
+
 namespace Britetia.Controllers;
 
-public sealed class FurniPlacementController
+/// <summary>Places inventory items at tiles (PlaceObject) at the placement interval.</summary>
+public sealed class FurniPlacementController(ILoggerFactory loggerFactory, IConfigProvider<AppConfig> config, IExtension extension, RoomManager roomManager)
 {
-    public FurniPlacementController(Microsoft.Extensions.Logging.ILoggerFactory loggerFactory, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Extension.IExtension extension, Britetia.Core.Game.RoomManager roomManager)
+    private readonly ILogger _logger = loggerFactory.CreateLogger<FurniPlacementController>();
+
+    /// <summary>Places each floor item at the next of the tiles, waiting the interval after each.</summary>
+    public async Task PlaceAsync(IReadOnlyList<InventoryItem> items, IAsyncEnumerable<Tile> tiles, CancellationToken cancellationToken)
     {
+        if (!roomManager.IsInRoom)
+        {
+            _logger.LogWarning("Not in a room: nothing placed.");
+            return;
+        }
+        var i = 0;
+        await foreach (var tile in tiles.WithCancellation(cancellationToken))
+        {
+            Place(items[i++], tile);
+            await Task.Delay(config.Value.Timing.For(extension.ClientType).FurniPlaceInterval, cancellationToken);
+        }
+    }
+
+    public void Place(InventoryItem item, Tile tile, Directions direction = Directions.North)
+    {
+        _logger.LogInformation("Placing {Id} at {X},{Y}", item.Id, tile.X, tile.Y);
+        extension.Send(Direction.Out, "PlaceObject", $"{item.Id} {tile.X} {tile.Y} {(int)direction}");
     }
 }

@@ -1,8 +1,33 @@
+using System.Text.Json;
+
 using Britetia.Services.Abstractions;
+
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Logging;
+
+using Splat;
 
 namespace Britetia.Services;
 
+/// <summary>The hotel's web API over HTTP; its base URL is the setting HabboApi:BaseUrl.</summary>
 public sealed class HabboApi : IHabboApi
 {
-    public Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default) => Task.FromResult<string?>(null);
+    private readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(10) };
+    private readonly string _baseUrl = (Locator.Current.GetService<IConfiguration>()?["HabboApi:BaseUrl"] ?? "https://www.habbo.com").TrimEnd('/');
+    private readonly ILogger? _logger = Locator.Current.GetService<ILoggerFactory>()?.CreateLogger<HabboApi>();
+
+    /// <summary>GET {base}/photos/{id}.json, a JSON object whose "url" is the photo's image.</summary>
+    public async Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default)
+    {
+        try
+        {
+            using var json = JsonDocument.Parse(await _http.GetStringAsync($"{_baseUrl}/photos/{Uri.EscapeDataString(photoId)}.json", cancellationToken));
+            return json.RootElement.GetProperty("url").GetString();
+        }
+        catch (Exception e) when (!cancellationToken.IsCancellationRequested)
+        {
+            _logger?.LogWarning("Photo {Id}: no URL ({Error})", photoId, e.Message);
+            return null;
+        }
+    }
 }
