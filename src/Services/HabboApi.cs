@@ -5,16 +5,14 @@ using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 
-using Splat;
-
 namespace Britetia.Services;
 
 /// <summary>The hotel's web API over HTTP; its base URL is the setting HabboApi:BaseUrl.</summary>
 public sealed class HabboApi : IHabboApi
 {
     private readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(10) };
-    private readonly string _baseUrl = (Locator.Current.GetService<IConfiguration>()?["HabboApi:BaseUrl"] ?? "https://www.habbo.com").TrimEnd('/');
-    private readonly ILogger? _logger = Locator.Current.GetService<ILoggerFactory>()?.CreateLogger<HabboApi>();
+    private readonly string _baseUrl = (Splat.Locator.Current.GetService<IConfiguration>()?["HabboApi:BaseUrl"] ?? "https://www.habbo.com").TrimEnd('/');
+    private readonly ILogger? _logger = Splat.Locator.Current.GetService<ILoggerFactory>()?.CreateLogger<HabboApi>();
 
     /// <summary>GET {base}/photos/{id}.json, a JSON object whose "url" is the photo's image.</summary>
     public async Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default)

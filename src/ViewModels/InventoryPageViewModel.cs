@@ -1,8 +1,7 @@
 namespace Britetia.ViewModels;
 
-public sealed class InventoryPageViewModel : ReactiveUI.ReactiveObject
+/// <summary>The Inventory page: its items and photos.</summary>
+public sealed class InventoryPageViewModel(InventoryViewModel inventoryViewModel) : ReactiveUI.ReactiveObject
 {
-    public InventoryPageViewModel(Britetia.ViewModels.InventoryViewModel inventoryViewModel)
-    {
-    }
+    public InventoryViewModel Inventory { get; } = inventoryViewModel;
 }

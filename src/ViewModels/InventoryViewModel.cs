@@ -1,8 +1,121 @@
+using System.Collections.ObjectModel;
+
+using Avalonia.Controls.Selection;
+using Avalonia.Threading;
+
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Core.GameData;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
+using FluentAvalonia.UI.Controls;
+
+using HanumanInstitute.MvvmDialogs;
+
+using Microsoft.Extensions.Logging;
+
+using ReactiveUI;
+using ReactiveUI.Primitives;
+
 namespace Britetia.ViewModels;
 
-public sealed class InventoryViewModel : ReactiveUI.ReactiveObject
+/// <summary>The items of one kind in the inventory.</summary>
+public sealed record InventoryKind(ItemType Type, int Kind, string Name, string? Icon, IReadOnlyList<InventoryItem> Items)
 {
-    public InventoryViewModel(Britetia.Extension.IExtension extension, Microsoft.Extensions.Logging.ILoggerFactory loggerFactory, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, HanumanInstitute.MvvmDialogs.IDialogService dialogService, Britetia.Services.Abstractions.IHabboApi habboApi, Britetia.Services.Abstractions.IOperationManager operationManager, Britetia.Controllers.FurniPlacementController furniPlacementController, Britetia.Services.Abstractions.IPlacementFactory placementFactory, Britetia.Core.Game.RoomManager roomManager, Britetia.Core.Game.InventoryManager inventoryManager, Britetia.Core.Game.TradeManager tradeManager)
+    public int Count => Items.Count;
+}
+
+/// <summary>The inventory grouped by kind: load it, offer items in the open trade, place them in the room; its photos.</summary>
+public sealed class InventoryViewModel : ReactiveObject
+{
+    private readonly IExtension _extension;
+    private readonly ILogger _logger;
+    private readonly IConfigProvider<AppConfig> _config;
+    private readonly IOperationManager _operationManager;
+    private readonly FurniPlacementController _placementController;
+    private readonly IPlacementFactory _placementFactory;
+    private readonly InventoryManager _inventory;
+    private readonly TradeManager _trade;
+    private readonly IGameDataManager? _gameData = Splat.Locator.Current.GetService<IGameDataManager>();
+
+    public InventoryViewModel(IExtension extension, ILoggerFactory loggerFactory, IConfigProvider<AppConfig> config, IDialogService dialogService, IHabboApi habboApi, IOperationManager operationManager, FurniPlacementController furniPlacementController, IPlacementFactory placementFactory, RoomManager roomManager, InventoryManager inventoryManager, TradeManager tradeManager)
     {
+        (_extension, _config, _operationManager, _placementController, _placementFactory, _inventory, _trade) =
+            (extension, config, operationManager, furniPlacementController, placementFactory, inventoryManager, tradeManager);
+        _logger = loggerFactory.CreateLogger<InventoryViewModel>();
+        Selection = new(Items) { SingleSelect = false };
+        Photos = new(habboApi, OfferAsync);
+        LoadCmd = ReactiveCommand.CreateFromTask(LoadAsync);
+        OfferItemsCmd = ReactiveCommand.CreateFromTask(OfferItemsAsync);
+        PlaceItemsCmd = ReactiveCommand.CreateFromTask(PlaceItemsAsync);
+        inventoryManager.ItemAdded += (_, _) => Dispatcher.UIThread.Post(Refresh);
+        inventoryManager.ItemRemoved += (_, _) => Dispatcher.UIThread.Post(Refresh);
+    }
+
+    public ObservableCollection<InventoryKind> Items { get; } = [];
+    public SelectionModel<InventoryKind> Selection { get; }
+    public InventoryPhotosViewModel Photos { get; }
+    public ReactiveCommand<RxVoid, RxVoid> LoadCmd { get; }
+    public ReactiveCommand<RxVoid, RxVoid> OfferItemsCmd { get; }
+    public ReactiveCommand<RxVoid, RxVoid> PlaceItemsCmd { get; }
+
+    private async Task LoadAsync()
+    {
+        await _inventory.LoadAsync();
+        Refresh();
+    }
+
+    private void Refresh()
+    {
+        Items.Clear();
+        foreach (var g in _inventory.Items.GroupBy(i => (i.Type, i.Kind)))
+        {
+            var info = _gameData?.GetFurni(g.Key.Type, g.Key.Kind);
+            Items.Add(new(g.Key.Type, g.Key.Kind, info?.Name is { Length: > 0 } n ? n : $"{g.Key.Type} {g.Key.Kind}",
+                _gameData is null ? null : FurniViewModel.IconUrl(_gameData, info), [.. g]));
+        }
+        _ = Photos.UpdateAsync(_inventory.Items);
+    }
+
+    /// <summary>An offer of the selected kinds, one of each to begin with.</summary>
+    public OfferItemsViewModel CreateOffer() => new() { Items = [.. Selection.SelectedItems.Select(k => new OfferItemViewModel(k!))] };
+
+    private async Task OfferItemsAsync()
+    {
+        var offer = CreateOffer();
+        var dialog = new FAContentDialog { Title = "Offer items", Content = offer, PrimaryButtonText = "Offer", CloseButtonText = "Cancel" };
+        if (offer.Items.Count > 0 && await dialog.ShowAsync() == FAContentDialogResult.Primary) await OfferAsync(offer);
+    }
+
+    /// <summary>Offers the chosen amount of each kind in the open trade.</summary>
+    public Task OfferAsync(OfferItemsViewModel offer) => OfferAsync(offer.Items.SelectMany(o => o.Kind.Items.Take((int)o.Amount)));
+
+    public async Task OfferAsync(IEnumerable<InventoryItem> items)
+    {
+        if (!_trade.IsTrading)
+            _logger.LogWarning("No open trade to offer items in.");
+        else if (_extension.ClientType != ClientType.Shockwave)
+            _trade.Offer(items);
+        else
+            await _operationManager.RunAsync("Offering items", async ct =>
+            {
+                foreach (var item in items)
+                {
+                    _extension.Send(Direction.Out, "AddItemToTrade", (int)item.ItemId);
+                    await Task.Delay(_config.Value.Timing.Origins.TradeOfferInterval, ct);
+                }
+            });
+    }
+
+    /// <summary>Places the selected floor items, each at the next tile the user clicks.</summary>
+    public Task PlaceItemsAsync()
+    {
+        List<InventoryItem> items = [.. Selection.SelectedItems.Where(k => k!.Type == ItemType.Floor).SelectMany(k => k!.Items)];
+        return _operationManager.RunAsync("Placing furni", ct =>
+            _placementController.PlaceAsync(items, _placementFactory.GetTilesAsync(items.Count, ct), ct));
     }
 }
