@@ -32,7 +32,7 @@ public sealed class FurniPlacementController(ILoggerFactory loggerFactory, IConf
 
     public void Place(InventoryItem item, Tile tile, Directions direction = Directions.North)
     {
-        _logger.LogInformation("Placing {Id} at {X},{Y}", item.Id, tile.X, tile.Y);
-        extension.Send(Direction.Out, "PlaceObject", $"{item.Id} {tile.X} {tile.Y} {(int)direction}");
+        _logger.LogInformation("Placing {Id} at {X},{Y}", item.ItemId, tile.X, tile.Y);
+        extension.Send(Direction.Out, "PlaceObject", $"{item.ItemId} {tile.X} {tile.Y} {(int)direction}");
     }
 }

@@ -1,0 +1,93 @@
+using Britetia.Components;
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Services;
+using Britetia.Services.Abstractions;
+using Britetia.ViewModels;
+
+using Microsoft.Extensions.Hosting;
+
+using ReactiveUI.Primitives;
+
+using Xunit;
+
+namespace Britetia.Tests;
+
+public class InventoryTests
+{
+    sealed class Cfg : IConfigProvider<AppConfig> { public AppConfig Value { get; } = new(); public void Load() { } public void Save() { } }
+    sealed class Api : IHabboApi { public Task<string?> GetPhotoUrlAsync(string id, CancellationToken c = default) => Task.FromResult<string?>(id + ".png"); }
+    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted => default; public CancellationToken ApplicationStopping => default; public CancellationToken ApplicationStopped => default; public void StopApplication() { } }
+
+    static async Task<(Harness, InventoryViewModel)> LoadAsync()
+    {
+        var h = await Harness.StartAsync();
+        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Cfg());
+        var (room, profile) = (new RoomManager(e, lf), new ProfileManager(e, lf));
+        var (trade, xabbot) = (new TradeManager(e, profile, room, lf), new XabbotComponent(lf, e, profile, room));
+        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(new Life(), xabbot), new FurniPlacementController(lf, cfg, e, room),
+            new PlacementFactory(e, xabbot), room, new InventoryManager(e, room, trade, lf), trade);
+        var load = vm.LoadCmd.Execute().ToTask();
+        await h.NextSentAsync("RequestFurniInventory");
+        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "inventory.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
+        await load;
+        return (h, vm);
+    }
+
+    static void Select(InventoryViewModel vm, params int[] kinds)
+    {
+        foreach (var k in kinds) vm.Selection.Select(vm.Items.ToList().FindIndex(i => i.Kind == k));
+    }
+
+    static async Task<int[]> OfferedAsync(Harness h)
+    {
+        var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
+        return [.. Enumerable.Range(0, r.ReadInt()).Select(_ => r.ReadInt()).Order()];
+    }
+
+    [Fact]
+    public async Task LoadGroupsByKindAndFindsPhotos()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        Assert.Equal(["Floor 1001 2", "Floor 1002 1", "Wall 2002 1", "Wall 2003 1"], vm.Items.Select(k => $"{k.Type} {k.Kind} {k.Count}").Order());
+        Assert.Equal(("def456", "def456.png", ""), (vm.Photos.Photos.Single().Id, vm.Photos.Photos[0].Url, vm.Photos.EmptyText));
+    }
+
+    [Fact]
+    public async Task OffersChosenAmountsAndPhotosInTheTrade()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
+        Select(vm, 1001, 1002);
+        var offer = vm.CreateOffer();
+        Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount).Order().Reverse());
+        offer.Items.Single(o => o.Kind.Kind == 1001).Amount = 2;
+        await vm.OfferAsync(offer);
+        Assert.Equal([501, 502, 504], await OfferedAsync(h));
+        vm.Photos.Selection.Select(0);
+        await vm.Photos.OfferPhotosCmd.Execute().ToTask();
+        Assert.Equal([505], await OfferedAsync(h));
+    }
+
+    [Fact]
+    public async Task PlacesEachItemAtTheNextClickedTile()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        await h.SendAsync("{in:RoomReady}{s:\"model_a\"}{i:12345}");
+        Select(vm, 1001, 2003);
+        var place = vm.PlaceItemsAsync();
+        List<string> placed = [];
+        foreach (var (x, y) in new[] { (3, 4), (5, 6) })
+        {
+            Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{x}}}{{i:{y}}}"));
+            placed.Add((await h.NextSentAsync("PlaceObject")).Reader().ReadString());
+        }
+        await place;
+        Assert.Equal(["501 3 4 0", "502 5 6 0"], placed);
+    }
+}
