@@ -28,12 +28,11 @@ public sealed class InventoryPhotosViewModel : ReactiveObject
     public InventoryPhotosViewModel(IHabboApi habboApi, Func<IEnumerable<InventoryItem>, Task> offer)
     {
         _habboApi = habboApi;
-        Selection = new(Photos) { SingleSelect = false };
         OfferPhotosCmd = ReactiveCommand.CreateFromTask(() => offer([.. Selection.SelectedItems.Select(p => p!.Item)]));
     }
 
     public ObservableCollection<PhotoViewModel> Photos { get; } = [];
-    public SelectionModel<PhotoViewModel> Selection { get; }
+    public SelectionModel<PhotoViewModel> Selection { get; } = new() { SingleSelect = false };
     public string EmptyText => Photos.Count == 0 ? "No photos to show" : "";
     public ReactiveCommand<RxVoid, RxVoid> OfferPhotosCmd { get; }
 

@@ -47,17 +47,16 @@ public sealed class InventoryViewModel : ReactiveObject
         (_extension, _config, _operationManager, _placementController, _placementFactory, _inventory, _trade) =
             (extension, config, operationManager, furniPlacementController, placementFactory, inventoryManager, tradeManager);
         _logger = loggerFactory.CreateLogger<InventoryViewModel>();
-        Selection = new(Items) { SingleSelect = false };
         Photos = new(habboApi, OfferAsync);
         LoadCmd = ReactiveCommand.CreateFromTask(LoadAsync);
         OfferItemsCmd = ReactiveCommand.CreateFromTask(OfferItemsAsync);
-        PlaceItemsCmd = ReactiveCommand.CreateFromTask(PlaceItemsAsync);
+        PlaceItemsCmd = ReactiveCommand.CreateFromTask(() => PlaceAsync(Selection.SelectedItems!));
         inventoryManager.ItemAdded += (_, _) => Dispatcher.UIThread.Post(Refresh);
         inventoryManager.ItemRemoved += (_, _) => Dispatcher.UIThread.Post(Refresh);
     }
 
     public ObservableCollection<InventoryKind> Items { get; } = [];
-    public SelectionModel<InventoryKind> Selection { get; }
+    public SelectionModel<InventoryKind> Selection { get; } = new() { SingleSelect = false };
     public InventoryPhotosViewModel Photos { get; }
     public ReactiveCommand<RxVoid, RxVoid> LoadCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> OfferItemsCmd { get; }
@@ -81,12 +80,12 @@ public sealed class InventoryViewModel : ReactiveObject
         _ = Photos.UpdateAsync(_inventory.Items);
     }
 
-    /// <summary>An offer of the selected kinds, one of each to begin with.</summary>
-    public OfferItemsViewModel CreateOffer() => new() { Items = [.. Selection.SelectedItems.Select(k => new OfferItemViewModel(k!))] };
+    /// <summary>An offer of the kinds, one of each to begin with.</summary>
+    public static OfferItemsViewModel CreateOffer(IEnumerable<InventoryKind> kinds) => new() { Items = [.. kinds.Select(k => new OfferItemViewModel(k))] };
 
     private async Task OfferItemsAsync()
     {
-        var offer = CreateOffer();
+        var offer = CreateOffer(Selection.SelectedItems!);
         var dialog = new FAContentDialog { Title = "Offer items", Content = offer, PrimaryButtonText = "Offer", CloseButtonText = "Cancel" };
         if (offer.Items.Count > 0 && await dialog.ShowAsync() == FAContentDialogResult.Primary) await OfferAsync(offer);
     }
@@ -111,10 +110,10 @@ public sealed class InventoryViewModel : ReactiveObject
             });
     }
 
-    /// <summary>Places the selected floor items, each at the next tile the user clicks.</summary>
-    public Task PlaceItemsAsync()
+    /// <summary>Places the kinds' floor items, each at the next tile the user clicks.</summary>
+    public Task PlaceAsync(IEnumerable<InventoryKind> kinds)
     {
-        List<InventoryItem> items = [.. Selection.SelectedItems.Where(k => k!.Type == ItemType.Floor).SelectMany(k => k!.Items)];
+        List<InventoryItem> items = [.. kinds.Where(k => k.Type == ItemType.Floor).SelectMany(k => k.Items)];
         return _operationManager.RunAsync("Placing furni", ct =>
             _placementController.PlaceAsync(items, _placementFactory.GetTilesAsync(items.Count, ct), ct));
     }

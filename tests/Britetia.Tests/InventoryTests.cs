@@ -36,10 +36,7 @@ public class InventoryTests
         return (h, vm);
     }
 
-    static void Select(InventoryViewModel vm, params int[] kinds)
-    {
-        foreach (var k in kinds) vm.Selection.Select(vm.Items.ToList().FindIndex(i => i.Kind == k));
-    }
+    static IEnumerable<InventoryKind> Kinds(InventoryViewModel vm, params int[] kinds) => vm.Items.Where(i => kinds.Contains(i.Kind)).OrderBy(i => i.Kind);
 
     static async Task<int[]> OfferedAsync(Harness h)
     {
@@ -62,15 +59,13 @@ public class InventoryTests
         var (h, vm) = await LoadAsync();
         await using var _ = h;
         await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
-        Select(vm, 1001, 1002);
-        var offer = vm.CreateOffer();
-        Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount).Order().Reverse());
-        offer.Items.Single(o => o.Kind.Kind == 1001).Amount = 2;
+        var offer = InventoryViewModel.CreateOffer(Kinds(vm, 1001, 1002));
+        Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount));
+        offer.Items[0].Amount = 2;
         await vm.OfferAsync(offer);
-        Assert.Equal([501, 502, 504], await OfferedAsync(h));
-        vm.Photos.Selection.Select(0);
-        await vm.Photos.OfferPhotosCmd.Execute().ToTask();
-        Assert.Equal([505], await OfferedAsync(h));
+        Assert.Equal(new[] { 501, 502, 504 }, await OfferedAsync(h));
+        await vm.OfferAsync(vm.Photos.Photos.Select(p => p.Item));
+        Assert.Equal(new[] { 505 }, await OfferedAsync(h));
     }
 
     [Fact]
@@ -79,8 +74,7 @@ public class InventoryTests
         var (h, vm) = await LoadAsync();
         await using var _ = h;
         await h.SendAsync("{in:RoomReady}{s:\"model_a\"}{i:12345}");
-        Select(vm, 1001, 2003);
-        var place = vm.PlaceItemsAsync();
+        var place = vm.PlaceAsync(Kinds(vm, 1001, 2003));
         List<string> placed = [];
         foreach (var (x, y) in new[] { (3, 4), (5, 6) })
         {
