@@ -1,16 +1,12 @@
 using Britetia.Components;
 using Britetia.Configuration;
 using Britetia.Controllers;
-using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
-
 using Microsoft.Extensions.Hosting;
-
 using ReactiveUI.Primitives;
-
 using Xunit;
 
 namespace Britetia.Tests;
@@ -18,8 +14,8 @@ namespace Britetia.Tests;
 public class InventoryTests
 {
     sealed class Cfg : IConfigProvider<AppConfig> { public AppConfig Value { get; } = new(); public void Load() { } public void Save() { } }
-    sealed class Api : IHabboApi { public Task<string?> GetPhotoUrlAsync(string id, CancellationToken c = default) => Task.FromResult<string?>(id + ".png"); }
-    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted => default; public CancellationToken ApplicationStopping => default; public CancellationToken ApplicationStopped => default; public void StopApplication() { } }
+    sealed class Api : IHabboApi { public Task<string?> GetPhotoUrlAsync(string id, CancellationToken c) => Task.FromResult<string?>(id + ".png"); }
+    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted { get; } public CancellationToken ApplicationStopping { get; } public CancellationToken ApplicationStopped { get; } public void StopApplication() { } }
 
     static async Task<(Harness, InventoryViewModel)> LoadAsync()
     {
@@ -30,19 +26,12 @@ public class InventoryTests
         var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(new Life(), xabbot), new FurniPlacementController(lf, cfg, e, room),
             new PlacementFactory(e, xabbot), room, new InventoryManager(e, room, trade, lf), trade);
         var load = vm.LoadCmd.Execute().ToTask();
-        await h.NextSentAsync("RequestFurniInventory");
         foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "inventory.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
         await load;
         return (h, vm);
     }
 
     static IEnumerable<InventoryKind> Kinds(InventoryViewModel vm, params int[] kinds) => vm.Items.Where(i => kinds.Contains(i.Kind)).OrderBy(i => i.Kind);
-
-    static async Task<int[]> OfferedAsync(Harness h)
-    {
-        var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
-        return [.. Enumerable.Range(0, r.ReadInt()).Select(_ => r.ReadInt()).Order()];
-    }
 
     [Fact]
     public async Task LoadGroupsByKindAndFindsPhotos()
@@ -63,9 +52,12 @@ public class InventoryTests
         Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount));
         offer.Items[0].Amount = 2;
         await vm.OfferAsync(offer);
-        Assert.Equal(new[] { 501, 502, 504 }, await OfferedAsync(h));
         await vm.OfferAsync(vm.Photos.Photos.Select(p => p.Item));
-        Assert.Equal(new[] { 505 }, await OfferedAsync(h));
+        foreach (var ids in new[] { "3 501 502 504", "1 505" })
+        {
+            var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
+            Assert.Equal(ids, string.Join(" ", Enumerable.Range(0, 1 + ids.Count(c => c == ' ')).Select(_ => r.ReadInt())));
+        }
     }
 
     [Fact]
@@ -75,13 +67,11 @@ public class InventoryTests
         await using var _ = h;
         await h.SendAsync("{in:RoomReady}{s:\"model_a\"}{i:12345}");
         var place = vm.PlaceAsync(Kinds(vm, 1001, 2003));
-        List<string> placed = [];
-        foreach (var (x, y) in new[] { (3, 4), (5, 6) })
+        foreach (var (tile, placed) in new[] { ("3}{i:4", "501 3 4 0"), ("5}{i:6", "502 5 6 0") })
         {
-            Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{x}}}{{i:{y}}}"));
-            placed.Add((await h.NextSentAsync("PlaceObject")).Reader().ReadString());
+            Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{tile}}}"));
+            Assert.Equal(placed, (await h.NextSentAsync("PlaceObject")).Reader().ReadString());
         }
         await place;
-        Assert.Equal(["501 3 4 0", "502 5 6 0"], placed);
     }
 }
