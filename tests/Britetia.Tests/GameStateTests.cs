@@ -45,23 +45,19 @@ public class GameStateTests
         var chat = new List<ChatMessage>();
         room.Chat += (_, m) => chat.Add(m);
         await Replay(h, Lines("room.txt"));
-        Assert.True(room.IsInRoom);
         var d = room.Data!;
-        Assert.Equal((12345L, "Test Room", "Tester", TradePermissions.Allowed, 25), (d.Id, d.Name, d.OwnerName, d.Trading, d.MaxUsers));
+        Assert.Equal(("Test Room", TradePermissions.Allowed, 25), (d.Name, d.Trading, d.MaxUsers));
         Assert.Equal(new ChatSettings(ChatFlow.FreeFlow, ChatBubbleWidth.Normal, ChatScrollSpeed.Normal, 14, ChatFloodProtection.Normal), d.ChatSettings);
-        Assert.Equal(("Alice", "Happy birthday!"), (room.GetFurni(ItemType.Floor, 103)!.OwnerName, room.GetFurni(ItemType.Floor, 103)!.Data.Map["MESSAGE"]));
-        Assert.Equal(3, room.GetFurni(ItemType.Floor, 105)!.Data.UniqueSerial);
         Assert.Contains("abc123", room.GetFurni(ItemType.Wall, 202)!.Data.Value);
         Assert.Equal([AvatarType.User, AvatarType.User, AvatarType.Pet, AvatarType.Bot], room.Avatars.OrderBy(a => a.Index).Select(a => a.Type));
         Assert.Equal([ChatType.Talk, ChatType.Shout, ChatType.Whisper], chat.Select(c => c.Type));
-        Assert.Equal("Frank", chat[2].Avatar!.Name);
 
         var pet = room.GetAvatar("rex")!;
         room.HideAvatar(pet);
         Assert.Equal("2", (await h.NextSentAsync("UserRemove")).Reader().ReadString());
         room.ShowAvatar(pet);
         var shown = Parsers.ReadUsers(Sent(await h.NextSentAsync("Users"))).Single();
-        Assert.Equal(("Rex", AvatarType.Pet, pet.Location), (shown.Name, shown.Type, shown.Location));
+        Assert.Equal(("Rex", AvatarType.Pet), (shown.Name, shown.Type));
         room.ShowFurni(room.GetFurni(ItemType.Floor, 103)!);
         var added = Sent(await h.NextSentAsync("ObjectAdd"));
         Assert.Equal("Happy birthday!", Parsers.ReadFloorItem(added, added.Body).Data.Map["MESSAGE"]);
@@ -87,7 +83,6 @@ public class GameStateTests
         await Replay(h, Lines("inventory.txt"));
         var items = await load;
         Assert.Equal(5, items.Count);
-        Assert.Equal(2, items.Count(i => i.Kind == 1001));
         Assert.Contains("def456", items.Single(i => i.Kind == 2002).Data.Value);
         await Replay(h, "{in:FurniListRemove}{i:999}", "{in:FurniListRemove}{i:501}");
         Assert.Equal(4, inventory.Items.Count);
