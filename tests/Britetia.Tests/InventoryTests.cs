@@ -1,0 +1,77 @@
+using Britetia.Components;
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core.Game;
+using Britetia.Services;
+using Britetia.Services.Abstractions;
+using Britetia.ViewModels;
+using Microsoft.Extensions.Hosting;
+using ReactiveUI.Primitives;
+using Xunit;
+
+namespace Britetia.Tests;
+
+public class InventoryTests
+{
+    sealed class Cfg : IConfigProvider<AppConfig> { public AppConfig Value { get; } = new(); public void Load() { } public void Save() { } }
+    sealed class Api : IHabboApi { public Task<string?> GetPhotoUrlAsync(string id, CancellationToken c) => Task.FromResult<string?>(id + ".png"); }
+    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted { get; } public CancellationToken ApplicationStopping { get; } public CancellationToken ApplicationStopped { get; } public void StopApplication() { } }
+
+    static async Task<(Harness, InventoryViewModel)> LoadAsync()
+    {
+        var h = await Harness.StartAsync();
+        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Cfg());
+        var (room, profile) = (new RoomManager(e, lf), new ProfileManager(e, lf));
+        var (trade, xabbot) = (new TradeManager(e, profile, room, lf), new XabbotComponent(lf, e, profile, room));
+        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(new Life(), xabbot), new FurniPlacementController(lf, cfg, e, room),
+            new PlacementFactory(e, xabbot), room, new InventoryManager(e, room, trade, lf), trade);
+        var load = vm.LoadCmd.Execute().ToTask();
+        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "inventory.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
+        await load;
+        return (h, vm);
+    }
+
+    static IEnumerable<InventoryKind> Kinds(InventoryViewModel vm, params int[] kinds) => vm.Items.Where(i => kinds.Contains(i.Kind)).OrderBy(i => i.Kind);
+
+    [Fact]
+    public async Task LoadGroupsByKindAndFindsPhotos()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        Assert.Equal(["Floor 1001 2", "Floor 1002 1", "Wall 2002 1", "Wall 2003 1"], vm.Items.Select(k => $"{k.Type} {k.Kind} {k.Count}").Order());
+        Assert.Equal(("def456", "def456.png", ""), (vm.Photos.Photos.Single().Id, vm.Photos.Photos[0].Url, vm.Photos.EmptyText));
+    }
+
+    [Fact]
+    public async Task OffersChosenAmountsAndPhotosInTheTrade()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
+        var offer = InventoryViewModel.CreateOffer(Kinds(vm, 1001, 1002));
+        Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount));
+        offer.Items[0].Amount = 2;
+        await vm.OfferAsync(offer);
+        await vm.OfferAsync(vm.Photos.Photos.Select(p => p.Item));
+        foreach (var ids in new[] { "3 501 502 504", "1 505" })
+        {
+            var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
+            Assert.Equal(ids, string.Join(" ", Enumerable.Range(0, 1 + ids.Count(c => c == ' ')).Select(_ => r.ReadInt())));
+        }
+    }
+
+    [Fact]
+    public async Task PlacesEachItemAtTheNextClickedTile()
+    {
+        var (h, vm) = await LoadAsync();
+        await using var _ = h;
+        await h.SendAsync("{in:RoomReady}{s:\"model_a\"}{i:12345}");
+        var place = vm.PlaceAsync(Kinds(vm, 1001, 2003));
+        foreach (var (tile, placed) in new[] { ("3}{i:4", "501 3 4 0"), ("5}{i:6", "502 5 6 0") })
+        {
+            Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{tile}}}"));
+            Assert.Equal(placed, (await h.NextSentAsync("PlaceObject")).Reader().ReadString());
+        }
+        await place;
+    }
+}
