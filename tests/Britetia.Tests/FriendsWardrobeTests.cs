@@ -1,0 +1,100 @@
+using System.Reflection;
+using System.Windows.Input;
+
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Services;
+using Britetia.Services.Abstractions;
+using Britetia.ViewModels;
+
+using HanumanInstitute.MvvmDialogs;
+using HanumanInstitute.MvvmDialogs.Avalonia;
+
+using ReactiveUI.Primitives;
+using Xunit;
+
+namespace Britetia.Tests;
+
+public class FriendsWardrobeTests
+{
+    private const string Fig = "hd-180-1.ch-210-66.lg-270-82";
+    private static readonly string Dir = Directory.CreateTempSubdirectory().FullName;
+
+    private sealed class Now : IUiContext
+    {
+        public void Invoke(Action action) => action();
+        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+    }
+
+    private sealed class Same : IFigureConverterService { public string ToModernFigure(string figure) => figure; }
+
+    public class Yes : DispatchProxy
+    {
+        protected override object? Invoke(MethodInfo? m, object?[]? a) => m!.Name == "ShowFrameworkDialogAsync" ? Task.FromResult<object?>(true) : null;
+    }
+
+    private static IDialogService Dialogs => new DialogService(DispatchProxy.Create<IDialogManager, Yes>());
+
+    private static async Task LoginAsync(Harness h)
+    {
+        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "login.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
+    }
+
+    [Fact]
+    public async Task FriendsFilterRemoveFollowAndFollowTheGame()
+    {
+        await using var h = await Harness.StartAsync();
+        var vm = new FriendsPageViewModel(new Now(), Dialogs, h.Extension, new Same(), new FriendManager(h.Extension, h.LoggerFactory));
+        Assert.True(vm.IsLoading);
+        await LoginAsync(h);
+        Assert.False(vm.IsLoading);
+        Assert.Equal(["Alice", "Bob", "Carol"], vm.Friends.Select(f => f.Name));
+        vm.ShowOnlineOnly = true;
+        Assert.Equal(["Alice", "Bob"], vm.Friends.Select(f => f.Name));
+        vm.FilterText = "O";
+        Assert.Equal(["Bob"], vm.Friends.Select(f => f.Name));
+
+        vm.Selection.Source = vm.Friends;
+        vm.Selection.Select(0);
+        ((ICommand)vm.RemoveFriendsCmd).Execute(null);
+        var r = (await h.NextSentAsync("RemoveFriend")).Reader();
+        Assert.Equal([1, 3], [r.ReadInt(), r.ReadInt()]);
+        Assert.Single(vm.Friends);
+        ((ICommand)vm.FollowFriendCmd).Execute(vm.Friends[0]);
+        Assert.Equal(3, (await h.NextSentAsync("FollowFriend")).Reader().ReadInt());
+
+        await h.SendAsync("{in:FriendListUpdate}{i:0}{i:1}{i:-1}{i:3}");
+        Assert.Empty(vm.Friends);
+    }
+
+    [Fact]
+    public async Task WardrobeImportAddRemoveWearAndReload()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
+        await using var h = await Harness.StartAsync();
+        var profile = new ProfileManager(h.Extension, h.LoggerFactory);
+        var state = new GameStateService(h.Extension, null!, profile, null!, null!, null!, null!, h.LoggerFactory);
+        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Same(), state);
+        Assert.NotEmpty(vm.EmptyStatus);
+
+        var import = vm.ImportWardrobeCmd.Execute().ToTask();
+        await h.NextSentAsync("GetWardrobe");
+        await h.SendAsync("{in:Wardrobe}{i:0}{i:2}{i:1}{s:\"hd-1\"}{s:\"M\"}{i:2}{s:\"hd-2\"}{s:\"F\"}");
+        await import;
+        await LoginAsync(h);
+        ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
+        ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
+        Assert.Equal([("hd-1", Gender.Male), ("hd-2", Gender.Female), (Fig, Gender.Male)], vm.Outfits.Select(o => (o.Figure, o.Gender)));
+        Assert.Empty(vm.EmptyStatus);
+
+        vm.Selection.Source = vm.Outfits;
+        vm.Selection.Select(0);
+        ((ICommand)vm.RemoveOutfitsCmd).Execute(null);
+        ((ICommand)vm.WearFigureCmd).Execute(vm.Outfits[0]);
+        var r = (await h.NextSentAsync("UpdateFigureData")).Reader();
+        Assert.Equal(["F", "hd-2"], [r.ReadString(), r.ReadString()]);
+
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
+        Assert.Equal([new("hd-2", Gender.Female), new Outfit(Fig, Gender.Male)], new JsonWardrobeRepository(h.LoggerFactory).Load());
+    }
+}
