@@ -39,7 +39,7 @@ public static class Bootstrapper
         r.Register(() => application.ApplicationLifetime, typeof(IApplicationLifetime));
         r.RegisterConstant(application);
         r.RegisterConstant<IDialogService>(new DialogService(
-            new DialogManager(viewLocator: new Avalonia.Framework.ViewLocator()),
+            new DialogManager(viewLocator: new Avalonia.Framework.ViewLocator(), dialogFactory: new Avalonia.Services.MessageBoxDialogFactory(new DialogFactory())),
             viewModelFactory: t => Locator.Current.GetService(t)));
         r.Register(() => Locator.Current.GetService<GEarthExtension>(), typeof(IExtension));
         r.Register(() => Locator.Current.GetService<GEarthExtension>(), typeof(IInterceptor));

@@ -11,6 +11,7 @@ using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.Avalonia;
 
 using ReactiveUI.Primitives;
+
 using Xunit;
 
 namespace Britetia.Tests;
@@ -20,13 +21,12 @@ public class FriendsWardrobeTests
     private const string Fig = "hd-180-1.ch-210-66.lg-270-82";
     private static readonly string Dir = Directory.CreateTempSubdirectory().FullName;
 
-    private sealed class Now : IUiContext
+    private sealed class Stub : IUiContext, IFigureConverterService
     {
         public void Invoke(Action action) => action();
         public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+        public string ToModernFigure(string figure) => figure;
     }
-
-    private sealed class Same : IFigureConverterService { public string ToModernFigure(string figure) => figure; }
 
     public class Yes : DispatchProxy
     {
@@ -44,7 +44,7 @@ public class FriendsWardrobeTests
     public async Task FriendsFilterRemoveFollowAndFollowTheGame()
     {
         await using var h = await Harness.StartAsync();
-        var vm = new FriendsPageViewModel(new Now(), Dialogs, h.Extension, new Same(), new FriendManager(h.Extension, h.LoggerFactory));
+        var vm = new FriendsPageViewModel(new Stub(), Dialogs, h.Extension, new Stub(), new FriendManager(h.Extension, h.LoggerFactory));
         Assert.True(vm.IsLoading);
         await LoginAsync(h);
         Assert.False(vm.IsLoading);
@@ -54,7 +54,7 @@ public class FriendsWardrobeTests
         vm.FilterText = "O";
         Assert.Equal(["Bob"], vm.Friends.Select(f => f.Name));
 
-        vm.Selection.Source = vm.Friends;
+        vm.Selection.Source = vm.Friends.ToList();
         vm.Selection.Select(0);
         ((ICommand)vm.RemoveFriendsCmd).Execute(null);
         var r = (await h.NextSentAsync("RemoveFriend")).Reader();
@@ -62,19 +62,17 @@ public class FriendsWardrobeTests
         Assert.Single(vm.Friends);
         ((ICommand)vm.FollowFriendCmd).Execute(vm.Friends[0]);
         Assert.Equal(3, (await h.NextSentAsync("FollowFriend")).Reader().ReadInt());
-
         await h.SendAsync("{in:FriendListUpdate}{i:0}{i:1}{i:-1}{i:3}");
         Assert.Empty(vm.Friends);
     }
 
     [Fact]
-    public async Task WardrobeImportAddRemoveWearAndReload()
+    public async Task WardrobeImportAddRemoveWearRotateAndReload()
     {
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
         await using var h = await Harness.StartAsync();
-        var profile = new ProfileManager(h.Extension, h.LoggerFactory);
-        var state = new GameStateService(h.Extension, null!, profile, null!, null!, null!, null!, h.LoggerFactory);
-        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Same(), state);
+        var state = new GameStateService(h.Extension, null!, new ProfileManager(h.Extension, h.LoggerFactory), null!, null!, null!, null!, h.LoggerFactory);
+        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Stub(), state);
         Assert.NotEmpty(vm.EmptyStatus);
 
         var import = vm.ImportWardrobeCmd.Execute().ToTask();
@@ -87,12 +85,14 @@ public class FriendsWardrobeTests
         Assert.Equal([("hd-1", Gender.Male), ("hd-2", Gender.Female), (Fig, Gender.Male)], vm.Outfits.Select(o => (o.Figure, o.Gender)));
         Assert.Empty(vm.EmptyStatus);
 
-        vm.Selection.Source = vm.Outfits;
+        vm.Selection.Source = vm.Outfits.ToList();
         vm.Selection.Select(0);
         ((ICommand)vm.RemoveOutfitsCmd).Execute(null);
         ((ICommand)vm.WearFigureCmd).Execute(vm.Outfits[0]);
         var r = (await h.NextSentAsync("UpdateFigureData")).Reader();
         Assert.Equal(["F", "hd-2"], [r.ReadString(), r.ReadString()]);
+        ((ICommand)vm.Outfits[0].RotateCmd).Execute(-3);
+        Assert.Equal(7, vm.Outfits[0].Direction);
 
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
         Assert.Equal([new("hd-2", Gender.Female), new Outfit(Fig, Gender.Male)], new JsonWardrobeRepository(h.LoggerFactory).Load());
