@@ -31,8 +31,6 @@ public class InventoryTests
         return (h, vm);
     }
 
-    static IEnumerable<InventoryKind> Kinds(InventoryViewModel vm, params int[] kinds) => vm.Items.Where(i => kinds.Contains(i.Kind)).OrderBy(i => i.Kind);
-
     [Fact]
     public async Task LoadGroupsByKindAndFindsPhotos()
     {
@@ -48,15 +46,15 @@ public class InventoryTests
         var (h, vm) = await LoadAsync();
         await using var _ = h;
         await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
-        var offer = InventoryViewModel.CreateOffer(Kinds(vm, 1001, 1002));
+        var offer = InventoryViewModel.CreateOffer(vm.Items.Where(i => i.Kind is 1001 or 1002).OrderBy(i => i.Kind));
         Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount));
         offer.Items[0].Amount = 2;
         await vm.OfferAsync(offer);
         await vm.OfferAsync(vm.Photos.Photos.Select(p => p.Item));
-        foreach (var ids in new[] { "3 501 502 504", "1 505" })
+        foreach (var ids in new[] { new[] { 501, 502, 504 }, [505] })
         {
             var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
-            Assert.Equal(ids, string.Join(" ", Enumerable.Range(0, 1 + ids.Count(c => c == ' ')).Select(_ => r.ReadInt())));
+            Assert.Equal(ids, Enumerable.Range(0, r.ReadInt()).Select(_ => r.ReadInt()));
         }
     }
 
@@ -66,7 +64,7 @@ public class InventoryTests
         var (h, vm) = await LoadAsync();
         await using var _ = h;
         await h.SendAsync("{in:RoomReady}{s:\"model_a\"}{i:12345}");
-        var place = vm.PlaceAsync(Kinds(vm, 1001, 2003));
+        var place = vm.PlaceAsync(vm.Items.Where(i => i.Kind is 1001 or 2003));
         foreach (var (tile, placed) in new[] { ("3}{i:4", "501 3 4 0"), ("5}{i:6", "502 5 6 0") })
         {
             Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{tile}}}"));
