@@ -17,7 +17,7 @@ public abstract class OneWayConverter : IValueConverter
     public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => BindingOperations.DoNothing;
 }
 
-/// <summary>Game text to display text: decodes entities (&amp;lt; &amp;gt; &amp;amp; ...), turns '\r' into new lines and drops other control marks.</summary>
+/// <summary>Game text to display: decodes entities, '\r' becomes a new line, other control marks go.</summary>
 public class HabboStringConverter : OneWayConverter
 {
     public override object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) =>
@@ -33,20 +33,14 @@ public class WhitespaceNewlineConverter : OneWayConverter
         value is string s ? Regex.Replace(s, $" {{{Math.Max(1, Threshold)},}}", "\n") : value;
 }
 
-/// <summary>Shows an enum or other value in words (Humanizer).</summary>
+/// <summary>Shows an enum value in words (Humanizer), another value as its text.</summary>
 public class HumanizerConverter : OneWayConverter
 {
-    public override object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) => value switch
-    {
-        Enum e => e.Humanize(),
-        string s => s.Humanize(),
-        TimeSpan t => t.Humanize(),
-        DateTime d => d.Humanize(),
-        _ => value?.ToString(),
-    };
+    public override object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) =>
+        value is Enum e ? e.Humanize() : value?.ToString();
 }
 
-/// <summary>True when the value equals the ConverterParameter (numbers and strings compared by their text, so 0 equals "0").</summary>
+/// <summary>True when the value equals the ConverterParameter, also by text (0 equals 0L and "0").</summary>
 public class EqConverter : OneWayConverter
 {
     public override object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) =>
