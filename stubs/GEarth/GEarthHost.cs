@@ -1,25 +1,25 @@
 // Stand-in for the G-Earth host program (not the real G-Earth): the host side of the remote-extension
-// protocol (shared/GEARTH.md), playing "the game" for one extension. Used by Program.cs and by tests.
+// protocol (shared/GEARTH.md) playing "the game" for one extension.
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+using static System.Text.Encoding;
 
 namespace GEarthStandIn;
 
-// An entry of the message list: name, header id, direction (outgoing = to server).
+// A message list entry (outgoing = to server).
 public record MessageInfo(string Name, int Id, bool IsOutgoing);
 
-// A game packet the extension sent; Body is what follows the length and header.
+// A game packet the extension sent; Body follows its length and header.
 public record GamePacket(string Name, bool ToServer, short Header, byte[] Body)
 {
     public GameReader Reader() => new(Body);
 }
 
-// Big-endian reader of the game's (UTF-8 strings) and the protocol's (Latin-1 strings) primitives.
+// Big-endian reader of game (UTF-8) and protocol (Latin-1) values.
 public sealed class GameReader(byte[] data)
 {
     public int Position { get; private set; }
@@ -30,20 +30,22 @@ public sealed class GameReader(byte[] data)
     public long ReadLong() => BinaryPrimitives.ReadInt64BigEndian(Take(8));
     public byte ReadByte() => Take(1)[0];
     public bool ReadBool() => ReadByte() != 0;
-    public string ReadString(Encoding? encoding = null) => (encoding ?? Encoding.UTF8).GetString(Take((ushort)ReadShort()));
+    public string ReadString(Encoding? encoding = null) => (encoding ?? UTF8).GetString(Take((ushort)ReadShort()));
     public byte[] ReadRest() => Take(Remaining).ToArray();
 }
 
-// Accepts one extension, intercepts packet expressions through it and records what it sends.
-public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter output) : IAsyncDisposable
+// Intercepts packets through one extension and records what it sends.
+public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter output) : IAsyncDisposable
 {
-    static readonly Dictionary<string, (Func<string, object> Parse, Func<GameReader, object> Read)> Kinds = new()
+    static readonly Dictionary<string, (Func<string, object> Parse, Func<GameReader, string> Read)> Kinds = new()
     {
-        ["i"] = (value => int.Parse(value), r => r.ReadInt()),
-        ["u"] = (value => short.Parse(value), r => r.ReadShort()),
-        ["b"] = (value => bool.Parse(value), r => r.ReadBool()),
-        ["s"] = (value => value is ['"', .., '"'] ? Regex.Replace(value[1..^1], @"\\(.)", "$1") : value, r => r.ReadString()),
+        ["i"] = (value => int.Parse(value), r => $"{r.ReadInt()}"),
+        ["u"] = (value => short.Parse(value), r => $"{r.ReadShort()}"),
+        ["b"] = (value => bool.Parse(value), r => r.ReadBool() ? "true" : "false"),
+        ["s"] = (value => value is ['"', .., '"'] ? Regex.Replace(value[1..^1], @"\\(.)", "$1") : value,
+            r => $"\"{r.ReadString().Replace("\\", "\\\\").Replace("\"", "\\\"")}\""),
     };
+    static readonly Regex Field = new("""\s*\{(\w+):("(?:[^"\\]|\\.)*"|[^}]*)\}\s*""");
     readonly TextWriter _out = TextWriter.Synchronized(output);
     readonly TaskCompletionSource _connected = new(TaskCreationOptions.RunContinuationsAsynchronously);
     readonly ConcurrentDictionary<string, TaskCompletionSource<string[]>> _pending = new();
@@ -67,7 +69,7 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
     public static string DefaultMessagesFile => Path.Combine(AppContext.BaseDirectory, "messages.txt");
 
     public static IReadOnlyList<MessageInfo> LoadMessages(string path) =>
-        [.. File.ReadLines(path).Select(l => l.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+        [.. File.ReadLines(path).Select(l => l.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries))
             .Where(p => p is [not ['#', ..], _, _]).Select(p => new MessageInfo(p[2], int.Parse(p[1]), p[0] == "out"))];
 
     public Task StartAsync(int port)
@@ -76,16 +78,16 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
         _listener.Start();
         Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
         _out.WriteLine($"waiting for an extension on 127.0.0.1:{Port}");
-        _ = RunAsync(_listener);
+        _ = RunAsync();
         return Task.CompletedTask;
     }
 
-    async Task RunAsync(TcpListener listener)
+    async Task RunAsync()
     {
         try
         {
-            _client = await listener.AcceptTcpClientAsync();
-            listener.Stop();
+            _client = await _listener!.AcceptTcpClientAsync();
+            _listener.Stop();
             _client.NoDelay = true;
             WriteFrame(2, []);
             var head = new byte[6];
@@ -99,7 +101,7 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
         }
         catch (Exception e)
         {
-            _out.WriteLine(e is IOException or SocketException or ObjectDisposedException ? "connection closed" : $"connection closed: {e.Message}");
+            _out.WriteLine($"connection closed{(e is IOException or SocketException or ObjectDisposedException ? "" : $": {e.Message}")}");
         }
         _closed = true;
         _connected.TrySetException(new IOException("connection closed"));
@@ -110,12 +112,12 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
     {
         if (id == 1)
         {
-            ExtensionTitle = r.ReadString(Encoding.Latin1);
+            ExtensionTitle = r.ReadString(Latin1);
             for (int i = 0; i < 3; i++) r.ReadString();
             r.ReadBool(); r.ReadBool();
-            (ExtensionFile, ExtensionCookie) = (r.ReadString(Encoding.Latin1), r.ReadString(Encoding.Latin1));
-            WriteFrame(7, Encode(Encoding.Latin1, true, "G-Earth", "1.5.3", 1, "theme", "G-Earth"));
-            WriteFrame(5, Encode(Encoding.Latin1, [HotelHost, 30000, "PRODUCTION-202501010000-000000000", "HTML5", ClientType, messages.Count,
+            (ExtensionFile, ExtensionCookie) = (r.ReadString(Latin1), r.ReadString(Latin1));
+            WriteFrame(7, Encode(Latin1, true, "G-Earth", "1.5.3", 1, "theme", "G-Earth"));
+            WriteFrame(5, Encode(Latin1, [HotelHost, 30000, "PRODUCTION-202501010000", "HTML5", ClientType, messages.Count,
                 .. messages.SelectMany(m => new object[] { m.Id, "NULL", m.Name, "NULL", m.IsOutgoing, "NULL" })]));
             _hotelConnected = true;
             _out.WriteLine($"extension connected: {ExtensionTitle}");
@@ -123,9 +125,9 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
         }
         else if (id == 2)
         {
-            var parts = Encoding.Latin1.GetString(r.ReadRest()[4..]).Split('\t', 4);
-            if (parts.Length == 4 && parts[3].Length > 0 && _pending.TryRemove($"{parts[2]} {parts[1]}", out var answer)) answer.TrySetResult(parts);
-            else _out.WriteLine($"unexpected ManipulatedPacket {string.Join(' ', parts.Take(3))}");
+            var parts = Latin1.GetString(r.ReadRest()[4..]).Split('\t', 4);
+            if (_pending.TryRemove($"{parts[2]} {parts[1]}", out var answer)) answer.TrySetResult(parts);
+            else _out.WriteLine($"unexpected ManipulatedPacket {parts[2]} {parts[1]}");
         }
         else if (id == 4)
         {
@@ -135,46 +137,41 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
             _out.WriteLine(valid ? $"sent to {side} {Head(header, toServer)}{Hex(packet.Body)}" : $"dropped a SendMessage to {side}");
             if (valid) lock (_sent) _sent.Add(packet);
         }
-        else _out.WriteLine(id == 98 ? $"log: {r.ReadString(Encoding.Latin1)}" : $"skipped message id {id}");
+        else _out.WriteLine(id == 98 ? $"log: {r.ReadString(Latin1)}" : $"skipped message id {id}");
     }
 
     public async Task<GamePacket> NextSentAsync(string name, TimeSpan timeout)
     {
-        for (var waited = Stopwatch.StartNew(); ; await Task.Delay(10))
+        for (var deadline = DateTime.UtcNow + timeout; ; await Task.Delay(10))
         {
             lock (_sent)
                 if (_sent.Find(p => p.Name == name && _claimed.Add(p)) is { } packet) return packet;
-            if (waited.Elapsed > timeout) throw new TimeoutException($"no {name} sent");
+            if (DateTime.UtcNow > deadline) throw new TimeoutException($"no {name} sent");
         }
     }
 
-    [GeneratedRegex("""\s*\{(\w+):("(?:[^"\\]|\\.)*"|[^}]*)\}""")]
-    private static partial Regex Field();
-
     public async Task<string> SendAsync(string expression, CancellationToken cancel = default)
     {
-        var matches = Field().Matches(expression.TrimEnd());
+        var matches = Field.Matches(expression);
         var fields = matches.Select(m => (Kind: m.Groups[1].Value, Value: m.Groups[2].Value)).ToList();
-        if (matches.Sum(m => m.Length) != expression.TrimEnd().Length || fields is not [("in" or "out", _), ..])
-            throw new FormatException("not a packet expression: {in:Name} or {out:Name}, then {i:..}, {u:..}, {b:..} or {s:\"..\"}");
+        if (matches.Sum(m => m.Length) != expression.Length || fields is not [("in" or "out", _), .. var values] || !values.All(f => Kinds.ContainsKey(f.Kind)))
+            throw new FormatException($"not a packet expression: {expression}");
         bool toServer = fields[0].Kind == "out";
         var message = messages.FirstOrDefault(m => m.Name == fields[0].Value && m.IsOutgoing == toServer)
-            ?? throw new FormatException($"no {(toServer ? "outgoing" : "incoming")} message named {fields[0].Value}");
-        var raw = Frame(message.Id, Encode(Encoding.UTF8, [.. fields.Skip(1).Select(f =>
-            Kinds.TryGetValue(f.Kind, out var kind) ? kind.Parse(f.Value) : throw new FormatException($"unknown field type {f.Kind}"))]));
+            ?? throw new FormatException($"no message {fields[0].Kind}:{fields[0].Value}");
+        var raw = Frame(message.Id, Encode(UTF8, [.. values.Select(f => Kinds[f.Kind].Parse(f.Value))]));
         await Connected;
         var direction = toServer ? "TOSERVER" : "TOCLIENT";
-        int index = Interlocked.Increment(ref _next[toServer ? 1 : 0]) - 1;
+        int index = _next[toServer ? 1 : 0]++;
         var answer = _pending[$"{direction} {index}"] = new(TaskCreationOptions.RunContinuationsAsynchronously);
-        var intercept = Encoding.Latin1.GetBytes($"0\t{index}\t{direction}\t0" + Encoding.Latin1.GetString(raw));
-        WriteFrame(3, Encode(Encoding.Latin1, intercept.Length, intercept));
+        var intercept = Latin1.GetBytes($"0\t{index}\t{direction}\t0" + Latin1.GetString(raw));
+        WriteFrame(3, Encode(Latin1, intercept.Length, intercept));
         var parts = await answer.Task.WaitAsync(cancel);
-        var got = Encoding.Latin1.GetBytes(parts[3][1..]);
-        var r = new GameReader(got[6..]);
+        var got = Latin1.GetBytes(parts[3][1..]);
+        var r = new GameReader(got[4..]);
         var line = (parts[0] == "1" ? "blocked " : "forwarded ") + (got.AsSpan().SequenceEqual(raw) ? "" : "changed ")
-            + Head(BinaryPrimitives.ReadInt16BigEndian(got.AsSpan(4)), toServer)
-            + string.Concat(fields.Skip(1).Select(f => Kinds[f.Kind].Read(r) is var value && value is string text
-                ? $"{{s:\"{text.Replace("\\", "\\\\").Replace("\"", "\\\"")}\"}}" : $"{{{f.Kind}:{value.ToString()!.ToLowerInvariant()}}}"))
+            + Head(r.ReadShort(), toServer)
+            + string.Concat(values.Select(f => $"{{{f.Kind}:{Kinds[f.Kind].Read(r)}}}"))
             + Hex(r.ReadRest());
         _out.WriteLine(line);
         return line;
@@ -184,35 +181,22 @@ public sealed partial class GEarthHost(IReadOnlyList<MessageInfo> messages, Text
     string Head(short header, bool toServer) => $"{{{(toServer ? "out" : "in")}:{NameOf(header, toServer) ?? header.ToString()}}}";
     static string Hex(byte[] bytes) => string.Concat(bytes.Select(b => $" {b:X2}"));
 
-    static byte[] Encode(Encoding strings, params object[] values)
+    static byte[] Encode(Encoding strings, params object[] values) => [.. values.SelectMany(value => value switch
     {
-        var bytes = new List<byte>();
-        void Number(long value, int size) { for (int i = size - 1; i >= 0; i--) bytes.Add((byte)(value >> 8 * i)); }
-        foreach (var value in values)
-            switch (value)
-            {
-                case int n: Number(n, 4); break;
-                case short n: Number(n, 2); break;
-                case bool b: Number(b ? 1 : 0, 1); break;
-                case byte[] b: bytes.AddRange(b); break;
-                default: var text = strings.GetBytes((string)value); Number(text.Length, 2); bytes.AddRange(text); break;
-            }
-        return [.. bytes];
-    }
+        int n => Number(n, 4),
+        short n => Number(n, 2),
+        bool b => Number(b ? 1 : 0, 1),
+        byte[] bytes => bytes,
+        _ => Encode(strings, (short)strings.GetByteCount((string)value), strings.GetBytes((string)value)),
+    })];
 
-    static byte[] Frame(int id, byte[] body) => Encode(Encoding.Latin1, body.Length + 2, (short)id, body);
+    static byte[] Number(long value, int size) => [.. Enumerable.Range(1, size).Select(i => (byte)(value >> 8 * (size - i)))];
 
-    void WriteFrame(int id, byte[] body)
-    {
-        lock (_writeLock) (_closed ? throw new IOException("connection closed") : _client!.GetStream()).Write(Frame(id, body));
-    }
+    static byte[] Frame(int id, byte[] body) => Encode(Latin1, body.Length + 2, (short)id, body);
 
-    public Task SendConnectionEndAsync()
-    {
-        _hotelConnected = false;
-        WriteFrame(6, []);
-        return Task.CompletedTask;
-    }
+    void WriteFrame(int id, byte[] body) { lock (_writeLock) (_closed ? throw new IOException("connection closed") : _client!.GetStream()).Write(Frame(id, body)); }
+
+    public Task SendConnectionEndAsync() { _hotelConnected = false; WriteFrame(6, []); return Task.CompletedTask; }
 
     public void Close() { _closed = true; _client?.Dispose(); _listener?.Stop(); }
 

@@ -1,4 +1,4 @@
-// Stand-in for the G-Earth host program (not the real G-Earth): console front end of GEarthHost.
+// Stand-in for the G-Earth host program (not the real G-Earth): its console, run as
 // dotnet run --project stubs/GEarth -- [-p 9092] [scenario file]; lines come from the scenario, then stdin.
 using GEarthStandIn;
 
@@ -14,21 +14,11 @@ await host.StartAsync(port);
 try
 {
     await host.Connected;
-    foreach (var raw in (scenario is null ? [] : File.ReadLines(scenario)).Concat(StdinLines()))
-    {
-        var line = raw.Trim();
-        if (line.Length == 0 || line[0] == '#') continue;
-        try
-        {
-            if (line.StartsWith("wait ")) await Task.Delay(int.Parse(line[5..]));
-            else await host.SendAsync(line);
-        }
-        catch (Exception e) when (e is FormatException or OverflowException) { Console.WriteLine($"error: {e.Message}"); }
-    }
+    foreach (var line in (scenario is null ? [] : File.ReadLines(scenario)).Concat(StdinLines()))
+        if (line.Trim() is not ("" or ['#', ..]))
+            try { await host.SendAsync(line); }
+            catch (Exception e) when (e is FormatException or OverflowException or EndOfStreamException) { Console.WriteLine($"error: {e.Message}"); }
 }
-catch (IOException) { } // the host already printed "connection closed"
+catch (IOException) { }
 
-static IEnumerable<string> StdinLines()
-{
-    while (Console.ReadLine() is { } line) yield return line;
-}
+static IEnumerable<string> StdinLines() { while (Console.ReadLine() is { } line) yield return line; }
