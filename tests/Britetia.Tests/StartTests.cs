@@ -1,0 +1,58 @@
+using Avalonia.Controls.Presenters;
+using Avalonia.Headless;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+
+using Britetia.Avalonia.Controls;
+using Britetia.Avalonia.Converters;
+using Britetia.Avalonia.Views;
+using Britetia.Services.Abstractions;
+using Britetia.ViewModels;
+
+using Splat;
+
+using Xunit;
+
+namespace Britetia.Tests;
+
+public class StartTests
+{
+    private sealed class TestApp : App
+    {
+        public override void OnFrameworkInitializationCompleted() { }
+    }
+
+    private static readonly Lazy<HeadlessUnitTestSession> Session =
+        new(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
+
+    [Fact]
+    public Task StartResolvesTheAppAndEachPageShowsItsView() => Session.Value.Dispatch(() =>
+    {
+        Bootstrapper.Register(["-p", "1"], global::Avalonia.Application.Current!);
+        SplatRegistrations.SetupIOC();
+        Assert.NotNull(Locator.Current.GetService<IApplicationManager>());
+        var main = Locator.Current.GetService<MainViewModel>()!;
+        Assert.Equal(["General", "Wardrobe", "Inventory", "Friends", "Chat", "Room", "Game data", "Info", "Settings"], main.Pages.Select(p => p.Title));
+        var window = new MainWindow { DataContext = main };
+        window.Show();
+        var failed = main.Pages.Where(page =>
+        {
+            main.SelectedPage = page;
+            Dispatcher.UIThread.RunJobs();
+            var view = window.GetVisualDescendants().OfType<ContentPresenter>().FirstOrDefault(p => p.Content == page.ViewModel)?.Child;
+            return view is not { IsLoaded: true } || view.GetType().Namespace != typeof(MainWindow).Namespace;
+        }).Select(p => p.Title).ToList();
+        Assert.True(failed.Count == 0, "No view shown for: " + string.Join(", ", failed));
+    }, CancellationToken.None);
+
+    [Fact]
+    public void AvatarUrlAndTextConvertersFollowTheirRules()
+    {
+        Assert.Equal("https://www.habbo.com/habbo-imaging/avatarimage?figure=hd-1%2F2&direction=4&head_direction=4&headonly=1&size=m",
+            AvatarImage.BuildUrl(null, "hd-1/2", "bob", 4, true));
+        Assert.EndsWith("?user=bob&direction=2&head_direction=2&size=m", AvatarImage.BuildUrl(null, "", "bob", 2, false));
+        Assert.Null(AvatarImage.BuildUrl(null, null, null, 2, false));
+        var text = new MultiValueConverter { Converters = { new HabboStringConverter(), new WhitespaceNewlineConverter { Threshold = 3 } } };
+        Assert.Equal("<a> & b\nc  d\ne", text.Convert("&lt;a&gt; &amp; b   c  d\re\u0002", typeof(string), null, null!));
+    }
+}
