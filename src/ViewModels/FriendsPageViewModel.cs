@@ -8,6 +8,8 @@ using Britetia.Interceptor;
 using Britetia.Messages;
 using Britetia.Services.Abstractions;
 
+using Humanizer;
+
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.FrameworkDialogs;
 
@@ -32,7 +34,7 @@ public sealed class FriendsPageViewModel : ReactiveObject
             var ids = Selection.SelectedItems.OfType<FriendViewModel>().Select(f => (int)f.Id).ToList();
             if (ids.Count == 0) return;
             var owner = dialogService.DialogManager.GetMainWindow()?.ViewModel ?? this;
-            if (await dialogService.ShowMessageBoxAsync(owner, $"Remove {ids.Count} friend(s)?", "Remove friends", MessageBoxButton.YesNo) == true)
+            if (await dialogService.ShowMessageBoxAsync(owner, $"Remove {"friend".ToQuantity(ids.Count)}?", "Remove friends", MessageBoxButton.YesNo) == true)
                 interceptor.Send(Direction.Out, "RemoveFriend", [ids.Count, .. ids.Cast<object>()]);
         });
         FollowFriendCmd = ReactiveCommand.Create<FriendViewModel>(f => interceptor.Send(Direction.Out, "FollowFriend", (int)f.Id));
