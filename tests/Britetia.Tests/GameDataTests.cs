@@ -16,12 +16,6 @@ namespace Britetia.Tests;
 
 public sealed class GameDataTests
 {
-    private sealed class InlineUi : IUiContext
-    {
-        public void Invoke(Action action) => action();
-        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-    }
-
     private static HttpListener Serve(out int port)
     {
         var l = new TcpListener(IPAddress.Loopback, 0);

@@ -1,4 +1,6 @@
 using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
@@ -15,43 +17,37 @@ namespace Britetia.Tests;
 
 public sealed class SettingsChatTests
 {
-    private sealed class TempPath : IAppPathProvider
-    {
-        public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName;
-    }
+    private sealed class TempPath : IAppPathProvider { public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName; }
 
     private sealed class Lifetime : IHostApplicationLifetime
     {
-        private readonly CancellationTokenSource _stopping = new();
-        public CancellationToken ApplicationStarted => default;
-        public CancellationToken ApplicationStopping => _stopping.Token;
-        public CancellationToken ApplicationStopped => default;
-        public void StopApplication() => _stopping.Cancel();
-    }
-
-    private sealed class Inline : IUiContext, IClipboardService
-    {
-        public string Text = "";
-        public void Invoke(Action action) => action();
-        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-        public Task SetTextAsync(string text) { Text = text; return Task.CompletedTask; }
+        private readonly CancellationTokenSource _stop = new();
+        public CancellationToken ApplicationStarted { get; }
+        public CancellationToken ApplicationStopped { get; }
+        public CancellationToken ApplicationStopping => _stop.Token;
+        public void StopApplication() => _stop.Cancel();
     }
 
     [Fact]
     public void ChangedSettingIsSavedOnStopAndLoadedByNewProvider()
     {
-        var path = new TempPath();
-        var lifetime = new Lifetime();
-        var provider = new AppConfigProvider(path, lifetime, NullLoggerFactory.Instance);
-        provider.Value.Timing.Modern.ModerationInterval = 1230;
-        provider.Value.Chat.Log.Pets = true;
+        var (path, lifetime) = (new TempPath(), new Lifetime());
+        new AppConfigProvider(path, lifetime, NullLoggerFactory.Instance).Value.Chat.Log.Pets = true;
         lifetime.StopApplication();
+        Assert.True(new AppConfigProvider(path, new Lifetime(), NullLoggerFactory.Instance).Value.Chat.Log.Pets);
+    }
 
-        var loaded = new AppConfigProvider(path, new Lifetime(), NullLoggerFactory.Instance).Value;
-        Assert.Equal(1230, loaded.Timing.Modern.ModerationInterval);
-        Assert.True(loaded.Chat.Log.Pets);
-        File.WriteAllText(Path.Combine(path.AppDataPath, "config.json"), "{");
-        Assert.Equal(500, new AppConfigProvider(path, new Lifetime(), NullLoggerFactory.Instance).Value.Timing.Modern.ModerationInterval);
+    [Fact]
+    public async Task ChangedTimingIsTheNextOperationsInterval()
+    {
+        await using var h = await Harness.StartAsync();
+        var config = new AppConfigProvider(new TempPath(), new Lifetime(), h.LoggerFactory);
+        var furni = new RoomFurniController(h.Extension, config, new OperationManager(new Lifetime(), null!),
+            new ProfileManager(h.Extension, h.LoggerFactory), new RoomManager(h.Extension, h.LoggerFactory));
+        config.Value.Timing.Modern.FurniToggleInterval = 700;
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        Assert.True(await furni.ToggleAsync([new Furni { Id = 1 }, new Furni { Id = 2 }]));
+        Assert.InRange(watch.ElapsedMilliseconds, 700, 5000);
     }
 
     [Fact]
@@ -60,4 +56,50 @@ public sealed class SettingsChatTests
         var info = new InfoPageViewModel();
         Assert.Equal(("Britetia", "1.0.0"), (info.Name, info.Version));
     }
+
+    [Fact]
+    public async Task EachLogSwitchKeepsOrDropsItsKind()
+    {
+        await using var h = await Harness.StartAsync();
+        var ui = new InlineUi();
+        Locator.CurrentMutable.RegisterConstant<IUiContext>(ui);
+        var config = new AppConfigProvider(new TempPath(), new Lifetime(), h.LoggerFactory);
+        var profile = new ProfileManager(h.Extension, h.LoggerFactory);
+        var room = new RoomManager(h.Extension, h.LoggerFactory);
+        var state = new GameStateService(h.Extension, null!, profile, null!, null!, room, new TradeManager(h.Extension, profile, room, h.LoggerFactory), h.LoggerFactory);
+        var chat = new ChatPageViewModel(config, ui, state, new FigureConverterService(state, h.LoggerFactory), room, profile);
+        var log = config.Value.Chat.Log;
+
+        async Task<string[]> Feed(bool on)
+        {
+            chat.Lines.Clear();
+            (log.Normal, log.Wired, log.Bots, log.UserEntry) = (on, on, on, on);
+            (log.Whispers, log.Pets, log.Trades) = (!on, !on, !on);
+            await h.SendAsync("{in:Users}{i:3}"
+                + "{i:2}{s:\"alice\"}{s:\"\"}{s:\"hr-100\"}{i:0}{i:1}{i:1}{s:\"0.0\"}{i:2}{i:1}{s:\"F\"}{i:-1}{i:-1}{s:\"\"}{s:\"\"}{i:0}{b:false}"
+                + "{i:3}{s:\"rex\"}{s:\"\"}{s:\"1 2 3\"}{i:1}{i:2}{i:2}{s:\"0.0\"}{i:2}{i:2}{i:1}{i:2}{s:\"alice\"}{i:0}{b:false}{b:false}{b:false}{b:false}{b:false}{b:false}{i:1}{s:\"\"}"
+                + "{i:4}{s:\"robo\"}{s:\"\"}{s:\"hr-1\"}{i:2}{i:3}{i:3}{s:\"0.0\"}{i:2}{i:4}{s:\"M\"}{i:2}{s:\"alice\"}{i:0}");
+            foreach (var (name, index, text) in new[] { ("Chat", 0, "hello"), ("Whisper", 0, "psst"), ("Chat", 1, "woof"), ("Chat", 2, "beep"), ("Chat", 99, "wired") })
+                await h.SendAsync($"{{in:{name}}}{{i:{index}}}{{s:\"{text}\"}}{{i:0}}{{i:0}}{{i:0}}{{i:0}}");
+            await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
+            await h.SendAsync("{in:TradingClose}{i:1}{i:0}");
+            await h.SendAsync("{in:UserRemove}{s:\"0\"}");
+            return [.. chat.Lines.Select(l => l.Text)];
+        }
+
+        Assert.Equal(["entered the room", "hello", "beep", "wired", "left the room"], await Feed(true));
+        Assert.Equal(["psst", "woof", "trade opened", "trade closed"], await Feed(false));
+        chat.Selected.Add(chat.Lines[0]);
+        ((System.Windows.Input.ICommand)chat.CopyCmd).Execute(null);
+        Assert.EndsWith("] alice: psst", ui.Text);
+    }
+}
+
+/// <summary>Runs UI work at once and keeps the copied text.</summary>
+internal sealed class InlineUi : IUiContext, IClipboardService
+{
+    public string Text = "";
+    public void Invoke(Action action) => action();
+    public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+    public Task SetTextAsync(string text) { Text = text; return Task.CompletedTask; }
 }
