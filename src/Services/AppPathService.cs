@@ -9,7 +9,7 @@ public sealed class AppPathService : IAppPathProvider
     {
         get
         {
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Britetia");
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Britetia");
             Directory.CreateDirectory(path);
             return path;
         }
