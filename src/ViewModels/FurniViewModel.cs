@@ -36,7 +36,6 @@ public sealed class FurniViewModel : ReactiveObject
 
     public void Update() => IsHidden = Furni.IsHidden;
 
-    /// <summary>The furni's icon: the furni image base, the revision, the identifier with * as _.</summary>
     public static string? IconUrl(IGameDataManager gameData, FurniInfo? info) =>
         info is null || !gameData.Variables.TryGetValue("flash.dynamic.download.url", out var b) || b == "" ? null
         : $"{b.TrimEnd('/')}/{info.Revision}/{info.Identifier.Replace('*', '_')}_icon.png";

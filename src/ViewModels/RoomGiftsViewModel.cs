@@ -32,7 +32,6 @@ public sealed class RoomGiftsViewModel : ReactiveObject
     public ReactiveCommand<RxVoid, RxVoid> PeekAllCmd { get; }
     public ReactiveCommand<GiftViewModel?, RxVoid> LocateGiftCmd { get; }
 
-    /// <summary>Keeps the gifts among the furni, keeping what was peeked.</summary>
     internal void Sync(IEnumerable<Furni> furni)
     {
         var gifts = furni.Where(f => f.Type == ItemType.Floor && GiftKeys.Any(f.Data.Map.ContainsKey)).Select(f => f.Id).ToHashSet();
@@ -40,7 +39,6 @@ public sealed class RoomGiftsViewModel : ReactiveObject
         foreach (var f in furni.Where(f => gifts.Contains(f.Id) && f.Type == ItemType.Floor)) Gifts.Add(new GiftViewModel(f, GameData));
     }
 
-    /// <summary>Hides the other furni in the client for a few seconds, so the gift stands alone.</summary>
     private async Task LocateAsync(GiftViewModel? gift)
     {
         if (gift is null) return;
@@ -55,7 +53,6 @@ public sealed class RoomGiftsViewModel : ReactiveObject
 public sealed class GiftViewModel : ReactiveObject
 {
     private readonly IGameDataManager _gameData;
-    private FurniInfo? _info;
     private bool _isPeeking;
 
     public GiftViewModel(Furni furni, IGameDataManager gameData)
@@ -72,21 +69,15 @@ public sealed class GiftViewModel : ReactiveObject
     public string ProductCode => Get("PRODUCT_CODE");
     public bool CanPeek => ProductCode != "";
     public bool IsPeeking { get => _isPeeking; private set => this.RaiseAndSetIfChanged(ref _isPeeking, value); }
-    public string ItemName => _info is { Name.Length: > 0 } ? _info.Name : ProductCode;
-    public string? ItemImageUrl => FurniViewModel.IconUrl(_gameData, _info);
+    private FurniInfo? Info => _gameData.GetFurni(ProductCode);
+    public string ItemName => Info is { Name.Length: > 0 } i ? i.Name : ProductCode;
+    public string? ItemImageUrl => FurniViewModel.IconUrl(_gameData, Info);
     public string ExtraParameter => Get("EXTRA_PARAM");
-    public bool IsTrophy => _info?.Category == "trophy" || ProductCode.Contains("trophy");
-    /// <summary>A trophy's extra parameter: its message, or "name TAB date TAB message".</summary>
+    public bool IsTrophy => Info?.Category == "trophy" || ProductCode.Contains("trophy");
     private string[] TrophyParts => IsTrophy ? ExtraParameter.Split('\t') : [];
     public string TrophyMessage => TrophyParts.LastOrDefault() ?? "";
     public string TrophyDate => TrophyParts.Length > 2 ? TrophyParts[1] : "";
     public ReactiveCommand<RxVoid, RxVoid> PeekCmd { get; }
 
-    public void Peek()
-    {
-        _info = _gameData.GetFurni(ProductCode);
-        foreach (var p in new[] { nameof(ItemName), nameof(ItemImageUrl), nameof(IsTrophy), nameof(TrophyMessage), nameof(TrophyDate) })
-            this.RaisePropertyChanged(p);
-        IsPeeking = true;
-    }
+    public void Peek() => IsPeeking = true;
 }
