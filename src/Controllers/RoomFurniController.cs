@@ -32,8 +32,7 @@ public sealed class RoomFurniController(IExtension extension, IConfigProvider<Ap
         var items = furni.Where(f => f.Type == ItemType.Floor).ToList();
         return items.Count == 0 ? Task.FromResult(false) : operationManager.RunAsync("Moving", async ct =>
         {
-            operationManager.Status = "Click the tile to move to";
-            var t = await NextClickAsync(ct);
+            var t = await NextClickAsync("Click the tile to move to", ct);
             await Repeat("Moving", items, Timing.FurniMoveInterval, f => Send("MoveObject", (int)f.Id, t.X, t.Y, (int)f.Direction), ct);
         });
     }
@@ -43,18 +42,17 @@ public sealed class RoomFurniController(IExtension extension, IConfigProvider<Ap
         (Tile, Tile)? area = null;
         await operationManager.RunAsync("Selecting an area", async ct =>
         {
-            operationManager.Status = "Click the area's first corner";
-            var a = await NextClickAsync(ct);
-            operationManager.Status = "Click the area's second corner";
-            area = (a, await NextClickAsync(ct));
+            var a = await NextClickAsync("Click the area's first corner", ct);
+            area = (a, await NextClickAsync("Click the area's second corner", ct));
         });
         return area;
     }
 
-    public async Task<Tile> NextClickAsync(CancellationToken ct)
+    public async Task<Tile> NextClickAsync(string prompt, CancellationToken ct)
     {
         var click = new TaskCompletionSource<Tile>(TaskCreationOptions.RunContinuationsAsynchronously);
         using var _ = extension.Intercept(Direction.Out, "MoveAvatar", e => { if (click.TrySetResult(new Tile(e.Packet.ReadInt(), e.Packet.ReadInt()))) e.Block(); });
+        operationManager.Status = prompt;
         return await click.Task.WaitAsync(ct);
     }
 

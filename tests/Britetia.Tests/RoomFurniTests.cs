@@ -47,9 +47,11 @@ public class RoomFurniTests
         Assert.Equal([103], Ids(vm));
         vm.FilterText = "";
         var select = vm.SelectFilterAreaCmd.Execute().ToTask();
-        while (vm.LoadingStatus == "") await Task.Delay(10);
-        Assert.Contains("blocked", await h.SendAsync("{out:MoveAvatar}{i:3}{i:3}"));
-        Assert.Contains("blocked", await h.SendAsync("{out:MoveAvatar}{i:5}{i:6}"));
+        foreach (var (c, t) in new[] { ("first", "{i:3}{i:3}"), ("second", "{i:5}{i:6}") })
+        {
+            while (!vm.LoadingStatus.Contains(c)) await Task.Delay(10);
+            Assert.Contains("blocked", await h.SendAsync("{out:MoveAvatar}" + t));
+        }
         await select;
         Assert.True(vm.IsDynamicFilterEnabled);
         Assert.Equal([101, 103], Ids(vm));
