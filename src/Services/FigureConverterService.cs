@@ -9,15 +9,11 @@ namespace Britetia.Services;
 public sealed class FigureConverterService(IGameStateService gameStateService, ILoggerFactory loggerFactory) : IFigureConverterService
 {
     private readonly ILogger _logger = loggerFactory.CreateLogger<FigureConverterService>();
-    private bool _warned;
 
     public string ToModernFigure(string figure)
     {
-        if (gameStateService.Extension.ClientType == ClientType.Shockwave && !_warned)
-        {
-            _warned = true;
-            _logger.LogWarning("Origins figures are shown unconverted: converting them needs the figure data.");
-        }
+        if (gameStateService.Extension.ClientType == ClientType.Shockwave)
+            _logger.LogDebug("Origins figure {Figure} shown unconverted: that needs the figure data.", figure);
         return figure;
     }
 }

@@ -16,21 +16,14 @@ using ReactiveUI.Primitives;
 namespace Britetia.ViewModels;
 
 /// <summary>An avatar in the room, as the avatar list and the user popup show it.</summary>
-public sealed class RoomAvatarViewModel(Avatar avatar, IFigureConverterService figureConverter) : ReactiveObject
+public sealed class RoomAvatarViewModel(Avatar avatar, IFigureConverterService figureConverter)
 {
-    public Avatar Avatar { get; private set; } = avatar;
-    public int Index => Avatar.Index;
-    public long Id => Avatar.Id;
-    public string Name => Avatar.Name;
-    public string Motto => Avatar.Motto;
-    public string Figure => figureConverter.ToModernFigure(Avatar.Figure);
-
-    public void Update(Avatar updated)
-    {
-        Avatar = updated;
-        this.RaisePropertyChanged(nameof(Motto));
-        this.RaisePropertyChanged(nameof(Figure));
-    }
+    public Avatar Avatar => avatar;
+    public int Index => avatar.Index;
+    public long Id => avatar.Id;
+    public string Name => avatar.Name;
+    public string Motto => avatar.Motto;
+    public string Figure => figureConverter.ToModernFigure(avatar.Figure);
 }
 
 /// <summary>The users in the room, with a command for each service: copy, profile, wardrobe, trade and moderation (J6).</summary>
@@ -41,13 +34,11 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
     public RoomAvatarsViewModel(IExtension extension, IConfigProvider<AppConfig> config, IUiContext uiContext, IDialogService dialogService, IClipboardService clipboardService, ILauncherService launcherService, IOperationManager operationManager, IFigureConverterService figureConverterService, RoomModerationController roomModerationController, WardrobePageViewModel wardrobePageViewModel, ProfileManager profileManager, RoomManager roomManager, TradeManager tradeManager)
     {
         Operation = operationManager;
+        RoomAvatarViewModel? Find(Avatar a) => Avatars.FirstOrDefault(x => x.Index == a.Index);
         roomManager.AvatarsAdded += (_, list) => uiContext.Invoke(() =>
         {
-            foreach (var a in list.Where(a => a.Type == AvatarType.User))
-                if (Find(a) is { } vm) vm.Update(a);
-                else Avatars.Add(new(a, figureConverterService));
+            foreach (var a in list.Where(a => a.Type == AvatarType.User && Find(a) is null)) Avatars.Add(new(a, figureConverterService));
         });
-        roomManager.AvatarUpdated += (_, a) => uiContext.Invoke(() => Find(a)?.Update(a));
         roomManager.AvatarRemoved += (_, a) => uiContext.Invoke(() => Avatars.Remove(Find(a)!));
         roomManager.Entering += (_, _) => uiContext.Invoke(Avatars.Clear);
         roomManager.Left += (_, _) => uiContext.Invoke(Avatars.Clear);
@@ -55,25 +46,26 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         IObservable<bool> When(Func<RoomAvatarViewModel?, bool> can) => this.WhenAnyValue(x => x.SelectedAvatar, can);
         bool Other(RoomAvatarViewModel? a) => a is not null && a.Id != profileManager.UserData?.Id;
         var any = When(a => a is not null);
-        Task Copy(Func<RoomAvatarViewModel, string> text) => SelectedAvatar is { } a ? clipboardService.SetTextAsync(text(a)) : Task.CompletedTask;
-
-        CopyNameCmd = ReactiveCommand.CreateFromTask(() => Copy(a => a.Name), any);
-        CopyFigureCmd = ReactiveCommand.CreateFromTask(() => Copy(a => a.Avatar.Figure), any);
-        OpenProfileCmd = ReactiveCommand.Create(() => launcherService.Launch(Hotel.ProfileUrl(extension.Host, SelectedAvatar!.Name)), any);
-        AddToWardrobeCmd = ReactiveCommand.Create(() => wardrobePageViewModel.AddFigure(SelectedAvatar!.Avatar.Figure, SelectedAvatar.Avatar.Gender), any);
-        TradeCmd = ReactiveCommand.Create(() => tradeManager.OpenTrade(SelectedAvatar!.Avatar), When(Other));
-        MuteCmd = ReactiveCommand.CreateFromTask<int>(m => roomModerationController.Mute([SelectedAvatar!.Avatar], m),
-            When(a => Other(a) && roomModerationController.CanMute));
-        KickCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Kick([SelectedAvatar!.Avatar]),
-            When(a => Other(a) && roomModerationController.CanKick));
         var canBan = When(a => Other(a) && roomModerationController.CanBan);
+        Avatar Selected() => SelectedAvatar!.Avatar;
+
+        CopyNameCmd = ReactiveCommand.CreateFromTask(() => clipboardService.SetTextAsync(Selected().Name), any);
+        CopyFigureCmd = ReactiveCommand.CreateFromTask(() => clipboardService.SetTextAsync(Selected().Figure), any);
+        OpenProfileCmd = ReactiveCommand.Create(() => launcherService.Launch(
+            $"https://www.{extension.Host[(extension.Host.IndexOf('.') + 1)..]}/profile/{Uri.EscapeDataString(Selected().Name)}"), any);
+        AddToWardrobeCmd = ReactiveCommand.Create(() => wardrobePageViewModel.AddFigure(Selected().Figure, Selected().Gender), any);
+        TradeCmd = ReactiveCommand.Create(() => tradeManager.OpenTrade(Selected()), When(Other));
+        MuteCmd = ReactiveCommand.CreateFromTask<string>(m => roomModerationController.Mute([Selected()], int.Parse(m)),
+            When(a => Other(a) && roomModerationController.CanMute));
+        KickCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Kick([Selected()]),
+            When(a => Other(a) && roomModerationController.CanKick));
         BanCmd = ReactiveCommand.CreateFromTask<BanDuration>(async d =>
         {
-            var a = SelectedAvatar!;
+            var a = Selected();
             if (await dialogService.ShowMessageBoxAsync(null!, $"Ban {a.Name} ({d})?", "Ban", MessageBoxButton.YesNo, MessageBoxImage.Warning) == true)
-                await roomModerationController.Ban([a.Avatar], d);
+                await roomModerationController.Ban([a], d);
         }, canBan);
-        BounceCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Bounce([SelectedAvatar!.Avatar]), canBan);
+        BounceCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Bounce([Selected()]), canBan);
         CancelCmd = ReactiveCommand.Create(() => operationManager.Cancel());
     }
 
@@ -91,11 +83,9 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
     public ReactiveCommand<RxVoid, RxVoid> OpenProfileCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> AddToWardrobeCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> TradeCmd { get; }
-    public ReactiveCommand<int, RxVoid> MuteCmd { get; }
+    public ReactiveCommand<string, RxVoid> MuteCmd { get; }
     public ReactiveCommand<RxVoid, bool> KickCmd { get; }
     public ReactiveCommand<BanDuration, RxVoid> BanCmd { get; }
     public ReactiveCommand<RxVoid, bool> BounceCmd { get; }
     public ReactiveCommand<RxVoid, bool> CancelCmd { get; }
-
-    private RoomAvatarViewModel? Find(Avatar a) => Avatars.FirstOrDefault(x => x.Index == a.Index);
 }

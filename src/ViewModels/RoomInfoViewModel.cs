@@ -9,15 +9,19 @@ namespace Britetia.ViewModels;
 /// <summary>The current room's data and thumbnail; loading while entering until the data arrives (J5).</summary>
 public sealed class RoomInfoViewModel : ReactiveObject
 {
-    private readonly IExtension _extension;
-    private readonly RoomManager _room;
     private bool _isInRoom, _isLoading;
     private IRoomData? _data;
     private string? _thumbnailUrl;
 
     public RoomInfoViewModel(IExtension extension, RoomManager roomManager)
     {
-        (_extension, _room) = (extension, roomManager);
+        void Update()
+        {
+            IsInRoom = roomManager.IsEnteringRoom || roomManager.IsInRoom;
+            Data = IsInRoom ? roomManager.Data : null;
+            IsLoading = IsInRoom && Data is null;
+            ThumbnailUrl = IsInRoom ? $"https://habbo-stories-content.s3.amazonaws.com/navigator-thumbnail/hh{extension.Host.Split('.')[0].Replace("game-", "")}/{roomManager.CurrentRoomId}.png" : null;
+        }
         roomManager.Entering += (_, _) => Update();
         roomManager.Entered += (_, _) => Update();
         roomManager.DataUpdated += (_, _) => Update();
@@ -28,13 +32,4 @@ public sealed class RoomInfoViewModel : ReactiveObject
     public bool IsLoading { get => _isLoading; private set => this.RaiseAndSetIfChanged(ref _isLoading, value); }
     public IRoomData? Data { get => _data; private set => this.RaiseAndSetIfChanged(ref _data, value); }
     public string? ThumbnailUrl { get => _thumbnailUrl; private set => this.RaiseAndSetIfChanged(ref _thumbnailUrl, value); }
-
-    private void Update()
-    {
-        var present = _room.IsEnteringRoom || _room.IsInRoom;
-        Data = present ? _room.Data : null;
-        IsInRoom = present;
-        IsLoading = present && Data is null;
-        ThumbnailUrl = present ? Hotel.ThumbnailUrl(_extension.Host, _room.CurrentRoomId) : null;
-    }
 }

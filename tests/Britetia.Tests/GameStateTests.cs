@@ -7,12 +7,12 @@ namespace Britetia.Tests;
 
 public class GameStateTests
 {
-    static string[] Lines(string scenario) =>
+    internal static string[] Lines(string scenario) =>
         [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.Length > 0 && l[0] != '#')];
 
     static Packet Sent(GEarthStandIn.GamePacket g) => new(new Header(Direction.In, g.Header, g.Name), (IEnumerable<byte>)g.Body);
 
-    static async Task Replay(Harness h, params string[] lines)
+    internal static async Task Replay(Harness h, params string[] lines)
     {
         foreach (var line in lines) await h.SendAsync(line);
     }
