@@ -1,8 +1,7 @@
+using Britetia.Extension;
+using Britetia.Messages;
+
 namespace Britetia.Components;
 
-public sealed class AntiHcGiftNotificationComponent
-{
-    public AntiHcGiftNotificationComponent(Britetia.Extension.IExtension extension)
-    {
-    }
-}
+/// <summary>Blocks the club gift notification.</summary>
+public sealed class AntiHcGiftNotificationComponent(IExtension extension) : BlockerComponent(extension, Direction.In, "ClubGiftNotification");

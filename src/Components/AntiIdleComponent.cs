@@ -1,8 +1,22 @@
+using Britetia.Configuration;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class AntiIdleComponent
+/// <summary>While in a room, sends a harmless expression every AntiIdleInterval seconds so the avatar never idles.</summary>
+public sealed class AntiIdleComponent : Component
 {
-    public AntiIdleComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.RoomManager roomManager)
-    {
-    }
+    private readonly Timer _timer;
+    private int _seconds;
+
+    public AntiIdleComponent(IExtension extension, IConfigProvider<AppConfig> config, ProfileManager profileManager, RoomManager roomManager) : base(config) =>
+        _timer = new Timer(_ =>
+        {
+            if (!IsActive || !roomManager.IsInRoom || profileManager.UserData is null || ++_seconds < config.Value.Components.AntiIdleInterval) return;
+            _seconds = 0;
+            extension.Send(Direction.Out, "AvatarExpression", 0);
+        }, null, 1000, 1000);
 }

@@ -1,8 +1,17 @@
+using Britetia.Configuration;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class AntiTradeComponent
+/// <summary>Closes at once a trade another user opens with the user.</summary>
+public sealed class AntiTradeComponent : Component
 {
-    public AntiTradeComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.RoomManager roomManager, Britetia.Core.Game.TradeManager tradeManager)
-    {
-    }
+    public AntiTradeComponent(IExtension extension, IConfigProvider<AppConfig> config, ProfileManager profileManager, RoomManager roomManager, TradeManager tradeManager) : base(config) =>
+        extension.Intercept(Direction.In, "TradingOpen", e =>
+        {
+            if (IsActive && e.Packet.ReadInt() != profileManager.UserData?.Id) tradeManager.Close();
+        });
 }

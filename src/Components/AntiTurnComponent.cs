@@ -1,8 +1,9 @@
+using Britetia.Configuration;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class AntiTurnComponent
-{
-    public AntiTurnComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config)
-    {
-    }
-}
+/// <summary>Blocks the outgoing LookTo.</summary>
+public sealed class AntiTurnComponent(IExtension extension, IConfigProvider<AppConfig> config) : BlockerComponent(extension, Direction.Out, "LookTo", config);

@@ -1,8 +1,9 @@
+using Britetia.Configuration;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class AntiTypingComponent
-{
-    public AntiTypingComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config)
-    {
-    }
-}
+/// <summary>Blocks the outgoing StartTyping.</summary>
+public sealed class AntiTypingComponent(IExtension extension, IConfigProvider<AppConfig> config) : BlockerComponent(extension, Direction.Out, "StartTyping", config);

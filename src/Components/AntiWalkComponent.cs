@@ -1,8 +1,9 @@
+using Britetia.Configuration;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class AntiWalkComponent
-{
-    public AntiWalkComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config)
-    {
-    }
-}
+/// <summary>Blocks the outgoing MoveAvatar.</summary>
+public sealed class AntiWalkComponent(IExtension extension, IConfigProvider<AppConfig> config) : BlockerComponent(extension, Direction.Out, "MoveAvatar", config);

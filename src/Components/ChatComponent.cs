@@ -1,8 +1,22 @@
+using Britetia.Configuration;
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Core.GameData;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class ChatComponent
+/// <summary>Blocks incoming chat from pets, bots and wired (chat from no avatar in the room).</summary>
+public sealed class ChatComponent : Component
 {
-    public ChatComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Core.GameData.IGameDataManager gameDataManager, Britetia.Core.Game.RoomManager roomManager)
+    public ChatComponent(IExtension extension, IConfigProvider<AppConfig> config, IGameDataManager gameDataManager, RoomManager roomManager) : base(config)
     {
+        foreach (var name in new[] { "Chat", "Shout", "Whisper" })
+            extension.Intercept(Direction.In, name, e =>
+            {
+                if (IsActive && roomManager.IsInRoom && roomManager.GetAvatar(e.Packet.ReadInt()) is not { Type: AvatarType.User }) e.Block();
+            });
     }
 }

@@ -1,8 +1,14 @@
+using Britetia.Extension;
+using Britetia.Messages;
+
 namespace Britetia.Components;
 
-public sealed class ClickThroughComponent
+/// <summary>Tells the client that click-through is on or off (YouArePlayingGame), again on each room entry while on.</summary>
+public sealed class ClickThroughComponent : Component
 {
-    public ClickThroughComponent(Britetia.Extension.IExtension extension)
+    public ClickThroughComponent(IExtension extension)
     {
+        PropertyChanged += (_, _) => extension.Send(Direction.In, "YouArePlayingGame", IsActive);
+        extension.Intercept(Direction.In, "RoomReady", _ => { if (IsActive) extension.Send(Direction.In, "YouArePlayingGame", true); });
     }
 }

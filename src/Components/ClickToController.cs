@@ -1,8 +1,29 @@
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class ClickToController
+/// <summary>Clicking a user (GetSelectedBadges) runs the configured moderation action on them, skipping the user and, when set, friends.</summary>
+public sealed class ClickToController : Component
 {
-    public ClickToController(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Components.XabbotComponent xabbotComponent, Britetia.Controllers.RoomModerationController roomModerationController, Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.FriendManager friendManager, Britetia.Core.Game.RoomManager roomManager)
-    {
-    }
+    public ClickToController(IExtension extension, IConfigProvider<AppConfig> config, XabbotComponent xabbotComponent, RoomModerationController roomModerationController, ProfileManager profileManager, FriendManager friendManager, RoomManager roomManager) : base(config) =>
+        extension.Intercept(Direction.Out, "GetSelectedBadges", e =>
+        {
+            var options = config.Value.Components;
+            long id = e.Packet.ReadInt();
+            if (!IsActive || id == profileManager.UserData?.Id || options.ClickToSkipFriends && friendManager.GetFriend(id) is not null
+                || roomManager.GetAvatar(id) is not { } a) return;
+            var action = options.ClickToAction;
+            (action switch
+            {
+                ClickToAction.Mute => roomModerationController.Mute([a], 10),
+                ClickToAction.Kick => roomModerationController.Kick([a]),
+                ClickToAction.Ban => roomModerationController.Ban([a], BanDuration.Hour),
+                _ => roomModerationController.Bounce([a]),
+            }).ContinueWith(t => xabbotComponent.ShowMessage($"{action} {a.Name}: {(t.IsCompletedSuccessfully && t.Result ? "done" : "not done")}"));
+        });
 }

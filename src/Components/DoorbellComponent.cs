@@ -1,8 +1,19 @@
+using Britetia.Configuration;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Components;
 
-public sealed class DoorbellComponent
+/// <summary>Lets a friend who rings the doorbell in at once.</summary>
+public sealed class DoorbellComponent : Component
 {
-    public DoorbellComponent(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Components.XabbotComponent xabbotComponent, Britetia.Core.Game.FriendManager friendManager)
-    {
-    }
+    public DoorbellComponent(IExtension extension, IConfigProvider<AppConfig> config, XabbotComponent xabbotComponent, FriendManager friendManager) : base(config) =>
+        extension.Intercept(Direction.In, "Doorbell", e =>
+        {
+            if (!IsActive || friendManager.GetFriend(e.Packet.ReadString()) is not { } friend) return;
+            extension.Send(Direction.Out, "LetUserIn", friend.Name, true);
+            xabbotComponent.ShowMessage($"Let {friend.Name} in");
+        });
 }

@@ -1,8 +1,23 @@
+using System.Text.RegularExpressions;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+
 namespace Britetia.Components;
 
-public sealed class FlattenRoomComponent
+/// <summary>Makes the floor height map sent to the client flat: every tile height becomes 0.</summary>
+public sealed class FlattenRoomComponent : Component
 {
-    public FlattenRoomComponent(Britetia.Extension.IExtension extension, Britetia.Core.Game.RoomManager roomManager)
-    {
-    }
+    public FlattenRoomComponent(IExtension extension, RoomManager roomManager) =>
+        extension.Intercept(Direction.In, "FloorHeightMap", e =>
+        {
+            if (!IsActive) return;
+            var p = e.Packet;
+            p.ReadBool();
+            p.ReadInt();
+            int at = p.Position;
+            var map = p.ReadString();
+            p.Position = at;
+            p.ReplaceString(Regex.Replace(map, "[^xX\r\n]", "0"));
+        });
 }

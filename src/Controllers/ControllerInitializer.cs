@@ -1,8 +1,9 @@
+using Britetia.Components;
+
 namespace Britetia.Controllers;
 
-public sealed class ControllerInitializer
+/// <summary>Holding it keeps the five controllers built and active from the start.</summary>
+public sealed class ControllerInitializer(ClickToController clickToController, PrivacyController privacyController, RoomFurniController roomFurniController, RoomModerationController roomModerationController, RoomRightsController roomRightsController)
 {
-    public ControllerInitializer(Britetia.Components.ClickToController clickToController, Britetia.Controllers.PrivacyController privacyController, Britetia.Controllers.RoomFurniController roomFurniController, Britetia.Controllers.RoomModerationController roomModerationController, Britetia.Controllers.RoomRightsController roomRightsController)
-    {
-    }
+    public IReadOnlyList<object> Controllers { get; } = [clickToController, privacyController, roomFurniController, roomModerationController, roomRightsController];
 }

@@ -1,8 +1,25 @@
+using System.Text;
+using Britetia.Configuration;
+using Britetia.Core.Game;
+using Britetia.Extension;
+using Britetia.Messages;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Controllers;
 
+/// <summary>While PrivacyMode is on, masks the user's own name in messages to the client.</summary>
 public sealed class PrivacyController
 {
-    public PrivacyController(Britetia.Extension.IExtension extension, Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Core.Game.ProfileManager profileManager)
+    public PrivacyController(IExtension extension, IConfigProvider<AppConfig> config, ProfileManager profileManager)
     {
+        foreach (var name in new[] { "UserObject", "Users", "Chat", "Shout", "Whisper", "GetGuestRoomResult", "Objects", "Items", "FriendListFragment" })
+            extension.Intercept(Direction.In, name, e =>
+            {
+                if (!config.Value.General.PrivacyMode || profileManager.UserData?.Name is not { Length: > 0 } user) return;
+                byte[] body = e.Packet.Body, find = Encoding.UTF8.GetBytes(user);
+                int at, count = 0;
+                while ((at = body.AsSpan().IndexOf(find)) >= 0 && ++count > 0) body.AsSpan(at, find.Length).Fill((byte)'*');
+                if (count > 0) e.Packet = new Packet(e.Packet.Header, (IEnumerable<byte>)body);
+            });
     }
 }

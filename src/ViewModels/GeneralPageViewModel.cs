@@ -1,26 +1,34 @@
+using Britetia.Components;
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Extension;
+using Britetia.Services.Abstractions;
+using HanumanInstitute.MvvmDialogs;
+using ReactiveUI;
+
 namespace Britetia.ViewModels;
 
-public sealed class GeneralPageViewModel : ReactiveUI.ReactiveObject
+/// <summary>The General page: a switch for each feature component, and the ClickTo and RoomAvatars options.</summary>
+public sealed class GeneralPageViewModel(IConfigProvider<AppConfig> config, IAppPathProvider appPathProvider, IDialogService dialogService, IExtension extension) : ReactiveObject
 {
-    public GeneralPageViewModel(Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Services.Abstractions.IAppPathProvider appPathProvider, HanumanInstitute.MvvmDialogs.IDialogService dialogService, Britetia.Extension.IExtension extension)
-    {
-    }
-    public Britetia.Controllers.RoomAvatarsController? Avatars { get; init; }
-    public Britetia.Components.ChatComponent? ChatComponent { get; init; }
-    public Britetia.Components.FurniActionsComponent? Furni { get; init; }
-    public Britetia.Components.AntiHandItemComponent? HandItem { get; init; }
-    public Britetia.Components.AntiIdleComponent? AntiIdle { get; init; }
-    public Britetia.Components.AntiTradeComponent? AntiTrade { get; init; }
-    public Britetia.Components.AntiTurnComponent? AntiTurn { get; init; }
-    public Britetia.Components.AntiTypingComponent? AntiTyping { get; init; }
-    public Britetia.Components.AntiWalkComponent? AntiWalk { get; init; }
-    public Britetia.Components.ClickThroughComponent? ClickThrough { get; init; }
-    public Britetia.Components.ClickToController? ClickTo { get; init; }
-    public Britetia.Components.RespectedComponent? Respected { get; init; }
-    public Britetia.Components.RoomEntryComponent? RoomEntry { get; init; }
-    public Britetia.Components.DoorbellComponent? Doorbell { get; init; }
-    public Britetia.Components.FlattenRoomComponent? Flatten { get; init; }
-    public Britetia.Components.AvatarOverlayComponent? Overlay { get; init; }
-    public Britetia.Components.AntiHcGiftNotificationComponent? AntiHcNotification { get; init; }
-    public Britetia.Components.LightingComponent? Lighting { get; init; }
+    public ComponentsConfig Options => config.Value.Components;
+    public ClickToAction[] ClickToActions { get; } = Enum.GetValues<ClickToAction>();
+    public RoomAvatarsController? Avatars { get; init; }
+    public ChatComponent? ChatComponent { get; init; }
+    public FurniActionsComponent? Furni { get; init; }
+    public AntiHandItemComponent? HandItem { get; init; }
+    public AntiIdleComponent? AntiIdle { get; init; }
+    public AntiTradeComponent? AntiTrade { get; init; }
+    public AntiTurnComponent? AntiTurn { get; init; }
+    public AntiTypingComponent? AntiTyping { get; init; }
+    public AntiWalkComponent? AntiWalk { get; init; }
+    public ClickThroughComponent? ClickThrough { get; init; }
+    public ClickToController? ClickTo { get; init; }
+    public RespectedComponent? Respected { get; init; }
+    public RoomEntryComponent? RoomEntry { get; init; }
+    public DoorbellComponent? Doorbell { get; init; }
+    public FlattenRoomComponent? Flatten { get; init; }
+    public AvatarOverlayComponent? Overlay { get; init; }
+    public AntiHcGiftNotificationComponent? AntiHcNotification { get; init; }
+    public LightingComponent? Lighting { get; init; }
 }
