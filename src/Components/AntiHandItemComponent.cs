@@ -11,7 +11,7 @@ public sealed class AntiHandItemComponent : Component
 
     public AntiHandItemComponent(IExtension extension, ProfileManager profileManager, RoomManager roomManager)
     {
-        extension.Intercept(Direction.Out, "UseFurniture", _ => _used = DateTime.UtcNow);
+        extension.Intercept(Direction.Out, "UseFurniture", _ => { if (IsActive) _used = DateTime.UtcNow; });
         extension.Intercept(Direction.In, "CarryObject", e =>
         {
             if (IsActive && profileManager.UserData is { } user && e.Packet.ReadInt() == roomManager.GetAvatar(user.Id)?.Index

@@ -17,9 +17,9 @@ public sealed class PrivacyController
             {
                 if (!config.Value.General.PrivacyMode || profileManager.UserData?.Name is not { Length: > 0 } user) return;
                 byte[] body = e.Packet.Body, find = Encoding.UTF8.GetBytes(user);
-                int at, count = 0;
-                while ((at = body.AsSpan().IndexOf(find)) >= 0 && ++count > 0) body.AsSpan(at, find.Length).Fill((byte)'*');
-                if (count > 0) e.Packet = new Packet(e.Packet.Header, (IEnumerable<byte>)body);
+                bool found = false;
+                for (int at; (at = body.AsSpan().IndexOf(find)) >= 0; found = true) body.AsSpan(at, find.Length).Fill((byte)'*');
+                if (found) e.Packet = new Packet(e.Packet.Header, (IEnumerable<byte>)body);
             });
     }
 }

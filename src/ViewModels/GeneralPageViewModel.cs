@@ -9,9 +9,11 @@ using ReactiveUI;
 namespace Britetia.ViewModels;
 
 /// <summary>The General page: a switch for each feature component, and the ClickTo and RoomAvatars options.</summary>
-public sealed class GeneralPageViewModel(IConfigProvider<AppConfig> config, IAppPathProvider appPathProvider, IDialogService dialogService, IExtension extension) : ReactiveObject
+public sealed class GeneralPageViewModel : ReactiveObject
 {
-    public ComponentsConfig Options => config.Value.Components;
+    public GeneralPageViewModel(IConfigProvider<AppConfig> config, IAppPathProvider appPathProvider, IDialogService dialogService, IExtension extension) => Options = config.Value.Components;
+
+    public ComponentsConfig Options { get; }
     public ClickToAction[] ClickToActions { get; } = Enum.GetValues<ClickToAction>();
     public RoomAvatarsController? Avatars { get; init; }
     public ChatComponent? ChatComponent { get; init; }

@@ -1,0 +1,8 @@
+using Avalonia.Controls;
+
+namespace Britetia.Avalonia.Views;
+
+public partial class GeneralPageView : UserControl
+{
+    public GeneralPageView() => InitializeComponent();
+}

@@ -1,0 +1,79 @@
+using Britetia.Components;
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core.Game;
+using Britetia.Core.GameData;
+using Britetia.Services;
+using Britetia.Services.Abstractions;
+using Microsoft.Extensions.Hosting;
+using Xunit;
+
+namespace Britetia.Tests;
+
+public class ComponentTests
+{
+    sealed class Env : IAppPathProvider, IHostApplicationLifetime, IGameDataLoader
+    {
+        public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName;
+        public CancellationToken ApplicationStarted => default;
+        public CancellationToken ApplicationStopping => default;
+        public CancellationToken ApplicationStopped => default;
+        public void StopApplication() { }
+        public Task<string> GetAsync(string host, string file, CancellationToken ct) =>
+            File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", file), ct);
+    }
+
+    static string[] Lines(string scenario) =>
+        [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.Length > 0 && l[0] != '#')];
+
+    // Per family: switches, the components.txt lines (0-based) they block/change, names they send, text the changed lines hold
+    [Theory]
+    [InlineData("AntiHc AntiTurn AntiTyping AntiWalk Chat Furni", "5 9 10 11 12 13 14", "blocked", "", "")]
+    [InlineData("Avatars Flatten Lighting RoomEntry", "0 7 8 16", "forwarded changed", "", "{i:1}{i:5}{s:\"Dave\" xx000x0000 \"1,1,1,#FF0000")]
+    [InlineData("Overlay Doorbell HandItem Respected AntiTrade ClickTo ClickThrough", "", "", "UserRemove LetUserIn DropCarryItem Whisper CloseTrading KickUser YouArePlayingGame", "")]
+    public async Task SwitchedOnChangesItsLines_OffPassesThrough(string switches, string lines, string outcome, string sent, string contains)
+    {
+        await using var h = await Harness.StartAsync();
+        var (x, log, env) = (h.Extension, h.LoggerFactory, new Env());
+        File.WriteAllText(Path.Combine(env.AppDataPath, "room-passwords.json"), "{\"12345\":\"secret\"}");
+        var config = new AppConfigProvider(env, env, log);
+        config.Value.Components.ClickToAction = ClickToAction.Kick;
+        var (profile, friends, room) = (new ProfileManager(x, log), new FriendManager(x, log), new RoomManager(x, log));
+        var xabbot = new XabbotComponent(log, x, profile, room);
+        var data = new GameDataManager(env, log);
+        await data.LoadAsync("");
+        var moderation = new RoomModerationController(x, config, new OperationManager(env, xabbot), profile, room);
+        var all = new Dictionary<string, Component>
+        {
+            ["AntiHc"] = new AntiHcGiftNotificationComponent(x), ["AntiTurn"] = new AntiTurnComponent(x, config),
+            ["AntiTyping"] = new AntiTypingComponent(x, config), ["AntiWalk"] = new AntiWalkComponent(x, config),
+            ["Chat"] = new ChatComponent(x, config, data, room), ["Furni"] = new FurniActionsComponent(x, log, null!, data, new RoomRightsController(x, log, room), room, xabbot),
+            ["Avatars"] = new RoomAvatarsController(x, room), ["Flatten"] = new FlattenRoomComponent(x, room),
+            ["Lighting"] = new LightingComponent(x, data, room), ["RoomEntry"] = new RoomEntryComponent(x, log, config, env, null!),
+            ["Overlay"] = new AvatarOverlayComponent(x, profile, room), ["Doorbell"] = new DoorbellComponent(x, config, xabbot, friends),
+            ["HandItem"] = new AntiHandItemComponent(x, profile, room), ["Respected"] = new RespectedComponent(x, room),
+            ["AntiTrade"] = new AntiTradeComponent(x, config, profile, room, new TradeManager(x, profile, room, log)),
+            ["ClickTo"] = new ClickToController(x, config, xabbot, moderation, profile, friends, room), ["ClickThrough"] = new ClickThroughComponent(x),
+        };
+        foreach (var line in Lines("login.txt").Concat(Lines("room.txt"))) await h.SendAsync(line);
+        var scenario = Lines("components.txt");
+        var names = sent.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var changed = lines.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+        for (int pass = 0; pass < 3; pass++)
+        {
+            bool on = pass == 1;
+            foreach (var s in switches.Split(' ')) all[s].IsActive = on;
+            var output = "";
+            for (int i = 0; i < scenario.Length; i++)
+            {
+                var line = await h.SendAsync(scenario[i]);
+                Assert.StartsWith((on && changed.Contains(i) ? outcome : "forwarded") + " {", line);
+                output += line + "\n";
+            }
+            if (pass == 0) Assert.DoesNotContain(h.Host.Sent, p => names.Contains(p.Name));
+            if (!on) continue;
+            foreach (var c in contains.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.Contains(c, output);
+            foreach (var name in names) await h.NextSentAsync(name);
+        }
+    }
+}
