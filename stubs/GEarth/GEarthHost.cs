@@ -171,7 +171,7 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
         var r = new GameReader(got[4..]);
         var line = (parts[0] == "1" ? "blocked " : "forwarded ") + (got.AsSpan().SequenceEqual(raw) ? "" : "changed ")
             + Head(r.ReadShort(), toServer)
-            + string.Concat(values.Select(f => $"{{{f.Kind}:{Kinds[f.Kind].Read(r)}}}"))
+            + string.Concat(values.TakeWhile(_ => r.Remaining > 0).Select(f => $"{{{f.Kind}:{Kinds[f.Kind].Read(r)}}}"))
             + Hex(r.ReadRest());
         _out.WriteLine(line);
         return line;
