@@ -1,8 +1,9 @@
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Command.Modules;
 
-public sealed class AppCommands : Britetia.Command.CommandModule
+/// <summary>/app brings the program's window to the front.</summary>
+public sealed class AppCommands(IApplicationManager applicationManager) : CommandModule
 {
-    public AppCommands(Britetia.Services.Abstractions.IApplicationManager applicationManager)
-    {
-    }
+    protected override void Register() => Command("app", "", _ => { applicationManager.BringToFront(); return true; });
 }

@@ -1,8 +1,18 @@
+using Britetia.Core.Game;
+using Britetia.Messages;
+
 namespace Britetia.Command.Modules;
 
-public sealed class FindFriendCommand : Britetia.Command.CommandModule
+/// <summary>/find follows a friend who is online.</summary>
+public sealed class FindFriendCommand(FriendManager friendManager) : CommandModule
 {
-    public FindFriendCommand(Britetia.Core.Game.FriendManager friendManager)
+    protected override void Register() => Command("find", "<name>", args =>
     {
-    }
+        if (args.Length != 1) return false;
+        var friend = friendManager.GetFriend(args[0]);
+        if (friend is null) Reply($"{args[0]} is not your friend.");
+        else if (!friend.IsOnline) Reply($"{friend.Name} is offline.");
+        else Send(Direction.Out, "FollowFriend", (int)friend.Id);
+        return true;
+    });
 }

@@ -1,8 +1,28 @@
+using Britetia.Core.Game;
+using Britetia.Messages;
+
 namespace Britetia.Command.Modules;
 
-public sealed class MoodCommands : Britetia.Command.CommandModule
+/// <summary>/dance, /wave, /sit and /stand.</summary>
+public sealed class MoodCommands(RoomManager roomManager) : CommandModule
 {
-    public MoodCommands(Britetia.Core.Game.RoomManager roomManager)
+    protected override void Register()
     {
+        Command("dance", "[0-4]", args =>
+        {
+            int style = 1;
+            if (args.Length > 1 || args.Length == 1 && !(int.TryParse(args[0], out style) && style is >= 0 and <= 4)) return false;
+            return InRoom(() => Send(Direction.Out, "Dance", style));
+        });
+        Command("wave", "", _ => InRoom(() => Send(Direction.Out, "AvatarExpression", 1)));
+        Command("sit", "", _ => InRoom(() => Send(Direction.Out, "ChangePosture", 1)));
+        Command("stand", "", _ => InRoom(() => Send(Direction.Out, "ChangePosture", 0)));
+    }
+
+    private bool InRoom(Action action)
+    {
+        if (roomManager.IsInRoom) action();
+        else Reply("You are not in a room.");
+        return true;
     }
 }

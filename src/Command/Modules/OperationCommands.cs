@@ -1,8 +1,13 @@
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Command.Modules;
 
-public sealed class OperationCommands : Britetia.Command.CommandModule
+/// <summary>/cancel cancels the running operation.</summary>
+public sealed class OperationCommands(IOperationManager operationManager) : CommandModule
 {
-    public OperationCommands(Britetia.Services.Abstractions.IOperationManager operationManager)
+    protected override void Register() => Command("cancel", "", _ =>
     {
-    }
+        if (!operationManager.Cancel()) Reply("No operation is running.");
+        return true;
+    });
 }

@@ -1,8 +1,22 @@
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Messages;
+
 namespace Britetia.Command.Modules;
 
-public sealed class TurnCommand : Britetia.Command.CommandModule
+/// <summary>/turn faces the user's avatar in a direction.</summary>
+public sealed class TurnCommand(ProfileManager profileManager, RoomManager roomManager) : CommandModule
 {
-    public TurnCommand(Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.RoomManager roomManager)
+    private static readonly string[] Names = ["n", "ne", "e", "se", "s", "sw", "w", "nw"];
+    private static readonly (int X, int Y)[] Steps = [(0, -1), (1, -1), (1, 0), (1, 1), (0, 1), (-1, 1), (-1, 0), (-1, -1)];
+
+    protected override void Register() => Command("turn", "<n|ne|e|se|s|sw|w|nw>", args =>
     {
-    }
+        int dir = args.Length == 1 ? Array.IndexOf(Names, args[0].ToLowerInvariant()) : -1;
+        if (dir < 0) return false;
+        if (profileManager.UserData is { } user && roomManager.GetAvatar(user.Id) is { } avatar)
+            Send(Direction.Out, "LookTo", avatar.Location.X + Steps[dir].X, avatar.Location.Y + Steps[dir].Y);
+        else Reply("You are not in a room.");
+        return true;
+    });
 }

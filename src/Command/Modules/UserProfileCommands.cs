@@ -1,8 +1,14 @@
+using Britetia.Messages;
+
 namespace Britetia.Command.Modules;
 
-public sealed class UserProfileCommands : Britetia.Command.CommandModule
+/// <summary>/profile opens a user's profile in the client.</summary>
+public sealed class UserProfileCommands() : CommandModule
 {
-    public UserProfileCommands()
+    protected override void Register() => Command("profile", "<name>", args =>
     {
-    }
+        if (args.Length != 1) return false;
+        Send(Direction.Out, "GetExtendedProfileByName", args[0]);
+        return true;
+    });
 }
