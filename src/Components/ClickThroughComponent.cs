@@ -5,4 +5,6 @@ public sealed class ClickThroughComponent
     public ClickThroughComponent(Britetia.Extension.IExtension extension)
     {
     }
+
+    public bool IsActive { get; set; }
 }

@@ -1,8 +1,14 @@
+using Britetia.Components;
+
 namespace Britetia.Command.Modules;
 
-public sealed class ClickThroughCommand : Britetia.Command.CommandModule
+/// <summary>/ct switches click-through on or off.</summary>
+public sealed class ClickThroughCommand(ClickThroughComponent clickThroughComponent) : CommandModule
 {
-    public ClickThroughCommand(Britetia.Components.ClickThroughComponent clickThroughComponent)
+    protected override void Register() => Command("ct", "", _ =>
     {
-    }
+        clickThroughComponent.IsActive = !clickThroughComponent.IsActive;
+        Reply($"Click-through is {(clickThroughComponent.IsActive ? "on" : "off")}.");
+        return true;
+    });
 }

@@ -1,8 +1,34 @@
+using Britetia.Configuration;
+using Britetia.Controllers;
+using Britetia.Core;
+using Britetia.Core.Game;
+using Britetia.Core.GameData;
+using Britetia.Services.Abstractions;
+
 namespace Britetia.Command.Modules;
 
-public sealed class FurniCommands : Britetia.Command.CommandModule
+/// <summary>/furni show|hide|toggle|pickup|eject the room's furni of a name.</summary>
+public sealed class FurniCommands(IConfigProvider<AppConfig> config, IOperationManager operationManager, IGameDataManager gameDataManager,
+    ProfileManager profileManager, RoomManager roomManager, RoomFurniController roomFurniController) : CommandModule
 {
-    public FurniCommands(Britetia.Services.Abstractions.IConfigProvider<Britetia.Configuration.AppConfig> config, Britetia.Services.Abstractions.IOperationManager operationManager, Britetia.Core.GameData.IGameDataManager gameDataManager, Britetia.Core.Game.ProfileManager profileManager, Britetia.Core.Game.RoomManager roomManager, Britetia.Controllers.RoomFurniController roomFurniController)
+    protected override void Register() => Command("furni", "<show|hide|toggle|pickup|eject> <name>", args =>
     {
-    }
+        if (args.Length < 2) return false;
+        var name = string.Join(' ', args[1..]);
+        var furni = roomManager.Furni.Where(f => gameDataManager.GetFurni(f.Type, f.Kind) is { } info
+            && (info.Name.Equals(name, StringComparison.OrdinalIgnoreCase) || info.Identifier.Equals(name, StringComparison.OrdinalIgnoreCase))).ToList();
+        Action? action = args[0].ToLowerInvariant() switch
+        {
+            "show" => () => roomFurniController.Show(furni),
+            "hide" => () => roomFurniController.Hide(furni),
+            "toggle" => () => _ = roomFurniController.ToggleAsync(furni),
+            "pickup" => () => _ = roomFurniController.PickupAsync(furni),
+            "eject" => () => _ = roomFurniController.EjectAsync(furni),
+            _ => null,
+        };
+        if (action is null) return false;
+        if (furni.Count == 0) Reply($"No furni named {name} is in the room.");
+        else action();
+        return true;
+    });
 }
