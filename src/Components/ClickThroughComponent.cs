@@ -11,6 +11,4 @@ public sealed class ClickThroughComponent : Component
         PropertyChanged += (_, _) => extension.Send(Direction.In, "YouArePlayingGame", IsActive);
         extension.Intercept(Direction.In, "RoomReady", _ => { if (IsActive) extension.Send(Direction.In, "YouArePlayingGame", true); });
     }
-
-    public bool IsActive { get; set; }
 }

@@ -1,8 +1,6 @@
+using ReactiveUI;
+
 namespace Britetia.ViewModels;
 
-public sealed class NavigatorPageViewModel : ReactiveUI.ReactiveObject
-{
-    public NavigatorPageViewModel()
-    {
-    }
-}
+/// <summary>Named by the object graph; no page shows it.</summary>
+public sealed class NavigatorPageViewModel : ReactiveObject;

@@ -1,8 +1,6 @@
+using ReactiveUI;
+
 namespace Britetia.ViewModels;
 
-public sealed class ProfilePageViewModel : ReactiveUI.ReactiveObject
-{
-    public ProfilePageViewModel()
-    {
-    }
-}
+/// <summary>Named by the object graph; no page shows it.</summary>
+public sealed class ProfilePageViewModel : ReactiveObject;

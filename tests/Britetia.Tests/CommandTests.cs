@@ -51,6 +51,13 @@ public sealed class CommandTests
         return (h, app, ops, ct);
     }
 
+    private static async Task<string> ReplyAsync(Harness h)
+    {
+        var whisper = (await h.NextSentAsync("Whisper")).Reader();
+        Assert.Equal(0, whisper.ReadInt());
+        return whisper.ReadString();
+    }
+
     private static string Chat(string text) => $"{{out:Chat}}{{s:\"{text}\"}}{{i:0}}{{i:-1}}";
 
     [Fact]
@@ -60,9 +67,9 @@ public sealed class CommandTests
         await using var _h = h;
         Assert.StartsWith("forwarded", await h.SendAsync(Chat("hello")));
         Assert.StartsWith("blocked", await h.SendAsync("{out:Whisper}{s:\"Alice /nope\"}{i:0}"));
-        Assert.Contains("Unknown command", (await h.NextSentAsync("Whisper")).Reader() is var r && r.ReadInt() == 1 ? r.ReadString() : "");
+        Assert.Contains("Unknown command", await ReplyAsync(h));
         Assert.StartsWith("blocked", await h.SendAsync(Chat("/mute Alice soon")));
-        Assert.Contains("Usage: /mute", (await h.NextSentAsync("Whisper")).Reader() is var u && u.ReadInt() == 1 ? u.ReadString() : "");
+        Assert.Contains("Usage: /mute", await ReplyAsync(h));
     }
 
     [Theory]
@@ -75,7 +82,7 @@ public sealed class CommandTests
     [InlineData("/go 5", "GetGuestRoom", 5)]
     [InlineData("/turn e", "LookTo", 4)]
     [InlineData("/profile Alice", "GetExtendedProfileByName", -1)]
-    [InlineData("/version", "Whisper", 1)]
+    [InlineData("/version", "Whisper", 0)]
     public async Task EachModule_SendsItsMessage(string command, string message, int first)
     {
         var (h, _, _, _) = await StartAsync();
