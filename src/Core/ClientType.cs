@@ -8,5 +8,4 @@ public static class ClientTypeExtensions
     public static bool IsModern(this ClientType clientType) => clientType != ClientType.Shockwave;
 }
 
-/// <summary>Facing directions, as the game numbers them.</summary>
 public enum Directions { North = 0, NorthEast = 1, East = 2, SouthEast = 3, South = 4, SouthWest = 5, West = 6, NorthWest = 7 }

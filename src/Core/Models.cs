@@ -7,7 +7,6 @@ public enum ChatType { Talk, Shout, Whisper }
 
 public readonly record struct Tile(int X, int Y, double Z = 0);
 
-/// <summary>The user's own data.</summary>
 public sealed class UserData
 {
     public long Id { get; set; }
@@ -46,17 +45,11 @@ public sealed class Avatar
 
 public sealed record ChatMessage(ChatType Type, int Index, Avatar? Avatar, string Text, int Bubble, DateTime Time);
 
-/// <summary>A furni's state data. Format 0 is a plain string, 1 a map, 2 a string list; others keep their value only.</summary>
+/// <summary>A furni's state data: the legacy string, or the first string / the state where its format has one; a map format's map.</summary>
 public sealed class ItemData
 {
-    public int Format { get; set; }
-    public int Flags { get; set; }
-    /// <summary>The legacy string (format 0), or the first string / the state where the format has one.</summary>
     public string Value { get; set; } = "";
     public IReadOnlyDictionary<string, string> Map { get; set; } = new Dictionary<string, string>();
-    public IReadOnlyList<string> Strings { get; set; } = [];
-    public int UniqueSerial { get; set; }
-    public int UniqueSeries { get; set; }
 }
 
 /// <summary>A floor (Location, Direction) or wall (WallLocation) item in the room.</summary>
@@ -82,6 +75,4 @@ public sealed class InventoryItem
     public ItemType Type { get; set; }
     public int Kind { get; set; }
     public ItemData Data { get; set; } = new();
-    public bool IsGroupable { get; set; }
-    public bool IsTradeable { get; set; }
 }

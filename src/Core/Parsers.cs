@@ -6,12 +6,7 @@ namespace Britetia.Core;
 /// <summary>Reads the modern client's game state messages: one parse per message shape.</summary>
 public static class Parsers
 {
-    public static List<T> List<T>(Packet p, Func<Packet, T> read)
-    {
-        var list = new List<T>();
-        for (int n = p.ReadInt(); n > 0; n--) list.Add(read(p));
-        return list;
-    }
+    public static List<T> List<T>(Packet p, Func<Packet, T> read) => [.. Enumerable.Range(0, p.ReadInt()).Select(_ => read(p))];
 
     public static Gender ToGender(string s) => s.ToUpperInvariant() switch { "M" => Gender.Male, "F" => Gender.Female, _ => Gender.Unisex };
     static double ToDouble(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
@@ -22,22 +17,20 @@ public static class Parsers
             else p.Position += c switch { 'i' => 4, 'u' => 2, _ => 1 };
     }
 
-    public static ItemData ReadItemData(Packet p)
+    static ItemData ReadItemData(Packet p)
     {
         int flags = p.ReadInt();
-        var d = new ItemData { Format = flags & 0xFF, Flags = flags & 0xFF00 };
-        switch (d.Format)
+        var d = new ItemData();
+        switch (flags & 0xFF)
         {
             case 0: d.Value = p.ReadString(); break;
             case 1:
-                var map = new Dictionary<string, string>();
-                for (int n = p.ReadInt(); n > 0; n--) map[p.ReadString()] = p.ReadString();
-                d.Map = map;
-                d.Value = map.GetValueOrDefault("state", "");
+                d.Map = List(p, x => (x.ReadString(), x.ReadString())).ToDictionary();
+                d.Value = d.Map.GetValueOrDefault("state", "");
                 break;
-            case 2: d.Strings = List(p, x => x.ReadString()); break;
+            case 2: d.Value = List(p, x => x.ReadString()).FirstOrDefault() ?? ""; break;
             case 3: d.Value = p.ReadString(); p.ReadInt(); break;
-            case 5: d.Strings = List(p, x => x.ReadInt().ToString(CultureInfo.InvariantCulture)); break;
+            case 5: d.Value = List(p, x => x.ReadInt().ToString(CultureInfo.InvariantCulture)).FirstOrDefault() ?? ""; break;
             case 6:
                 d.Value = p.ReadString();
                 Skip(p, "ii");
@@ -45,8 +38,7 @@ public static class Parsers
                 break;
             case 7: d.Value = p.ReadString(); Skip(p, "ii"); break;
         }
-        if (d.Format is 2 or 5) d.Value = d.Strings.FirstOrDefault() ?? "";
-        if ((d.Flags & 256) != 0) (d.UniqueSerial, d.UniqueSeries) = (p.ReadInt(), p.ReadInt());
+        if ((flags & 256) != 0) Skip(p, "ii");
         return d;
     }
 
@@ -84,16 +76,8 @@ public static class Parsers
         return d;
     }
 
-    public static Dictionary<long, string> ReadOwners(Packet p)
+    static Furni ReadFloorItem(Packet p)
     {
-        var owners = new Dictionary<long, string>();
-        for (int n = p.ReadInt(); n > 0; n--) owners[p.ReadInt()] = p.ReadString();
-        return owners;
-    }
-
-    public static Furni ReadFloorItem(Packet p, byte[] body)
-    {
-        int start = p.Position;
         var f = new Furni { Type = ItemType.Floor, Id = p.ReadInt(), Kind = p.ReadInt() };
         int x = p.ReadInt(), y = p.ReadInt();
         f.Direction = (Directions)p.ReadInt();
@@ -103,33 +87,35 @@ public static class Parsers
         Skip(p, "ii");
         f.OwnerId = p.ReadInt();
         if (f.Kind < 0) p.ReadString();
-        f.Raw = body[start..p.Position];
         return f;
     }
 
-    public static Furni ReadWallItem(Packet p, byte[] body)
+    static Furni ReadWallItem(Packet p)
     {
-        int start = p.Position;
         var f = new Furni { Type = ItemType.Wall, Id = long.Parse(p.ReadString()), Kind = p.ReadInt(), WallLocation = p.ReadString(), Data = new() { Value = p.ReadString() } };
         Skip(p, "ii");
         f.OwnerId = p.ReadInt();
+        return f;
+    }
+
+    public static Furni ReadFurni(ItemType type, Packet p, byte[] body)
+    {
+        int start = p.Position;
+        var f = type == ItemType.Floor ? ReadFloorItem(p) : ReadWallItem(p);
         f.Raw = body[start..p.Position];
         return f;
     }
 
-    public static Furni ReadFurni(ItemType type, Packet p, byte[] body) => type == ItemType.Floor ? ReadFloorItem(p, body) : ReadWallItem(p, body);
-
-    /// <summary>Objects / Items: the owners' names, then the items.</summary>
     public static List<Furni> ReadFurniList(ItemType type, Packet p)
     {
-        var owners = ReadOwners(p);
+        var owners = List(p, x => ((long)x.ReadInt(), x.ReadString())).ToDictionary();
         var body = p.Body;
         var list = List(p, x => ReadFurni(type, x, body));
         foreach (var f in list) f.OwnerName = owners.GetValueOrDefault(f.OwnerId, "");
         return list;
     }
 
-    public static Avatar ReadAvatar(Packet p, byte[] body)
+    static Avatar ReadAvatar(Packet p, byte[] body)
     {
         var a = new Avatar { Id = p.ReadInt(), Name = p.ReadString(), Motto = p.ReadString(), Figure = p.ReadString(), Index = p.ReadInt() };
         int x = p.ReadInt(), y = p.ReadInt();
@@ -153,7 +139,6 @@ public static class Parsers
         return List(p, x => ReadAvatar(x, body));
     }
 
-    /// <summary>Users with one entry, as the client gets it: the avatar's current place and its kept type-specific fields.</summary>
     public static object[] UsersEntry(Avatar a) =>
         [1, (int)a.Id, a.Name, a.Motto, a.Figure, a.Index, a.Location.X, a.Location.Y, a.Location.Z.ToString(CultureInfo.InvariantCulture), a.Direction, a.Type, .. a.Tail.Cast<object>()];
 
@@ -175,24 +160,25 @@ public static class Parsers
         return (index, text, p.ReadInt());
     }
 
-    public static InventoryItem ReadInventoryItem(Packet p)
+    static InventoryItem ReadItemHead(Packet p)
     {
         var i = new InventoryItem { ItemId = p.ReadInt(), Type = p.ReadString().ToUpperInvariant() == "S" ? ItemType.Floor : ItemType.Wall, Id = p.ReadInt(), Kind = p.ReadInt() };
         p.ReadInt();
+        return i;
+    }
+
+    public static InventoryItem ReadInventoryItem(Packet p)
+    {
+        var i = ReadItemHead(p);
         i.Data = ReadItemData(p);
-        p.ReadBool();
-        i.IsTradeable = p.ReadBool();
-        i.IsGroupable = p.ReadBool();
-        Skip(p, "bibi");
-        if (i.Type == ItemType.Floor) Skip(p, "si");
+        Skip(p, i.Type == ItemType.Floor ? "bbbbibisi" : "bbbbibi");
         return i;
     }
 
     public static InventoryItem ReadTradeItem(Packet p)
     {
-        var i = new InventoryItem { ItemId = p.ReadInt(), Type = p.ReadString().ToUpperInvariant() == "S" ? ItemType.Floor : ItemType.Wall, Id = p.ReadInt(), Kind = p.ReadInt(), IsTradeable = true };
-        p.ReadInt();
-        i.IsGroupable = p.ReadBool();
+        var i = ReadItemHead(p);
+        p.ReadBool();
         i.Data = ReadItemData(p);
         Skip(p, i.Type == ItemType.Floor ? "iiii" : "iii");
         return i;

@@ -16,47 +16,38 @@ namespace Britetia.Tests;
 
 public sealed class GameDataTests
 {
-    private static HttpListener Serve(out int port)
+    [Fact]
+    public async Task FailedDownloadLeavesListsEmpty_ServedFilesFillThePage_FiltersNarrow()
     {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        var dir = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata");
-        var listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
+        await using var h = await Harness.StartAsync();
+        var tcp = new TcpListener(IPAddress.Loopback, 0);
+        tcp.Start();
+        var url = $"http://127.0.0.1:{((IPEndPoint)tcp.LocalEndpoint).Port}/";
+        tcp.Stop();
+        using var server = new HttpListener { Prefixes = { url } };
+        server.Start();
         _ = Task.Run(async () =>
         {
-            while (listener.IsListening)
+            while (server.IsListening)
             {
-                var c = await listener.GetContextAsync();
-                await c.Response.OutputStream.WriteAsync(File.ReadAllBytes(Path.Combine(dir, c.Request.Url!.AbsolutePath.TrimStart('/'))));
+                var c = await server.GetContextAsync();
+                await c.Response.OutputStream.WriteAsync(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", c.Request.Url!.AbsolutePath.TrimStart('/'))));
                 c.Response.Close();
             }
         });
-        return listener;
-    }
-
-    private static async Task<(GameDataManager, GameDataPageViewModel)> LoadAsync(Harness h, int port)
-    {
         Locator.CurrentMutable.RegisterConstant<IUiContext>(new InlineUi());
-        var config = new ConfigurationBuilder().AddInMemoryCollection([new("GameData:BaseUrl", $"http://127.0.0.1:{port}")]).Build();
+        var config = new ConfigurationBuilder().AddInMemoryCollection([new("GameData:BaseUrl", "http://127.0.0.1:1")]).Build();
         var manager = new GameDataManager(new HttpGameDataLoader(config, h.LoggerFactory), h.LoggerFactory);
         var page = new GameDataPageViewModel(new FurniDataViewModel(h.Extension, new InlineUi(), manager),
             new ExternalTextsViewModel(manager), new ExternalVariablesViewModel(manager));
         await manager.LoadAsync(h.Extension.Host);
-        return (manager, page);
-    }
+        Assert.True(manager.IsLoaded && h.Extension.IsConnected);
+        Assert.Empty(page.Furni.Furni);
+        Assert.Empty(page.Texts.Source);
 
-    [Fact]
-    public async Task PageFillsFromServedFilesAndFiltersNarrow()
-    {
-        await using var h = await Harness.StartAsync();
-        using var server = Serve(out var port);
-        var (manager, page) = await LoadAsync(h, port);
-
-        Assert.Equal(10, page.Furni.Furni.Count);
+        config["GameData:BaseUrl"] = url;
+        await manager.LoadAsync(h.Extension.Host);
+        Assert.Equal(8, page.Furni.Furni.Count);
         Assert.Equal("roomdimmer", manager.GetFurni(ItemType.Wall, 2001)?.Identifier);
         Assert.Equal(1004, manager.GetFurni("trophy_gold")?.Kind);
         Assert.Equal("Ghost", manager.Texts["fx_5"]);
@@ -70,17 +61,5 @@ public sealed class GameDataTests
         Assert.Equal("fx_2", Assert.Single(page.Texts.Source).Key);
         page.Variables.Filter = "imaging";
         Assert.Equal("avatar.imaging.url", Assert.Single(page.Variables.Source).Key);
-    }
-
-    [Fact]
-    public async Task FailedDownloadLeavesListsEmpty()
-    {
-        await using var h = await Harness.StartAsync();
-        var (manager, page) = await LoadAsync(h, 1);
-
-        Assert.True(manager.IsLoaded);
-        Assert.Empty(page.Furni.Furni);
-        Assert.Empty(page.Texts.Source);
-        Assert.True(h.Extension.IsConnected);
     }
 }

@@ -60,7 +60,7 @@ public class GameStateTests
         Assert.Equal(("Rex", AvatarType.Pet), (shown.Name, shown.Type));
         room.ShowFurni(room.GetFurni(ItemType.Floor, 103)!);
         var added = Sent(await h.NextSentAsync("ObjectAdd"));
-        Assert.Equal("Happy birthday!", Parsers.ReadFloorItem(added, added.Body).Data.Map["MESSAGE"]);
+        Assert.Equal("Happy birthday!", Parsers.ReadFurni(ItemType.Floor, added, added.Body).Data.Map["MESSAGE"]);
         Assert.Equal("Alice", added.ReadString());
 
         await Replay(h, "{in:UserUpdate}{i:1}{i:1}{i:9}{i:9}{s:\"0.0\"}{i:4}{i:4}{s:\"/\"}", "{in:ObjectRemove}{s:\"999\"}{b:false}{i:0}{i:0}", "{in:UserRemove}{s:\"77\"}");

@@ -52,11 +52,9 @@ public sealed class FriendManager
     public Friend? GetFriend(long id) => _friends.GetValueOrDefault(id);
     public Friend? GetFriend(string name) => _friends.Values.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
 
-    /// <summary>Raised when the last fragment of the friend list arrived.</summary>
     public event EventHandler? Loaded;
     public event EventHandler<Friend>? FriendAdded;
     public event EventHandler<Friend>? FriendUpdated;
     public event EventHandler<Friend>? FriendRemoved;
-    /// <summary>Raised after FriendAdded/FriendUpdated when an update brings a friend online.</summary>
     public event EventHandler<Friend>? CameOnline;
 }

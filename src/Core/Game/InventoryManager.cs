@@ -25,33 +25,24 @@ public sealed class InventoryManager
             if (index < total - 1) return;
             _items.Clear();
             foreach (var i in _pending) _items[i.ItemId] = i;
-            IsLoaded = true;
             logger.LogInformation("Inventory loaded: {Count} items", _items.Count);
-            Loaded?.Invoke(this, EventArgs.Empty);
             Interlocked.Exchange(ref _load, null)?.TrySetResult(Items);
         });
         On("FurniListAddOrUpdate", p =>
         {
             var i = Parsers.ReadInventoryItem(p);
-            bool known = _items.ContainsKey(i.ItemId);
+            bool added = !_items.ContainsKey(i.ItemId);
             _items[i.ItemId] = i;
-            (known ? ItemUpdated : ItemAdded)?.Invoke(this, i);
+            if (added) ItemAdded?.Invoke(this, i);
         });
         On("FurniListRemove", p =>
         {
             if (_items.TryRemove(p.ReadInt(), out var i)) ItemRemoved?.Invoke(this, i);
         });
-        On("FurniListInvalidate", _ =>
-        {
-            IsLoaded = false;
-            Invalidated?.Invoke(this, EventArgs.Empty);
-        });
     }
 
-    public bool IsLoaded { get; private set; }
     public IReadOnlyCollection<InventoryItem> Items => _items.Values.ToList();
 
-    /// <summary>Asks the game for the inventory and completes when all fragments arrived.</summary>
     public Task<IReadOnlyCollection<InventoryItem>> LoadAsync(CancellationToken cancellationToken = default)
     {
         var load = new TaskCompletionSource<IReadOnlyCollection<InventoryItem>>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -62,10 +53,6 @@ public sealed class InventoryManager
 
     private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
-    public event EventHandler? Loaded;
     public event EventHandler<InventoryItem>? ItemAdded;
-    public event EventHandler<InventoryItem>? ItemUpdated;
     public event EventHandler<InventoryItem>? ItemRemoved;
-    /// <summary>Raised when the game says the inventory must be loaded again.</summary>
-    public event EventHandler? Invalidated;
 }

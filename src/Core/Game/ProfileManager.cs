@@ -26,6 +26,5 @@ public sealed class ProfileManager
 
     public UserData? UserData { get; private set; }
 
-    /// <summary>Raised when the user's data arrives or changes.</summary>
     public event EventHandler<UserData>? Updated;
 }

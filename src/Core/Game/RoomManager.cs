@@ -18,8 +18,7 @@ public sealed class RoomManager
         var logger = loggerFactory.CreateLogger<RoomManager>();
         On("OpenConnection", p =>
         {
-            Clear();
-            (CurrentRoomId, IsEnteringRoom, IsInRoom) = (p.ReadInt(), true, false);
+            Reset(p.ReadInt(), true);
             Entering?.Invoke(this, CurrentRoomId);
         });
         On("RoomReady", p =>
@@ -32,8 +31,7 @@ public sealed class RoomManager
         });
         On("CloseConnection", _ =>
         {
-            Clear();
-            (CurrentRoomId, IsEnteringRoom, IsInRoom) = (0, false, false);
+            Reset(0, false);
             logger.LogInformation("Left the room");
             Left?.Invoke(this, EventArgs.Empty);
         });
@@ -120,7 +118,6 @@ public sealed class RoomManager
     public Avatar? GetAvatar(long id, AvatarType type = AvatarType.User) => _avatars.Values.FirstOrDefault(a => a.Id == id && a.Type == type);
     public Avatar? GetAvatar(string name) => _avatars.Values.FirstOrDefault(a => a.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
 
-    /// <summary>Hides the furni or avatar in the client only (a remove message sent to the client).</summary>
     public void HideFurni(Furni furni)
     {
         if (furni.Type == ItemType.Floor) _interceptor.Send(Direction.In, "ObjectRemove", furni.Id.ToString(), false, 0, 0);
@@ -156,19 +153,16 @@ public sealed class RoomManager
 
     private void On(string name, Action<Packet> handle) => _interceptor.Intercept(Direction.In, name, e => handle(e.Packet));
 
-    private void Clear()
+    private void Reset(long roomId, bool entering)
     {
-        Data = null;
+        (CurrentRoomId, IsEnteringRoom, IsInRoom, Data) = (roomId, entering, false, null);
         _floor.Clear();
         _wall.Clear();
         _avatars.Clear();
     }
 
-    /// <summary>Raised with the room id when the user starts entering a room (OpenConnection).</summary>
     public event EventHandler<long>? Entering;
-    /// <summary>Raised when the room is ready (RoomReady).</summary>
     public event EventHandler? Entered;
-    /// <summary>Raised when the user left the room; the room's state is cleared before.</summary>
     public event EventHandler? Left;
     public event EventHandler<IRoomData>? DataUpdated;
     public event EventHandler<IReadOnlyList<Furni>>? FurniLoaded;

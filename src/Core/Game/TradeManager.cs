@@ -15,9 +15,7 @@ public sealed class TradeManager
         var logger = loggerFactory.CreateLogger<TradeManager>();
         On("TradingOpen", p =>
         {
-            int userId = p.ReadInt();
-            p.ReadInt();
-            int otherId = p.ReadInt();
+            int userId = p.ReadInt(), _ = p.ReadInt(), otherId = p.ReadInt();
             Partner = roomManager.GetAvatar((long)(userId == profileManager.UserData?.Id ? otherId : userId));
             (IsTrading, OwnOffer, PartnerOffer) = (true, [], []);
             logger.LogInformation("Trade opened with {Partner}", Partner?.Name);
@@ -33,7 +31,6 @@ public sealed class TradeManager
                 if (userId == profileManager.UserData?.Id) OwnOffer = items;
                 else PartnerOffer = items;
             }
-            Updated?.Invoke(this, EventArgs.Empty);
         });
         foreach (var name in new[] { "TradingClose", "TradingCompleted" })
             On(name, _ =>
@@ -49,9 +46,7 @@ public sealed class TradeManager
     public IReadOnlyList<InventoryItem> OwnOffer { get; private set; } = [];
     public IReadOnlyList<InventoryItem> PartnerOffer { get; private set; } = [];
 
-    /// <summary>Asks the game to open a trade with the avatar (OpenTrading).</summary>
     public void OpenTrade(Avatar avatar) => _extension.Send(Direction.Out, "OpenTrading", avatar.Index);
-    /// <summary>Offers the items in the open trade (AddItemsToTrade).</summary>
     public void Offer(IEnumerable<InventoryItem> items)
     {
         var ids = items.Select(i => (object)(int)i.ItemId).ToList();
@@ -62,7 +57,5 @@ public sealed class TradeManager
     private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
     public event EventHandler? Opened;
-    public event EventHandler? Updated;
-    /// <summary>Raised when the trade closed or completed.</summary>
     public event EventHandler? Closed;
 }

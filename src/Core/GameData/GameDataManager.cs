@@ -1,5 +1,4 @@
 using System.Text.Json;
-
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.GameData;
@@ -22,9 +21,9 @@ public sealed class GameDataManager(IGameDataLoader gameDataLoader, ILoggerFacto
 
     public async Task LoadAsync(string host, CancellationToken cancellationToken = default)
     {
-        var furni = await LoadAsync(host, "furnidata.json", ParseFurni, [], cancellationToken);
-        Texts = await LoadAsync(host, "external_texts.txt", ParseKeyValues, [], cancellationToken);
-        Variables = await LoadAsync(host, "external_variables.txt", ParseKeyValues, [], cancellationToken);
+        var furni = await LoadAsync(host, "furnidata.json", ParseFurni, cancellationToken);
+        Texts = await LoadAsync(host, "external_texts.txt", ParseKeyValues, cancellationToken);
+        Variables = await LoadAsync(host, "external_variables.txt", ParseKeyValues, cancellationToken);
         _byKind = furni.DistinctBy(f => (f.Type, f.Kind)).ToDictionary(f => (f.Type, f.Kind));
         _byIdentifier = furni.DistinctBy(f => f.Identifier).ToDictionary(f => f.Identifier);
         Furni = furni;
@@ -33,13 +32,13 @@ public sealed class GameDataManager(IGameDataLoader gameDataLoader, ILoggerFacto
         Loaded?.Invoke(this, EventArgs.Empty);
     }
 
-    private async Task<T> LoadAsync<T>(string host, string file, Func<string, T> parse, T empty, CancellationToken cancellationToken)
+    private async Task<T> LoadAsync<T>(string host, string file, Func<string, T> parse, CancellationToken cancellationToken) where T : new()
     {
         try { return parse(await gameDataLoader.GetAsync(host, file, cancellationToken)); }
         catch (Exception ex) when (!cancellationToken.IsCancellationRequested)
         {
             _logger.LogWarning("Could not load {File}: {Error}", file, ex.Message);
-            return empty;
+            return new();
         }
     }
 

@@ -4,9 +4,7 @@ namespace Britetia.Core.GameData;
 public sealed class FurniInfo
 {
     public ItemType Type { get; init; }
-    /// <summary>The type id that room and inventory items name as their kind.</summary>
     public int Kind { get; init; }
-    /// <summary>The class name, e.g. "bed_armas_two*3".</summary>
     public string Identifier { get; init; } = "";
     public int Revision { get; init; }
     public string Category { get; init; } = "";
@@ -22,12 +20,8 @@ public interface IGameDataManager
     IReadOnlyList<FurniInfo> Furni { get; }
     IReadOnlyDictionary<string, string> Texts { get; }
     IReadOnlyDictionary<string, string> Variables { get; }
-
     FurniInfo? GetFurni(ItemType type, int kind);
     FurniInfo? GetFurni(string identifier);
-
-    /// <summary>Loads the three for the hotel; a failed download is logged and leaves that part empty.</summary>
     Task LoadAsync(string host, CancellationToken cancellationToken = default);
-
     event EventHandler? Loaded;
 }
