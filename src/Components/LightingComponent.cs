@@ -1,4 +1,3 @@
-using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Core.GameData;
 using Britetia.Extension;

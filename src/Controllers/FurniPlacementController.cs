@@ -4,7 +4,6 @@ using Britetia.Core.Game;
 using Britetia.Extension;
 using Britetia.Messages;
 using Britetia.Services.Abstractions;
-
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Controllers;
@@ -14,7 +13,6 @@ public sealed class FurniPlacementController(ILoggerFactory loggerFactory, IConf
 {
     private readonly ILogger _logger = loggerFactory.CreateLogger<FurniPlacementController>();
 
-    /// <summary>Places each floor item at the next of the tiles, waiting the interval after each.</summary>
     public async Task PlaceAsync(IReadOnlyList<InventoryItem> items, IAsyncEnumerable<Tile> tiles, CancellationToken cancellationToken)
     {
         if (!roomManager.IsInRoom)
@@ -25,14 +23,10 @@ public sealed class FurniPlacementController(ILoggerFactory loggerFactory, IConf
         var i = 0;
         await foreach (var tile in tiles.WithCancellation(cancellationToken))
         {
-            Place(items[i++], tile);
+            var item = items[i++];
+            _logger.LogInformation("Placing {Id} at {X},{Y}", item.ItemId, tile.X, tile.Y);
+            extension.Send(Direction.Out, "PlaceObject", $"{item.ItemId} {tile.X} {tile.Y} {(int)Directions.North}");
             await Task.Delay(config.Value.Timing.For(extension.ClientType).FurniPlaceInterval, cancellationToken);
         }
-    }
-
-    public void Place(InventoryItem item, Tile tile, Directions direction = Directions.North)
-    {
-        _logger.LogInformation("Placing {Id} at {X},{Y}", item.ItemId, tile.X, tile.Y);
-        extension.Send(Direction.Out, "PlaceObject", $"{item.ItemId} {tile.X} {tile.Y} {(int)direction}");
     }
 }

@@ -5,23 +5,20 @@ using Microsoft.Extensions.Logging;
 
 namespace Britetia.Controllers;
 
-/// <summary>Keeps whether the user has rights in or owns the current room.</summary>
+/// <summary>Keeps whether the user has rights in the current room (as controller or owner).</summary>
 public sealed class RoomRightsController
 {
     public RoomRightsController(IExtension extension, ILoggerFactory loggerFactory, RoomManager roomManager)
     {
         var logger = loggerFactory.CreateLogger<RoomRightsController>();
-        void Set(bool rights, bool owner)
-        {
-            (HasRights, IsOwner) = (rights, owner);
-            logger.LogInformation("Rights: {Rights}, owner: {Owner}", rights, owner);
-        }
-        extension.Intercept(Direction.In, "YouAreController", _ => Set(true, IsOwner));
-        extension.Intercept(Direction.In, "YouAreNotController", _ => Set(false, false));
-        extension.Intercept(Direction.In, "YouAreOwner", _ => Set(true, true));
-        roomManager.Entering += (_, _) => (HasRights, IsOwner) = (false, false);
+        foreach (var (name, rights) in new[] { ("YouAreController", true), ("YouAreOwner", true), ("YouAreNotController", false) })
+            extension.Intercept(Direction.In, name, _ =>
+            {
+                HasRights = rights;
+                logger.LogInformation("Rights: {Rights}", rights);
+            });
+        roomManager.Entering += (_, _) => HasRights = false;
     }
 
     public bool HasRights { get; private set; }
-    public bool IsOwner { get; private set; }
 }

@@ -1,7 +1,5 @@
 using System.Text.Json;
-
 using Britetia.Services.Abstractions;
-
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 
@@ -14,7 +12,6 @@ public sealed class HabboApi : IHabboApi
     private readonly string _baseUrl = (Splat.Locator.Current.GetService<IConfiguration>()?["HabboApi:BaseUrl"] ?? "https://www.habbo.com").TrimEnd('/');
     private readonly ILogger? _logger = Splat.Locator.Current.GetService<ILoggerFactory>()?.CreateLogger<HabboApi>();
 
-    /// <summary>GET {base}/photos/{id}.json, a JSON object whose "url" is the photo's image.</summary>
     public async Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default)
     {
         try

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Threading.Channels;
-
 using Britetia.Components;
 using Britetia.Core;
 using Britetia.Extension;

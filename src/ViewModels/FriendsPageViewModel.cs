@@ -1,18 +1,13 @@
 using System.Collections.ObjectModel;
-
 using Avalonia.Controls.Selection;
-
 using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Interceptor;
 using Britetia.Messages;
 using Britetia.Services.Abstractions;
-
 using Humanizer;
-
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.FrameworkDialogs;
-
 using ReactiveUI;
 using ReactiveUI.Primitives;
 
@@ -38,11 +33,21 @@ public sealed class FriendsPageViewModel : ReactiveObject
                 interceptor.Send(Direction.Out, "RemoveFriend", [ids.Count, .. ids.Cast<object>()]);
         });
         FollowFriendCmd = ReactiveCommand.Create<FriendViewModel>(f => interceptor.Send(Direction.Out, "FollowFriend", (int)f.Id));
-        friendManager.Loaded += (_, _) => Reset(uiContext, friendManager);
+        void Reset()
+        {
+            var friends = friendManager.Friends.ToList();
+            uiContext.Invoke(() =>
+            {
+                _all.Clear();
+                friends.ForEach(Set);
+                IsLoading = false;
+            });
+        }
+        friendManager.Loaded += (_, _) => Reset();
         friendManager.FriendAdded += (_, f) => uiContext.Invoke(() => Set(f));
         friendManager.FriendUpdated += (_, f) => uiContext.Invoke(() => Set(f));
         friendManager.FriendRemoved += (_, f) => uiContext.Invoke(() => { _all.Remove(f.Id); Refresh(); });
-        if (friendManager.IsLoaded) Reset(uiContext, friendManager);
+        if (friendManager.IsLoaded) Reset();
     }
 
     public ObservableCollection<FriendViewModel> Friends { get; } = [];
@@ -62,17 +67,6 @@ public sealed class FriendsPageViewModel : ReactiveObject
     {
         get => _showOnlineOnly;
         set { this.RaiseAndSetIfChanged(ref _showOnlineOnly, value); Refresh(); }
-    }
-
-    private void Reset(IUiContext uiContext, FriendManager friendManager)
-    {
-        var friends = friendManager.Friends.ToList();
-        uiContext.Invoke(() =>
-        {
-            _all.Clear();
-            friends.ForEach(Set);
-            IsLoading = false;
-        });
     }
 
     private void Set(Friend friend)

@@ -1,11 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Text.Json;
-
 using Avalonia.Controls.Selection;
-
 using Britetia.Core;
 using Britetia.Services.Abstractions;
-
 using ReactiveUI;
 using ReactiveUI.Primitives;
 

@@ -1,8 +1,6 @@
 using System.Collections.ObjectModel;
-
 using Avalonia.Controls.Selection;
 using Avalonia.Threading;
-
 using Britetia.Configuration;
 using Britetia.Controllers;
 using Britetia.Core;
@@ -11,13 +9,9 @@ using Britetia.Core.GameData;
 using Britetia.Extension;
 using Britetia.Messages;
 using Britetia.Services.Abstractions;
-
 using FluentAvalonia.UI.Controls;
-
 using HanumanInstitute.MvvmDialogs;
-
 using Microsoft.Extensions.Logging;
-
 using ReactiveUI;
 using ReactiveUI.Primitives;
 
@@ -38,18 +32,33 @@ public sealed class InventoryViewModel : ReactiveObject
     private readonly IOperationManager _operationManager;
     private readonly FurniPlacementController _placementController;
     private readonly IPlacementFactory _placementFactory;
-    private readonly InventoryManager _inventory;
     private readonly TradeManager _trade;
-    private readonly IGameDataManager? _gameData = Splat.Locator.Current.GetService<IGameDataManager>();
 
     public InventoryViewModel(IExtension extension, ILoggerFactory loggerFactory, IConfigProvider<AppConfig> config, IDialogService dialogService, IHabboApi habboApi, IOperationManager operationManager, FurniPlacementController furniPlacementController, IPlacementFactory placementFactory, RoomManager roomManager, InventoryManager inventoryManager, TradeManager tradeManager)
     {
-        (_extension, _config, _operationManager, _placementController, _placementFactory, _inventory, _trade) =
-            (extension, config, operationManager, furniPlacementController, placementFactory, inventoryManager, tradeManager);
+        (_extension, _config, _operationManager, _placementController, _placementFactory, _trade) =
+            (extension, config, operationManager, furniPlacementController, placementFactory, tradeManager);
         _logger = loggerFactory.CreateLogger<InventoryViewModel>();
+        var gameData = Splat.Locator.Current.GetService<IGameDataManager>();
+        void Refresh()
+        {
+            Items.Clear();
+            foreach (var g in inventoryManager.Items.GroupBy(i => (i.Type, i.Kind)))
+            {
+                var info = gameData?.GetFurni(g.Key.Type, g.Key.Kind);
+                Items.Add(new(g.Key.Type, g.Key.Kind, info?.Name is { Length: > 0 } n ? n : $"{g.Key.Type} {g.Key.Kind}",
+                    gameData is null ? null : FurniViewModel.IconUrl(gameData, info), [.. g]));
+            }
+            _ = Photos.UpdateAsync(inventoryManager.Items);
+        }
         Photos = new(habboApi, OfferAsync);
-        LoadCmd = ReactiveCommand.CreateFromTask(LoadAsync);
-        OfferItemsCmd = ReactiveCommand.CreateFromTask(OfferItemsAsync);
+        LoadCmd = ReactiveCommand.CreateFromTask(async () => { await inventoryManager.LoadAsync(); Refresh(); });
+        OfferItemsCmd = ReactiveCommand.CreateFromTask(async () =>
+        {
+            var offer = CreateOffer(Selection.SelectedItems!);
+            var dialog = new FAContentDialog { Title = "Offer items", Content = offer, PrimaryButtonText = "Offer", CloseButtonText = "Cancel" };
+            if (offer.Items.Count > 0 && await dialog.ShowAsync() == FAContentDialogResult.Primary) await OfferAsync(offer);
+        });
         PlaceItemsCmd = ReactiveCommand.CreateFromTask(() => PlaceAsync(Selection.SelectedItems!));
         inventoryManager.ItemAdded += (_, _) => Dispatcher.UIThread.Post(Refresh);
         inventoryManager.ItemRemoved += (_, _) => Dispatcher.UIThread.Post(Refresh);
@@ -62,55 +71,24 @@ public sealed class InventoryViewModel : ReactiveObject
     public ReactiveCommand<RxVoid, RxVoid> OfferItemsCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> PlaceItemsCmd { get; }
 
-    private async Task LoadAsync()
-    {
-        await _inventory.LoadAsync();
-        Refresh();
-    }
-
-    private void Refresh()
-    {
-        Items.Clear();
-        foreach (var g in _inventory.Items.GroupBy(i => (i.Type, i.Kind)))
-        {
-            var info = _gameData?.GetFurni(g.Key.Type, g.Key.Kind);
-            Items.Add(new(g.Key.Type, g.Key.Kind, info?.Name is { Length: > 0 } n ? n : $"{g.Key.Type} {g.Key.Kind}",
-                _gameData is null ? null : FurniViewModel.IconUrl(_gameData, info), [.. g]));
-        }
-        _ = Photos.UpdateAsync(_inventory.Items);
-    }
-
-    /// <summary>An offer of the kinds, one of each to begin with.</summary>
     public static OfferItemsViewModel CreateOffer(IEnumerable<InventoryKind> kinds) => new() { Items = [.. kinds.Select(k => new OfferItemViewModel(k))] };
 
-    private async Task OfferItemsAsync()
-    {
-        var offer = CreateOffer(Selection.SelectedItems!);
-        var dialog = new FAContentDialog { Title = "Offer items", Content = offer, PrimaryButtonText = "Offer", CloseButtonText = "Cancel" };
-        if (offer.Items.Count > 0 && await dialog.ShowAsync() == FAContentDialogResult.Primary) await OfferAsync(offer);
-    }
-
-    /// <summary>Offers the chosen amount of each kind in the open trade.</summary>
     public Task OfferAsync(OfferItemsViewModel offer) => OfferAsync(offer.Items.SelectMany(o => o.Kind.Items.Take((int)o.Amount)));
 
     public async Task OfferAsync(IEnumerable<InventoryItem> items)
     {
-        if (!_trade.IsTrading)
-            _logger.LogWarning("No open trade to offer items in.");
-        else if (_extension.ClientType != ClientType.Shockwave)
-            _trade.Offer(items);
-        else
-            await _operationManager.RunAsync("Offering items", async ct =>
+        if (!_trade.IsTrading) _logger.LogWarning("No open trade to offer items in.");
+        else if (_extension.ClientType != ClientType.Shockwave) _trade.Offer(items);
+        else await _operationManager.RunAsync("Offering items", async ct =>
+        {
+            foreach (var item in items)
             {
-                foreach (var item in items)
-                {
-                    _extension.Send(Direction.Out, "AddItemToTrade", (int)item.ItemId);
-                    await Task.Delay(_config.Value.Timing.Origins.TradeOfferInterval, ct);
-                }
-            });
+                _extension.Send(Direction.Out, "AddItemToTrade", (int)item.ItemId);
+                await Task.Delay(_config.Value.Timing.Origins.TradeOfferInterval, ct);
+            }
+        });
     }
 
-    /// <summary>Places the kinds' floor items, each at the next tile the user clicks.</summary>
     public Task PlaceAsync(IEnumerable<InventoryKind> kinds)
     {
         List<InventoryItem> items = [.. kinds.Where(k => k.Type == ItemType.Floor).SelectMany(k => k.Items)];

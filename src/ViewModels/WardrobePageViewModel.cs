@@ -1,15 +1,10 @@
 using System.Collections.ObjectModel;
-
 using Avalonia.Controls.Selection;
-
 using Britetia.Core;
 using Britetia.Extension;
 using Britetia.Messages;
 using Britetia.Services.Abstractions;
-
 using HanumanInstitute.MvvmDialogs;
-using HanumanInstitute.MvvmDialogs.FrameworkDialogs;
-
 using ReactiveUI;
 using ReactiveUI.Primitives;
 

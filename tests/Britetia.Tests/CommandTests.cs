@@ -1,4 +1,3 @@
-using Britetia.Avalonia.Services;
 using Britetia.Command;
 using Britetia.Command.Modules;
 using Britetia.Components;
@@ -7,19 +6,13 @@ using Britetia.Core.Game;
 using Britetia.Core.GameData;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
-
 using Xunit;
+using static Britetia.Tests.GameStateTests;
 
 namespace Britetia.Tests;
 
 public sealed class CommandTests
 {
-    private sealed class Files : IGameDataLoader
-    {
-        public Task<string> GetAsync(string host, string file, CancellationToken ct) =>
-            File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", file), ct);
-    }
-
     private sealed class App : IApplicationManager
     {
         public int Fronts;
@@ -33,21 +26,19 @@ public sealed class CommandTests
         var h = await Harness.StartAsync();
         var (x, lf) = (h.Extension, h.LoggerFactory);
         var (profile, room, friends) = (new ProfileManager(x, lf), new RoomManager(x, lf), new FriendManager(x, lf));
-        var data = new GameDataManager(new Files(), lf);
+        var env = new ComponentTests.Env();
+        var data = new GameDataManager(env, lf);
         await data.LoadAsync("");
-        var lifetime = new AvaloniaHostApplicationLifetime(lf, null!);
         var xabbot = new XabbotComponent(lf, x, profile, room);
-        var ops = new OperationManager(lifetime, xabbot);
-        var config = new AppConfigProvider(new AppPathService(), lifetime, lf);
+        var ops = new OperationManager(env, xabbot);
+        var config = new AppConfigProvider(env, env, lf);
         var (app, ct) = (new App(), new ClickThroughComponent(x));
         CommandModule[] modules = [new AppCommands(app), new OperationCommands(ops), new EffectCommands(data), new FindFriendCommand(friends),
             new VisibilityCommands(room), new FurniCommands(config, ops, data, profile, room, new RoomFurniController(x, config, ops, profile, room)),
             new InfoCommands(), new ModerationCommands(room), new MoodCommands(room), new RoomCommands(room), new TurnCommand(profile, room),
             new UserProfileCommands(), new ClickThroughCommand(ct)];
         _ = new CommandManager(lf, x, modules, profile, room, xabbot);
-        foreach (var file in new[] { "login.txt", "room.txt" })
-            foreach (var line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", file)).Where(l => l.Length > 0 && l[0] != '#'))
-                await h.SendAsync(line);
+        await Replay(h, [.. Lines("login.txt"), .. Lines("room.txt")]);
         return (h, app, ops, ct);
     }
 

@@ -7,12 +7,13 @@ using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Hosting;
 using Xunit;
+using static Britetia.Tests.GameStateTests;
 
 namespace Britetia.Tests;
 
 public class ComponentTests
 {
-    sealed class Env : IAppPathProvider, IHostApplicationLifetime, IGameDataLoader
+    internal sealed class Env : IAppPathProvider, IHostApplicationLifetime, IGameDataLoader
     {
         public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName;
         public CancellationToken ApplicationStarted => default;
@@ -22,9 +23,6 @@ public class ComponentTests
         public Task<string> GetAsync(string host, string file, CancellationToken ct) =>
             File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", file), ct);
     }
-
-    static string[] Lines(string scenario) =>
-        [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.Length > 0 && l[0] != '#')];
 
     // Per family: switches, the components.txt lines (0-based) they block/change, names they send, text the changed lines hold
     [Theory]
@@ -55,7 +53,7 @@ public class ComponentTests
             ["AntiTrade"] = new AntiTradeComponent(x, config, profile, room, new TradeManager(x, profile, room, log)),
             ["ClickTo"] = new ClickToController(x, config, xabbot, moderation, profile, friends, room), ["ClickThrough"] = new ClickThroughComponent(x),
         };
-        foreach (var line in Lines("login.txt").Concat(Lines("room.txt"))) await h.SendAsync(line);
+        await Replay(h, [.. Lines("login.txt"), .. Lines("room.txt")]);
         var scenario = Lines("components.txt");
         var names = sent.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var changed = lines.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();

@@ -1,18 +1,15 @@
 using System.Reflection;
 using System.Windows.Input;
-
 using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
-
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.Avalonia;
-
 using ReactiveUI.Primitives;
-
 using Xunit;
+using static Britetia.Tests.GameStateTests;
 
 namespace Britetia.Tests;
 
@@ -35,18 +32,13 @@ public class FriendsWardrobeTests
 
     private static IDialogService Dialogs => new DialogService(DispatchProxy.Create<IDialogManager, Yes>());
 
-    private static async Task LoginAsync(Harness h)
-    {
-        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "login.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
-    }
-
     [Fact]
     public async Task FriendsFilterRemoveFollowAndFollowTheGame()
     {
         await using var h = await Harness.StartAsync();
         var vm = new FriendsPageViewModel(new Stub(), Dialogs, h.Extension, new Stub(), new FriendManager(h.Extension, h.LoggerFactory));
         Assert.True(vm.IsLoading);
-        await LoginAsync(h);
+        await Replay(h, Lines("login.txt"));
         Assert.False(vm.IsLoading);
         Assert.Equal(["Alice", "Bob", "Carol"], vm.Friends.Select(f => f.Name));
         vm.ShowOnlineOnly = true;
@@ -79,7 +71,7 @@ public class FriendsWardrobeTests
         await h.NextSentAsync("GetWardrobe");
         await h.SendAsync("{in:Wardrobe}{i:0}{i:2}{i:1}{s:\"hd-1\"}{s:\"M\"}{i:2}{s:\"hd-2\"}{s:\"F\"}");
         await import;
-        await LoginAsync(h);
+        await Replay(h, Lines("login.txt"));
         ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
         ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
         Assert.Equal([("hd-1", Gender.Male), ("hd-2", Gender.Female), (Fig, Gender.Male)], vm.Outfits.Select(o => (o.Figure, o.Gender)));

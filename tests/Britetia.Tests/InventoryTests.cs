@@ -1,32 +1,30 @@
 using Britetia.Components;
-using Britetia.Configuration;
 using Britetia.Controllers;
 using Britetia.Core.Game;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
-using Microsoft.Extensions.Hosting;
 using ReactiveUI.Primitives;
 using Xunit;
+using static Britetia.Tests.GameStateTests;
 
 namespace Britetia.Tests;
 
 public class InventoryTests
 {
-    sealed class Cfg : IConfigProvider<AppConfig> { public AppConfig Value { get; } = new(); public void Load() { } public void Save() { } }
     sealed class Api : IHabboApi { public Task<string?> GetPhotoUrlAsync(string id, CancellationToken c) => Task.FromResult<string?>(id + ".png"); }
-    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted { get; } public CancellationToken ApplicationStopping { get; } public CancellationToken ApplicationStopped { get; } public void StopApplication() { } }
 
     static async Task<(Harness, InventoryViewModel)> LoadAsync()
     {
         var h = await Harness.StartAsync();
-        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Cfg());
+        var (e, lf, env) = (h.Extension, h.LoggerFactory, new ComponentTests.Env());
+        var cfg = new AppConfigProvider(env, env, lf);
         var (room, profile) = (new RoomManager(e, lf), new ProfileManager(e, lf));
         var (trade, xabbot) = (new TradeManager(e, profile, room, lf), new XabbotComponent(lf, e, profile, room));
-        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(new Life(), xabbot), new FurniPlacementController(lf, cfg, e, room),
+        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(env, xabbot), new FurniPlacementController(lf, cfg, e, room),
             new PlacementFactory(e, xabbot), room, new InventoryManager(e, room, trade, lf), trade);
         var load = vm.LoadCmd.Execute().ToTask();
-        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "inventory.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
+        await Replay(h, Lines("inventory.txt"));
         await load;
         return (h, vm);
     }

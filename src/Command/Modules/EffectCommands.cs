@@ -1,5 +1,4 @@
 using Britetia.Core.GameData;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -21,9 +20,9 @@ public sealed class EffectCommands(IGameDataManager gameDataManager) : CommandMo
                     return true;
                 }
             }
-            Send(Direction.Out, "AvatarEffectSelected", id);
+            Send("AvatarEffectSelected", id);
             return true;
         });
-        Command("dfx", "", _ => { Send(Direction.Out, "AvatarEffectSelected", -1); return true; });
+        Command("dfx", "", _ => { Send("AvatarEffectSelected", -1); return true; });
     }
 }

@@ -1,5 +1,4 @@
 using Britetia.Core.Game;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -12,7 +11,7 @@ public sealed class FindFriendCommand(FriendManager friendManager) : CommandModu
         var friend = friendManager.GetFriend(args[0]);
         if (friend is null) Reply($"{args[0]} is not your friend.");
         else if (!friend.IsOnline) Reply($"{friend.Name} is offline.");
-        else Send(Direction.Out, "FollowFriend", (int)friend.Id);
+        else Send("FollowFriend", (int)friend.Id);
         return true;
     });
 }

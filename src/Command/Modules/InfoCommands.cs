@@ -3,7 +3,7 @@ using System.Reflection;
 namespace Britetia.Command.Modules;
 
 /// <summary>/help lists the commands; /version tells the program's version.</summary>
-public sealed class InfoCommands() : CommandModule
+public sealed class InfoCommands : CommandModule
 {
     protected override void Register()
     {

@@ -1,5 +1,4 @@
 using Britetia.Core.Game;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -14,11 +13,11 @@ public sealed class ModerationCommands(RoomManager roomManager) : CommandModule
     protected override void Register()
     {
         Command("mute", "<name> <minutes>", args => args.Length == 2 && int.TryParse(args[1], out var minutes)
-            && Run(args[0], id => Send(Direction.Out, "MuteUser", id, (int)roomManager.CurrentRoomId, minutes)));
-        Command("kick", "<name>", args => args.Length == 1 && Run(args[0], id => Send(Direction.Out, "KickUser", id)));
+            && Run(args[0], id => Send("MuteUser", id, (int)roomManager.CurrentRoomId, minutes)));
+        Command("kick", "<name>", args => args.Length == 1 && Run(args[0], id => Send("KickUser", id)));
         Command("ban", "<name> [hour|day|perm]", args => args.Length is 1 or 2
             && Bans.TryGetValue(args.Length == 2 ? args[1].ToLowerInvariant() : "hour", out var ban)
-            && Run(args[0], id => Send(Direction.Out, "BanUserWithDuration", id, (int)roomManager.CurrentRoomId, ban)));
+            && Run(args[0], id => Send("BanUserWithDuration", id, (int)roomManager.CurrentRoomId, ban)));
     }
 
     private bool Run(string name, Action<int> action)

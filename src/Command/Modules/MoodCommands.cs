@@ -1,5 +1,4 @@
 using Britetia.Core.Game;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -12,11 +11,11 @@ public sealed class MoodCommands(RoomManager roomManager) : CommandModule
         {
             int style = 1;
             if (args.Length > 1 || args.Length == 1 && !(int.TryParse(args[0], out style) && style is >= 0 and <= 4)) return false;
-            return InRoom(() => Send(Direction.Out, "Dance", style));
+            return InRoom(() => Send("Dance", style));
         });
-        Command("wave", "", _ => InRoom(() => Send(Direction.Out, "AvatarExpression", 1)));
-        Command("sit", "", _ => InRoom(() => Send(Direction.Out, "ChangePosture", 1)));
-        Command("stand", "", _ => InRoom(() => Send(Direction.Out, "ChangePosture", 0)));
+        Command("wave", "", _ => InRoom(() => Send("AvatarExpression", 1)));
+        Command("sit", "", _ => InRoom(() => Send("ChangePosture", 1)));
+        Command("stand", "", _ => InRoom(() => Send("ChangePosture", 0)));
     }
 
     private bool InRoom(Action action)

@@ -1,5 +1,4 @@
 using Britetia.Core.Game;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -19,7 +18,7 @@ public sealed class RoomCommands(RoomManager roomManager) : CommandModule
 
     private bool Go(int roomId)
     {
-        Send(Direction.Out, "GetGuestRoom", roomId, 0, 1);
+        Send("GetGuestRoom", roomId, 0, 1);
         return true;
     }
 }

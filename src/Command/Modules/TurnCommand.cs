@@ -1,6 +1,4 @@
-using Britetia.Core;
 using Britetia.Core.Game;
-using Britetia.Messages;
 
 namespace Britetia.Command.Modules;
 
@@ -15,7 +13,7 @@ public sealed class TurnCommand(ProfileManager profileManager, RoomManager roomM
         int dir = args.Length == 1 ? Array.IndexOf(Names, args[0].ToLowerInvariant()) : -1;
         if (dir < 0) return false;
         if (profileManager.UserData is { } user && roomManager.GetAvatar(user.Id) is { } avatar)
-            Send(Direction.Out, "LookTo", avatar.Location.X + Steps[dir].X, avatar.Location.Y + Steps[dir].Y);
+            Send("LookTo", avatar.Location.X + Steps[dir].X, avatar.Location.Y + Steps[dir].Y);
         else Reply("You are not in a room.");
         return true;
     });
