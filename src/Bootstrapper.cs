@@ -41,9 +41,8 @@ public static class Bootstrapper
         r.RegisterConstant<IDialogService>(new DialogService(
             new DialogManager(viewLocator: new Avalonia.Framework.ViewLocator(), dialogFactory: new Avalonia.Services.MessageBoxDialogFactory(new DialogFactory())),
             viewModelFactory: t => Locator.Current.GetService(t)));
-        r.Register(() => Locator.Current.GetService<GEarthExtension>(), typeof(IExtension));
-        r.Register(() => Locator.Current.GetService<GEarthExtension>(), typeof(IInterceptor));
-        r.Register(() => Locator.Current.GetService<GEarthExtension>(), typeof(IRemoteExtension));
+        foreach (var type in new[] { typeof(IExtension), typeof(IInterceptor), typeof(IRemoteExtension) })
+            r.Register(() => Locator.Current.GetService<GEarthExtension>(), type);
         r.Register(() => Locator.Current.GetServices<CommandModule>().ToList(), typeof(IEnumerable<CommandModule>));
     }
 }

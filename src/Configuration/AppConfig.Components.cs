@@ -7,15 +7,11 @@ public sealed partial class AppConfig
 
 public enum ClickToAction { Mute, Kick, Ban, Bounce }
 
-/// <summary>The General page's switches (by component type name) and options.</summary>
+/// <summary>The General page's switches (by component type name) and options; AntiIdleInterval is in seconds.</summary>
 public sealed class ComponentsConfig : ConfigObject
 {
-    private ClickToAction _clickTo;
-    private bool _skipFriends = true;
-    private int _antiIdleInterval = 60;
     public Dictionary<string, bool> Active { get; set; } = [];
-    public ClickToAction ClickToAction { get => _clickTo; set => Set(ref _clickTo, value); }
-    public bool ClickToSkipFriends { get => _skipFriends; set => Set(ref _skipFriends, value); }
-    /// <summary>Seconds between AntiIdle's expressions.</summary>
-    public int AntiIdleInterval { get => _antiIdleInterval; set => Set(ref _antiIdleInterval, value); }
+    public ClickToAction ClickToAction { get; set => Set(ref field, value); }
+    public bool ClickToSkipFriends { get; set => Set(ref field, value); } = true;
+    public int AntiIdleInterval { get; set => Set(ref field, value); } = 60;
 }

@@ -99,10 +99,9 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
                 Messages.Load(headers);
                 (Host, ClientType, IsConnected) = (host, Enum.TryParse<ClientType>(type, true, out var t) ? t : ClientType.Unknown, true);
                 _logger.LogInformation("Hotel connection to {Host}:{Port} ({Version}), client type {ClientType}, {Count} messages.", host, port, hotelVersion, ClientType, headers.Count);
-                Connected?.Invoke(this, new(host, port, hotelVersion, clientId, ClientType));
+                Connected?.Invoke(this, new(host, ClientType));
                 break;
             case 6: End(); break;
-            case 7: _logger.LogDebug("G-Earth init."); break;
             default: _logger.LogDebug("Skipped G-Earth message {Id}.", id); break;
         }
     }
@@ -114,7 +113,7 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
         var raw = Encoding.Latin1.GetBytes(parts[3][1..]);
         if (raw.Length >= 6 && Messages.TryGetHeader(direction, BinaryPrimitives.ReadInt16BigEndian(raw.AsSpan(4)), out var header))
         {
-            var args = new InterceptArgs(new Packet(header, raw[6..]), int.Parse(parts[1]));
+            var args = new InterceptArgs(new Packet(header, raw[6..]));
             Action<InterceptArgs>[] handlers;
             lock (_sync) handlers = [.. _handlers.Where(h => h.D == direction && h.N == header.Name).Select(h => h.H)];
             foreach (var handler in handlers)

@@ -2,7 +2,7 @@ using Microsoft.Extensions.Configuration;
 
 namespace Britetia.GEarth;
 
-/// <summary>Where G-Earth listens and what it passed to this extension (-p port, -f file, -c cookie).</summary>
+/// <summary>Where G-Earth listens and what it passed to this extension: the section GEarth (the start maps -p, -f and -c into it).</summary>
 public sealed class GEarthOptions
 {
     public string Host { get; set; } = "127.0.0.1";
@@ -10,16 +10,5 @@ public sealed class GEarthOptions
     public string? FileName { get; set; }
     public string? Cookie { get; set; }
 
-    /// <summary>Reads the section GEarth (Host, Port, FileName, Cookie); the start maps -p, -f and -c into it.</summary>
-    public static GEarthOptions From(IConfiguration config)
-    {
-        var section = config.GetSection("GEarth");
-        return new()
-        {
-            Host = section["Host"] ?? "127.0.0.1",
-            Port = int.TryParse(section["Port"], out var port) ? port : 9092,
-            FileName = section["FileName"],
-            Cookie = section["Cookie"],
-        };
-    }
+    public static GEarthOptions From(IConfiguration config) => config.GetSection("GEarth").Get<GEarthOptions>() ?? new();
 }

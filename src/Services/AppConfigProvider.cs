@@ -17,8 +17,7 @@ public sealed class AppConfigProvider : IConfigProvider<AppConfig>
 
     public AppConfigProvider(IAppPathProvider appPathProvider, IHostApplicationLifetime hostApplicationLifetime, ILoggerFactory loggerFactory)
     {
-        _path = Path.Combine(appPathProvider.AppDataPath, "config.json");
-        _logger = loggerFactory.CreateLogger<AppConfigProvider>();
+        (_path, _logger) = (Path.Combine(appPathProvider.AppDataPath, "config.json"), loggerFactory.CreateLogger<AppConfigProvider>());
         Load();
         hostApplicationLifetime.ApplicationStopping.Register(Save);
     }
@@ -27,11 +26,7 @@ public sealed class AppConfigProvider : IConfigProvider<AppConfig>
 
     public void Load()
     {
-        try
-        {
-            if (File.Exists(_path))
-                Value = JsonSerializer.Deserialize<AppConfig>(File.ReadAllText(_path), Options) ?? new();
-        }
+        try { if (File.Exists(_path)) Value = JsonSerializer.Deserialize<AppConfig>(File.ReadAllText(_path), Options) ?? new(); }
         catch (Exception ex) when (ex is JsonException or IOException)
         {
             _logger.LogWarning("Could not read {Path}, using the defaults: {Error}", _path, ex.Message);

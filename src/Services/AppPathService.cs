@@ -5,13 +5,5 @@ namespace Britetia.Services;
 /// <summary>The app data folder: Britetia under the user's config folder.</summary>
 public sealed class AppPathService : IAppPathProvider
 {
-    public string AppDataPath
-    {
-        get
-        {
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Britetia");
-            Directory.CreateDirectory(path);
-            return path;
-        }
-    }
+    public string AppDataPath => Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Britetia")).FullName;
 }

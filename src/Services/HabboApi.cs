@@ -7,14 +7,13 @@ using Microsoft.Extensions.Logging;
 
 namespace Britetia.Services;
 
-/// <summary>The hotel's web API over HTTP; its base URL is the setting HabboApi:BaseUrl.</summary>
+/// <summary>The hotel's web API over HTTP (base URL: setting HabboApi:BaseUrl); a photo is GET {base}/photos/{id}.json, whose "url" is the image.</summary>
 public sealed class HabboApi : IHabboApi
 {
     private readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(10) };
     private readonly string _baseUrl = (Splat.Locator.Current.GetService<IConfiguration>()?["HabboApi:BaseUrl"] ?? "https://www.habbo.com").TrimEnd('/');
     private readonly ILogger? _logger = Splat.Locator.Current.GetService<ILoggerFactory>()?.CreateLogger<HabboApi>();
 
-    /// <summary>GET {base}/photos/{id}.json, a JSON object whose "url" is the photo's image.</summary>
     public async Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default)
     {
         try

@@ -12,22 +12,19 @@ public sealed class OperationManager(IHostApplicationLifetime hostApplicationLif
     : ReactiveObject, IOperationManager
 {
     private CancellationTokenSource? _cts;
-    private bool _isRunning;
-    private string _status = "";
 
-    public bool IsRunning { get => _isRunning; private set => this.RaiseAndSetIfChanged(ref _isRunning, value); }
-    public string Status { get => _status; set => this.RaiseAndSetIfChanged(ref _status, value); }
+    public bool IsRunning { get; private set => this.RaiseAndSetIfChanged(ref field, value); }
+    public string Status { get; set => this.RaiseAndSetIfChanged(ref field, value); } = "";
 
     public async Task<bool> RunAsync(string name, Func<CancellationToken, Task> work)
     {
-        var cts = CancellationTokenSource.CreateLinkedTokenSource(hostApplicationLifetime.ApplicationStopping);
+        using var cts = CancellationTokenSource.CreateLinkedTokenSource(hostApplicationLifetime.ApplicationStopping);
         if (Interlocked.CompareExchange(ref _cts, cts, null) is not null)
         {
             xabbotComponent.ShowMessage("An operation is already running.");
             return false;
         }
-        Status = name;
-        IsRunning = true;
+        (Status, IsRunning) = (name, true);
         try
         {
             await work(cts.Token);
@@ -41,17 +38,14 @@ public sealed class OperationManager(IHostApplicationLifetime hostApplicationLif
         finally
         {
             _cts = null;
-            cts.Dispose();
-            IsRunning = false;
-            Status = "";
+            (IsRunning, Status) = (false, "");
         }
     }
 
     public bool Cancel()
     {
         var cts = _cts;
-        if (cts is null) return false;
-        cts.Cancel();
-        return true;
+        cts?.Cancel();
+        return cts is not null;
     }
 }

@@ -10,8 +10,7 @@ namespace Britetia.ViewModels;
 /// <summary>The furni data list, filtered by name or identifier.</summary>
 public sealed class FurniDataViewModel : ReactiveObject
 {
-    private IReadOnlyList<FurniInfoViewModel> _all = [], _furni = [];
-    private string _filterText = "";
+    private IReadOnlyList<FurniInfoViewModel> _all = [];
 
     public FurniDataViewModel(IExtension extension, IUiContext uiContext, IGameDataManager gameDataManager) =>
         gameDataManager.Loaded += (_, _) => uiContext.Invoke(() =>
@@ -22,11 +21,11 @@ public sealed class FurniDataViewModel : ReactiveObject
 
     public string FilterText
     {
-        get => _filterText;
-        set { this.RaiseAndSetIfChanged(ref _filterText, value); Refresh(); }
-    }
+        get;
+        set { this.RaiseAndSetIfChanged(ref field, value); Refresh(); }
+    } = "";
 
-    public IReadOnlyList<FurniInfoViewModel> Furni { get => _furni; private set => this.RaiseAndSetIfChanged(ref _furni, value); }
+    public IReadOnlyList<FurniInfoViewModel> Furni { get; private set => this.RaiseAndSetIfChanged(ref field, value); } = [];
 
     private void Refresh() => Furni = [.. _all.Where(f => f.Name.Contains(FilterText, StringComparison.OrdinalIgnoreCase)
         || f.Identifier.Contains(FilterText, StringComparison.OrdinalIgnoreCase))];

@@ -11,8 +11,6 @@ namespace Britetia.ViewModels;
 public abstract class KeyValueListViewModel : ReactiveObject
 {
     private IReadOnlyDictionary<string, string> _all = new Dictionary<string, string>();
-    private IReadOnlyList<KeyValuePair<string, string>> _source = [];
-    private string _filter = "";
 
     protected KeyValueListViewModel(IGameDataManager gameDataManager, Func<IReadOnlyDictionary<string, string>> values)
     {
@@ -22,11 +20,11 @@ public abstract class KeyValueListViewModel : ReactiveObject
 
     public string Filter
     {
-        get => _filter;
-        set { this.RaiseAndSetIfChanged(ref _filter, value); Refresh(); }
-    }
+        get;
+        set { this.RaiseAndSetIfChanged(ref field, value); Refresh(); }
+    } = "";
 
-    public IReadOnlyList<KeyValuePair<string, string>> Source { get => _source; private set => this.RaiseAndSetIfChanged(ref _source, value); }
+    public IReadOnlyList<KeyValuePair<string, string>> Source { get; private set => this.RaiseAndSetIfChanged(ref field, value); } = [];
 
     private void Refresh() => Source = [.. _all.Where(p => p.Key.Contains(Filter, StringComparison.OrdinalIgnoreCase)
         || p.Value.Contains(Filter, StringComparison.OrdinalIgnoreCase))];

@@ -22,14 +22,12 @@ public record GamePacket(string Name, bool ToServer, short Header, byte[] Body)
 // Big-endian reader of game (UTF-8) and protocol (Latin-1) values.
 public sealed class GameReader(byte[] data)
 {
-    public int Position { get; private set; }
-    public int Remaining => data.Length - Position;
-    ReadOnlySpan<byte> Take(int n) => n > Remaining ? throw new EndOfStreamException() : data.AsSpan((Position += n) - n, n);
+    int _position;
+    public int Remaining => data.Length - _position;
+    ReadOnlySpan<byte> Take(int n) => n > Remaining ? throw new EndOfStreamException() : data.AsSpan((_position += n) - n, n);
     public int ReadInt() => BinaryPrimitives.ReadInt32BigEndian(Take(4));
     public short ReadShort() => BinaryPrimitives.ReadInt16BigEndian(Take(2));
-    public long ReadLong() => BinaryPrimitives.ReadInt64BigEndian(Take(8));
-    public byte ReadByte() => Take(1)[0];
-    public bool ReadBool() => ReadByte() != 0;
+    public bool ReadBool() => Take(1)[0] != 0;
     public string ReadString(Encoding? encoding = null) => (encoding ?? UTF8).GetString(Take((ushort)ReadShort()));
     public byte[] ReadRest() => Take(Remaining).ToArray();
 }
@@ -58,12 +56,9 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
     bool _hotelConnected;
     volatile bool _closed;
 
-    public string HotelHost { get; set; } = "game-us.habbo.com";
     public string ClientType { get; set; } = "NITRO";
     public int Port { get; private set; }
     public string? ExtensionTitle { get; private set; }
-    public string? ExtensionFile { get; private set; }
-    public string? ExtensionCookie { get; private set; }
     public Task Connected => _connected.Task;
     public IReadOnlyList<GamePacket> Sent { get { lock (_sent) return [.. _sent]; } }
     public static string DefaultMessagesFile => Path.Combine(AppContext.BaseDirectory, "messages.txt");
@@ -72,14 +67,13 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
         [.. File.ReadLines(path).Select(l => l.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries))
             .Where(p => p is [not ['#', ..], _, _]).Select(p => new MessageInfo(p[2], int.Parse(p[1]), p[0] == "out"))];
 
-    public Task StartAsync(int port)
+    public void Start(int port)
     {
         _listener = new TcpListener(IPAddress.Loopback, port);
         _listener.Start();
         Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
         _out.WriteLine($"waiting for an extension on 127.0.0.1:{Port}");
         _ = RunAsync();
-        return Task.CompletedTask;
     }
 
     async Task RunAsync()
@@ -113,11 +107,8 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
         if (id == 1)
         {
             ExtensionTitle = r.ReadString(Latin1);
-            for (int i = 0; i < 3; i++) r.ReadString();
-            r.ReadBool(); r.ReadBool();
-            (ExtensionFile, ExtensionCookie) = (r.ReadString(Latin1), r.ReadString(Latin1));
             WriteFrame(7, Encode(Latin1, true, "G-Earth", "1.5.3", 1, "theme", "G-Earth"));
-            WriteFrame(5, Encode(Latin1, [HotelHost, 30000, "PRODUCTION-202501010000", "HTML5", ClientType, messages.Count,
+            WriteFrame(5, Encode(Latin1, ["game-us.habbo.com", 30000, "PRODUCTION-202501010000", "HTML5", ClientType, messages.Count,
                 .. messages.SelectMany(m => new object[] { m.Id, "NULL", m.Name, "NULL", m.IsOutgoing, "NULL" })]));
             _hotelConnected = true;
             _out.WriteLine($"extension connected: {ExtensionTitle}");
@@ -195,8 +186,6 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
     static byte[] Frame(int id, byte[] body) => Encode(Latin1, body.Length + 2, (short)id, body);
 
     void WriteFrame(int id, byte[] body) { lock (_writeLock) (_closed ? throw new IOException("connection closed") : _client!.GetStream()).Write(Frame(id, body)); }
-
-    public Task SendConnectionEndAsync() { _hotelConnected = false; WriteFrame(6, []); return Task.CompletedTask; }
 
     public void Close() { _closed = true; _client?.Dispose(); _listener?.Stop(); }
 

@@ -10,7 +10,7 @@ for (int i = 0; i < args.Length; i++)
 
 await using var host = new GEarthHost(GEarthHost.LoadMessages(GEarthHost.DefaultMessagesFile), Console.Out);
 Console.CancelKeyPress += (_, _) => host.Close();
-await host.StartAsync(port);
+host.Start(port);
 try
 {
     await host.Connected;

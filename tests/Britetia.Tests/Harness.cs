@@ -1,6 +1,11 @@
+global using InlineUi = Britetia.Tests.Fakes;
+using Britetia.Configuration;
+using Britetia.Core.GameData;
 using Britetia.GEarth;
 using Britetia.Messages;
+using Britetia.Services.Abstractions;
 using GEarthStandIn;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Tests;
@@ -21,7 +26,7 @@ public sealed class Harness : IAsyncDisposable
     public static async Task<Harness> StartAsync(string clientType = "NITRO")
     {
         var host = new GEarthHost(GEarthHost.LoadMessages(GEarthHost.DefaultMessagesFile), TextWriter.Null) { ClientType = clientType };
-        await host.StartAsync(0);
+        host.Start(0);
         var loggerFactory = Microsoft.Extensions.Logging.LoggerFactory.Create(b => b.AddSimpleConsole().SetMinimumLevel(LogLevel.Warning));
         var extension = new GEarthExtension(new GEarthOptions { Port = host.Port }, new MessageManager(), loggerFactory);
         var connected = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -44,4 +49,25 @@ public sealed class Harness : IAsyncDisposable
         await Run.WaitAsync(TimeSpan.FromSeconds(5)).ContinueWith(_ => { });
         LoggerFactory.Dispose();
     }
+}
+
+/// <summary>The app's services for tests: UI work runs at once, copied text is kept, a temp data folder, default settings, a lifetime StopApplication stops, figures unchanged, game data from stubs/gamedata.</summary>
+internal sealed class Fakes : IUiContext, IClipboardService, IAppPathProvider, IConfigProvider<AppConfig>, IHostApplicationLifetime, IFigureConverterService, IGameDataLoader
+{
+    private readonly CancellationTokenSource _stop = new();
+    public string Text = "";
+    public void Invoke(Action action) => action();
+    public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+    public Task SetTextAsync(string text) { Text = text; return Task.CompletedTask; }
+    public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName;
+    public AppConfig Value { get; } = new();
+    public void Load() { }
+    public void Save() { }
+    public CancellationToken ApplicationStarted => default;
+    public CancellationToken ApplicationStopping => _stop.Token;
+    public CancellationToken ApplicationStopped => default;
+    public void StopApplication() => _stop.Cancel();
+    public string ToModernFigure(string figure) => figure;
+    public Task<string> GetAsync(string host, string file, CancellationToken cancellationToken = default) =>
+        File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", file), cancellationToken);
 }

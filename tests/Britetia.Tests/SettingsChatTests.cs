@@ -1,4 +1,3 @@
-using Britetia.Configuration;
 using Britetia.Controllers;
 using Britetia.Core;
 using Britetia.Core.Game;
@@ -6,7 +5,6 @@ using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
 
-using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging.Abstractions;
 
 using Splat;
@@ -17,34 +15,23 @@ namespace Britetia.Tests;
 
 public sealed class SettingsChatTests
 {
-    private sealed class TempPath : IAppPathProvider { public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName; }
-
-    private sealed class Lifetime : IHostApplicationLifetime
-    {
-        private readonly CancellationTokenSource _stop = new();
-        public CancellationToken ApplicationStarted { get; }
-        public CancellationToken ApplicationStopped { get; }
-        public CancellationToken ApplicationStopping => _stop.Token;
-        public void StopApplication() => _stop.Cancel();
-    }
-
     [Fact]
     public void ChangedSettingIsSavedOnStopAndLoadedByNewProvider()
     {
-        var (path, lifetime) = (new TempPath(), new Lifetime());
-        new AppConfigProvider(path, lifetime, NullLoggerFactory.Instance).Value.Chat.Log.Pets = true;
-        lifetime.StopApplication();
-        Assert.True(new AppConfigProvider(path, new Lifetime(), NullLoggerFactory.Instance).Value.Chat.Log.Pets);
+        var f = new Fakes();
+        new AppConfigProvider(f, f, NullLoggerFactory.Instance).Value.Chat.Log.Pets = true;
+        f.StopApplication();
+        Assert.True(new AppConfigProvider(f, new Fakes(), NullLoggerFactory.Instance).Value.Chat.Log.Pets);
     }
 
     [Fact]
     public async Task ChangedTimingIsTheNextOperationsInterval()
     {
         await using var h = await Harness.StartAsync();
-        var config = new AppConfigProvider(new TempPath(), new Lifetime(), h.LoggerFactory);
-        var furni = new RoomFurniController(h.Extension, config, new OperationManager(new Lifetime(), null!),
+        var f = new Fakes();
+        var furni = new RoomFurniController(h.Extension, f, new OperationManager(f, null!),
             new ProfileManager(h.Extension, h.LoggerFactory), new RoomManager(h.Extension, h.LoggerFactory));
-        config.Value.Timing.Modern.FurniToggleInterval = 700;
+        f.Value.Timing.Modern.FurniToggleInterval = 700;
         var watch = System.Diagnostics.Stopwatch.StartNew();
         Assert.True(await furni.ToggleAsync([new Furni { Id = 1 }, new Furni { Id = 2 }]));
         Assert.InRange(watch.ElapsedMilliseconds, 700, 5000);
@@ -61,14 +48,13 @@ public sealed class SettingsChatTests
     public async Task EachLogSwitchKeepsOrDropsItsKind()
     {
         await using var h = await Harness.StartAsync();
-        var ui = new InlineUi();
+        var ui = new Fakes();
         Locator.CurrentMutable.RegisterConstant<IUiContext>(ui);
-        var config = new AppConfigProvider(new TempPath(), new Lifetime(), h.LoggerFactory);
         var profile = new ProfileManager(h.Extension, h.LoggerFactory);
         var room = new RoomManager(h.Extension, h.LoggerFactory);
         var state = new GameStateService(h.Extension, null!, profile, null!, null!, room, new TradeManager(h.Extension, profile, room, h.LoggerFactory), h.LoggerFactory);
-        var chat = new ChatPageViewModel(config, ui, state, new FigureConverterService(state, h.LoggerFactory), room, profile);
-        var log = config.Value.Chat.Log;
+        var chat = new ChatPageViewModel(ui, ui, state, ui, room, profile);
+        var log = ui.Value.Chat.Log;
 
         async Task<string[]> Feed(bool on)
         {
@@ -93,13 +79,4 @@ public sealed class SettingsChatTests
         ((System.Windows.Input.ICommand)chat.CopyCmd).Execute(null);
         Assert.EndsWith("] alice: psst", ui.Text);
     }
-}
-
-/// <summary>Runs UI work at once and keeps the copied text.</summary>
-internal sealed class InlineUi : IUiContext, IClipboardService
-{
-    public string Text = "";
-    public void Invoke(Action action) => action();
-    public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-    public Task SetTextAsync(string text) { Text = text; return Task.CompletedTask; }
 }

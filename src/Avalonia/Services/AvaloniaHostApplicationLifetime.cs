@@ -16,12 +16,12 @@ public sealed class AvaloniaHostApplicationLifetime : IHostApplicationLifetime
     {
         _logger = loggerFactory.CreateLogger<AvaloniaHostApplicationLifetime>();
         _desktop = applicationLifetime as IClassicDesktopStyleApplicationLifetime;
-        if (_desktop is not null)
+        if (_desktop is null) _started.Cancel();
+        else
         {
             _desktop.Startup += (_, _) => _started.Cancel();
             _desktop.Exit += (_, _) => Stop();
         }
-        else _started.Cancel();
     }
 
     public CancellationToken ApplicationStarted => _started.Token;

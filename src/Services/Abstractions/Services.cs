@@ -6,20 +6,17 @@ using Britetia.Extension;
 
 namespace Britetia.Services.Abstractions;
 
-/// <summary>The program's window and run: shown at the start, the extension run in the background.</summary>
+/// <summary>The program's window and run: Start shows the main window and runs the extension until the proxy closes the connection.</summary>
 public interface IApplicationManager
 {
-    /// <summary>Shows the main window and runs the extension until the proxy closes the connection.</summary>
     void Start();
     void BringToFront();
-    /// <summary>Asks for the user's attention (flashes the window).</summary>
     void Flash();
 }
 
-/// <summary>Runs code on the UI thread.</summary>
+/// <summary>Runs code on the UI thread (Invoke: now when on it, else posted).</summary>
 public interface IUiContext
 {
-    /// <summary>Runs the action now when on the UI thread, else posts it there.</summary>
     void Invoke(Action action);
     Task InvokeAsync(Action action);
 }
@@ -29,15 +26,15 @@ public interface IClipboardService
     Task SetTextAsync(string text);
 }
 
+/// <summary>Opens a URL in the user's browser.</summary>
 public interface ILauncherService
 {
-    /// <summary>Opens the URL in the user's browser.</summary>
     void Launch(string url);
 }
 
+/// <summary>The program's data folder (created when missing).</summary>
 public interface IAppPathProvider
 {
-    /// <summary>The program's data folder (created when missing).</summary>
     string AppDataPath { get; }
 }
 
@@ -49,10 +46,9 @@ public interface IConfigProvider<T>
     void Save();
 }
 
-/// <summary>The hotel's web API.</summary>
+/// <summary>The hotel's web API: a photo's image URL by its furni data id, null when it can't be had.</summary>
 public interface IHabboApi
 {
-    /// <summary>The image URL of a photo, by the photo id its furni data names; null when it can't be had.</summary>
     Task<string?> GetPhotoUrlAsync(string photoId, CancellationToken cancellationToken = default);
 }
 
@@ -74,15 +70,11 @@ public interface IGameStateService
     TradeManager Trade { get; }
 }
 
-/// <summary>Runs one cancellable operation at a time, with a status text; cancelled when the program stops.</summary>
+/// <summary>Runs one cancellable operation at a time (RunAsync is false when one runs), with a status text; cancelled when the program stops.</summary>
 public interface IOperationManager : INotifyPropertyChanged
 {
     bool IsRunning { get; }
     string Status { get; set; }
-
-    /// <summary>Runs the work unless another operation is running (then says so and returns false).</summary>
     Task<bool> RunAsync(string name, Func<CancellationToken, Task> work);
-
-    /// <summary>Cancels the running operation; false when none runs.</summary>
     bool Cancel();
 }
