@@ -44,15 +44,18 @@ public sealed class RoomModerationController
     public Task<bool> Unban(IEnumerable<long> userIds, Action<long>? unbanned = null) =>
         Run("Unbanning", userIds.Select(id => (int)id), id => { SendUnban(id); unbanned?.Invoke(id); });
 
-    /// <summary>Bans the users for an hour, waits BounceUnbanDelay, then unbans them.</summary>
+    /// <summary>Bans the users for an hour, waits BounceUnbanDelay, then unbans them (also when cancelled midway).</summary>
     public Task<bool> Bounce(IEnumerable<Avatar> avatars)
     {
         var ids = Ids(avatars).ToList();
         return _ops.RunAsync("Bouncing", async ct =>
         {
-            await Each("Bouncing", ids, id => SendBan(id, BanDuration.Hour), ct);
-            await Task.Delay(Timing.BounceUnbanDelay, ct);
-            await Each("Bouncing", ids, SendUnban, ct);
+            try
+            {
+                await Each("Bouncing", ids, id => SendBan(id, BanDuration.Hour), ct);
+                await Task.Delay(Timing.BounceUnbanDelay, ct);
+            }
+            finally { await Each("Bouncing", ids, SendUnban, default); }
         });
     }
 

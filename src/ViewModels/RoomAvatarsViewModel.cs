@@ -33,7 +33,6 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
 
     public RoomAvatarsViewModel(IExtension extension, IConfigProvider<AppConfig> config, IUiContext uiContext, IDialogService dialogService, IClipboardService clipboardService, ILauncherService launcherService, IOperationManager operationManager, IFigureConverterService figureConverterService, RoomModerationController roomModerationController, WardrobePageViewModel wardrobePageViewModel, ProfileManager profileManager, RoomManager roomManager, TradeManager tradeManager)
     {
-        Operation = operationManager;
         RoomAvatarViewModel? Find(Avatar a) => Avatars.FirstOrDefault(x => x.Index == a.Index);
         roomManager.AvatarsAdded += (_, list) => uiContext.Invoke(() =>
         {
@@ -70,7 +69,6 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
     }
 
     public ObservableCollection<RoomAvatarViewModel> Avatars { get; } = [];
-    public IOperationManager Operation { get; }
 
     public RoomAvatarViewModel? SelectedAvatar
     {

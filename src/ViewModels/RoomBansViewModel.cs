@@ -49,7 +49,9 @@ public sealed class RoomBansViewModel : ReactiveObject
         UnbanSelectedCommand = ReactiveCommand.CreateFromTask<IList>(selected => roomModerationController.Unban(
             selected.OfType<BannedUser>().Select(b => b.UserId).ToList(),
             id => uiContext.Invoke(() => Show(_all.Where(b => b.UserId != id).ToList()))));
-        roomManager.Left += (_, _) => uiContext.Invoke(() => { _loaded = false; Show([]); });
+        void Clear() => uiContext.Invoke(() => { _loaded = false; Show([]); });
+        roomManager.Entering += (_, _) => Clear();
+        roomManager.Left += (_, _) => Clear();
     }
 
     public ObservableCollection<BannedUser> BanTable { get; } = [];
