@@ -5,7 +5,7 @@ using Microsoft.Extensions.Logging;
 
 namespace Britetia.Services;
 
-/// <summary>The hotel's web API over HTTP; its base URL is the setting HabboApi:BaseUrl.</summary>
+/// <summary>The hotel's web API over HTTP (base URL: setting HabboApi:BaseUrl); a photo is GET {base}/photos/{id}.json, whose "url" is the image.</summary>
 public sealed class HabboApi : IHabboApi
 {
     private readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(10) };
