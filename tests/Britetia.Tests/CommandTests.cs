@@ -26,15 +26,14 @@ public sealed class CommandTests
         var h = await Harness.StartAsync();
         var (x, lf) = (h.Extension, h.LoggerFactory);
         var (profile, room, friends) = (new ProfileManager(x, lf), new RoomManager(x, lf), new FriendManager(x, lf));
-        var env = new ComponentTests.Env();
+        var env = new Fakes();
         var data = new GameDataManager(env, lf);
         await data.LoadAsync("");
         var xabbot = new XabbotComponent(lf, x, profile, room);
         var ops = new OperationManager(env, xabbot);
-        var config = new AppConfigProvider(env, env, lf);
         var (app, ct) = (new App(), new ClickThroughComponent(x));
         CommandModule[] modules = [new AppCommands(app), new OperationCommands(ops), new EffectCommands(data), new FindFriendCommand(friends),
-            new VisibilityCommands(room), new FurniCommands(config, ops, data, profile, room, new RoomFurniController(x, config, ops, profile, room)),
+            new VisibilityCommands(room), new FurniCommands(env, ops, data, profile, room, new RoomFurniController(x, env, ops, profile, room)),
             new InfoCommands(), new ModerationCommands(room), new MoodCommands(room), new RoomCommands(room), new TurnCommand(profile, room),
             new UserProfileCommands(), new ClickThroughCommand(ct)];
         _ = new CommandManager(lf, x, modules, profile, room, xabbot);

@@ -4,8 +4,6 @@ using Britetia.Controllers;
 using Britetia.Core.Game;
 using Britetia.Core.GameData;
 using Britetia.Services;
-using Britetia.Services.Abstractions;
-using Microsoft.Extensions.Hosting;
 using Xunit;
 using static Britetia.Tests.GameStateTests;
 
@@ -13,17 +11,6 @@ namespace Britetia.Tests;
 
 public class ComponentTests
 {
-    internal sealed class Env : IAppPathProvider, IHostApplicationLifetime, IGameDataLoader
-    {
-        public string AppDataPath { get; } = Directory.CreateTempSubdirectory().FullName;
-        public CancellationToken ApplicationStarted => default;
-        public CancellationToken ApplicationStopping => default;
-        public CancellationToken ApplicationStopped => default;
-        public void StopApplication() { }
-        public Task<string> GetAsync(string host, string file, CancellationToken ct) =>
-            File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/gamedata", file), ct);
-    }
-
     // Per family: switches, the components.txt lines (0-based) they block/change, names they send, text the changed lines hold
     [Theory]
     [InlineData("AntiHc AntiTurn AntiTyping AntiWalk Chat Furni", "5 9 10 11 12 13 14", "blocked", "", "")]
@@ -32,22 +19,21 @@ public class ComponentTests
     public async Task SwitchedOnChangesItsLines_OffPassesThrough(string switches, string lines, string outcome, string sent, string contains)
     {
         await using var h = await Harness.StartAsync();
-        var (x, log, env) = (h.Extension, h.LoggerFactory, new Env());
-        File.WriteAllText(Path.Combine(env.AppDataPath, "room-passwords.json"), "{\"12345\":\"secret\"}");
-        var config = new AppConfigProvider(env, env, log);
+        var (x, log, config) = (h.Extension, h.LoggerFactory, new Fakes());
+        File.WriteAllText(Path.Combine(config.AppDataPath, "room-passwords.json"), "{\"12345\":\"secret\"}");
         config.Value.Components.ClickToAction = ClickToAction.Kick;
         var (profile, friends, room) = (new ProfileManager(x, log), new FriendManager(x, log), new RoomManager(x, log));
         var xabbot = new XabbotComponent(log, x, profile, room);
-        var data = new GameDataManager(env, log);
+        var data = new GameDataManager(config, log);
         await data.LoadAsync("");
-        var moderation = new RoomModerationController(x, config, new OperationManager(env, xabbot), profile, room);
+        var moderation = new RoomModerationController(x, config, new OperationManager(config, xabbot), profile, room);
         var all = new Dictionary<string, Component>
         {
             ["AntiHc"] = new AntiHcGiftNotificationComponent(x), ["AntiTurn"] = new AntiTurnComponent(x, config),
             ["AntiTyping"] = new AntiTypingComponent(x, config), ["AntiWalk"] = new AntiWalkComponent(x, config),
             ["Chat"] = new ChatComponent(x, config, data, room), ["Furni"] = new FurniActionsComponent(x, log, null!, data, new RoomRightsController(x, log, room), room, xabbot),
             ["Avatars"] = new RoomAvatarsController(x, room), ["Flatten"] = new FlattenRoomComponent(x, room),
-            ["Lighting"] = new LightingComponent(x, data, room), ["RoomEntry"] = new RoomEntryComponent(x, log, config, env, null!),
+            ["Lighting"] = new LightingComponent(x, data, room), ["RoomEntry"] = new RoomEntryComponent(x, log, config, config, null!),
             ["Overlay"] = new AvatarOverlayComponent(x, profile, room), ["Doorbell"] = new DoorbellComponent(x, config, xabbot, friends),
             ["HandItem"] = new AntiHandItemComponent(x, profile, room), ["Respected"] = new RespectedComponent(x, room),
             ["AntiTrade"] = new AntiTradeComponent(x, config, profile, room, new TradeManager(x, profile, room, log)),

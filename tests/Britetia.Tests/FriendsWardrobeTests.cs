@@ -18,13 +18,6 @@ public class FriendsWardrobeTests
     private const string Fig = "hd-180-1.ch-210-66.lg-270-82";
     private static readonly string Dir = Directory.CreateTempSubdirectory().FullName;
 
-    private sealed class Stub : IUiContext, IFigureConverterService
-    {
-        public void Invoke(Action action) => action();
-        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-        public string ToModernFigure(string figure) => figure;
-    }
-
     public class Yes : DispatchProxy
     {
         protected override object? Invoke(MethodInfo? m, object?[]? a) => m!.Name == "ShowFrameworkDialogAsync" ? Task.FromResult<object?>(true) : null;
@@ -36,7 +29,7 @@ public class FriendsWardrobeTests
     public async Task FriendsFilterRemoveFollowAndFollowTheGame()
     {
         await using var h = await Harness.StartAsync();
-        var vm = new FriendsPageViewModel(new Stub(), Dialogs, h.Extension, new Stub(), new FriendManager(h.Extension, h.LoggerFactory));
+        var vm = new FriendsPageViewModel(new Fakes(), Dialogs, h.Extension, new Fakes(), new FriendManager(h.Extension, h.LoggerFactory));
         Assert.True(vm.IsLoading);
         await Replay(h, Lines("login.txt"));
         Assert.False(vm.IsLoading);
@@ -64,7 +57,7 @@ public class FriendsWardrobeTests
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
         await using var h = await Harness.StartAsync();
         var state = new GameStateService(h.Extension, null!, new ProfileManager(h.Extension, h.LoggerFactory), null!, null!, null!, null!, h.LoggerFactory);
-        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Stub(), state);
+        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Fakes(), state);
         Assert.NotEmpty(vm.EmptyStatus);
 
         var import = vm.ImportWardrobeCmd.Execute().ToTask();

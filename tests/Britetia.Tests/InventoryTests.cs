@@ -17,11 +17,10 @@ public class InventoryTests
     static async Task<(Harness, InventoryViewModel)> LoadAsync()
     {
         var h = await Harness.StartAsync();
-        var (e, lf, env) = (h.Extension, h.LoggerFactory, new ComponentTests.Env());
-        var cfg = new AppConfigProvider(env, env, lf);
+        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Fakes());
         var (room, profile) = (new RoomManager(e, lf), new ProfileManager(e, lf));
         var (trade, xabbot) = (new TradeManager(e, profile, room, lf), new XabbotComponent(lf, e, profile, room));
-        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(env, xabbot), new FurniPlacementController(lf, cfg, e, room),
+        var vm = new InventoryViewModel(e, lf, cfg, null!, new Api(), new OperationManager(cfg, xabbot), new FurniPlacementController(lf, cfg, e, room),
             new PlacementFactory(e, xabbot), room, new InventoryManager(e, room, trade, lf), trade);
         var load = vm.LoadCmd.Execute().ToTask();
         await Replay(h, Lines("inventory.txt"));
