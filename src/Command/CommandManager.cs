@@ -1,8 +1,5 @@
 using Britetia.Components;
-using Britetia.Core.Game;
-using Britetia.Extension;
 using Britetia.Interceptor;
-using Britetia.Messages;
 
 using Microsoft.Extensions.Logging;
 

@@ -1,7 +1,3 @@
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-
 namespace Britetia.Components;
 
 /// <summary>Drops a hand item the user's avatar gets unasked (not within 5 s of using a furni).</summary>

@@ -1,6 +1,3 @@
-using Britetia.Extension;
-using Britetia.Messages;
-
 namespace Britetia.Components;
 
 /// <summary>Blocks the club gift notification.</summary>

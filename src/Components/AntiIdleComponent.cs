@@ -1,9 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Components;
 
 /// <summary>While in a room, sends a harmless expression every AntiIdleInterval seconds so the avatar never idles.</summary>

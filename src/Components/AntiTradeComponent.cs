@@ -1,9 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Components;
 
 /// <summary>Closes at once a trade another user opens with the user.</summary>

@@ -1,8 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Components;
 
 /// <summary>Blocks the outgoing StartTyping.</summary>

@@ -1,7 +1,4 @@
 using System.Collections.Concurrent;
-using Britetia.Core;
-using Britetia.Core.Game;
-using Britetia.Extension;
 
 namespace Britetia.Components;
 

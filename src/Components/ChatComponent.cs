@@ -1,10 +1,4 @@
-using Britetia.Configuration;
-using Britetia.Core;
-using Britetia.Core.Game;
 using Britetia.Core.GameData;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 
 namespace Britetia.Components;
 

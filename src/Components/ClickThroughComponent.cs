@@ -1,6 +1,3 @@
-using Britetia.Extension;
-using Britetia.Messages;
-
 namespace Britetia.Components;
 
 /// <summary>Tells the client that click-through is on or off (YouArePlayingGame), again on each room entry while on.</summary>

@@ -1,9 +1,4 @@
-using Britetia.Configuration;
 using Britetia.Controllers;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 
 namespace Britetia.Components;
 

@@ -1,5 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Services.Abstractions;
 using ReactiveUI;
 
 namespace Britetia.Components;

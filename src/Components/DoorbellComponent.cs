@@ -1,9 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Components;
 
 /// <summary>Lets a friend who rings the doorbell in at once.</summary>

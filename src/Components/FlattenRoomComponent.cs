@@ -1,7 +1,4 @@
 using System.Text.RegularExpressions;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
 
 namespace Britetia.Components;
 

@@ -1,11 +1,6 @@
 using System.Text.RegularExpressions;
 using Britetia.Controllers;
-using Britetia.Core;
-using Britetia.Core.Game;
 using Britetia.Core.GameData;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Components;

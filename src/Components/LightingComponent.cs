@@ -1,7 +1,4 @@
-using Britetia.Core.Game;
 using Britetia.Core.GameData;
-using Britetia.Extension;
-using Britetia.Messages;
 
 namespace Britetia.Components;
 

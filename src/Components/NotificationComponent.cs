@@ -1,6 +1,3 @@
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Configuration;
 
 namespace Britetia.Components;

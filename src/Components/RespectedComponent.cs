@@ -1,8 +1,3 @@
-using Britetia.Core;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-
 namespace Britetia.Components;
 
 /// <summary>Tells the client through a whisper who in the room was respected and their new total.</summary>

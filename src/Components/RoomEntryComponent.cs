@@ -1,9 +1,5 @@
 using System.Text.Json;
 using Avalonia.Threading;
-using Britetia.Configuration;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.FrameworkDialogs;
 using Microsoft.Extensions.Logging;

@@ -1,9 +1,3 @@
-using Britetia.Configuration;
-using Britetia.Core;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Controllers;

@@ -1,9 +1,4 @@
 using System.Text;
-using Britetia.Configuration;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 
 namespace Britetia.Controllers;
 

@@ -1,8 +1,4 @@
 using Britetia.Components;
-using Britetia.Core;
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
 using ReactiveUI;
 
 namespace Britetia.Controllers;

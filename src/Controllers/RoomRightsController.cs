@@ -1,6 +1,3 @@
-using Britetia.Core.Game;
-using Britetia.Extension;
-using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Controllers;

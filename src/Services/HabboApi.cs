@@ -1,5 +1,4 @@
 using System.Text.Json;
-using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Britetia.Services.Abstractions;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Services;

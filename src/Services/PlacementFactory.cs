@@ -1,10 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Threading.Channels;
 using Britetia.Components;
-using Britetia.Core;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 
 namespace Britetia.Services;
 

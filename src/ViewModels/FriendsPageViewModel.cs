@@ -1,10 +1,6 @@
 using System.Collections.ObjectModel;
 using Avalonia.Controls.Selection;
-using Britetia.Core;
-using Britetia.Core.Game;
 using Britetia.Interceptor;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using Humanizer;
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.FrameworkDialogs;

@@ -1,8 +1,5 @@
 using Britetia.Components;
-using Britetia.Configuration;
 using Britetia.Controllers;
-using Britetia.Extension;
-using Britetia.Services.Abstractions;
 using HanumanInstitute.MvvmDialogs;
 using ReactiveUI;
 

@@ -1,8 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using Avalonia.Controls.Selection;
-using Britetia.Core;
-using Britetia.Services.Abstractions;
 using ReactiveUI;
 using ReactiveUI.Primitives;
 

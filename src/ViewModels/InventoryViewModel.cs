@@ -1,14 +1,8 @@
 using System.Collections.ObjectModel;
 using Avalonia.Controls.Selection;
 using Avalonia.Threading;
-using Britetia.Configuration;
 using Britetia.Controllers;
-using Britetia.Core;
-using Britetia.Core.Game;
 using Britetia.Core.GameData;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using FluentAvalonia.UI.Controls;
 using HanumanInstitute.MvvmDialogs;
 using Microsoft.Extensions.Logging;

@@ -1,9 +1,5 @@
 using System.Collections.ObjectModel;
 using Avalonia.Controls.Selection;
-using Britetia.Core;
-using Britetia.Extension;
-using Britetia.Messages;
-using Britetia.Services.Abstractions;
 using HanumanInstitute.MvvmDialogs;
 using ReactiveUI;
 using ReactiveUI.Primitives;

@@ -29,19 +29,12 @@ public class InventoryTests
     }
 
     [Fact]
-    public async Task LoadGroupsByKindAndFindsPhotos()
+    public async Task LoadsByKindWithPhotos_OffersChosenAmountsAndPhotosInTheTrade()
     {
         var (h, vm) = await LoadAsync();
         await using var _ = h;
         Assert.Equal(["Floor 1001 2", "Floor 1002 1", "Wall 2002 1", "Wall 2003 1"], vm.Items.Select(k => $"{k.Type} {k.Kind} {k.Count}").Order());
         Assert.Equal(("def456", "def456.png", ""), (vm.Photos.Photos.Single().Id, vm.Photos.Photos[0].Url, vm.Photos.EmptyText));
-    }
-
-    [Fact]
-    public async Task OffersChosenAmountsAndPhotosInTheTrade()
-    {
-        var (h, vm) = await LoadAsync();
-        await using var _ = h;
         await h.SendAsync("{in:TradingOpen}{i:1}{i:1}{i:2}{i:1}");
         var offer = InventoryViewModel.CreateOffer(vm.Items.Where(i => i.Kind is 1001 or 1002).OrderBy(i => i.Kind));
         Assert.Equal([2m, 1m], offer.Items.Select(o => o.MaxAmount));

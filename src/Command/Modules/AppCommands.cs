@@ -1,5 +1,3 @@
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/app brings the program's window to the front.</summary>

@@ -1,5 +1,3 @@
-using Britetia.Core.Game;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/find follows a friend who is online.</summary>

@@ -1,8 +1,5 @@
-using Britetia.Configuration;
 using Britetia.Controllers;
-using Britetia.Core.Game;
 using Britetia.Core.GameData;
-using Britetia.Services.Abstractions;
 
 namespace Britetia.Command.Modules;
 

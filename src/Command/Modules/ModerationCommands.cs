@@ -1,5 +1,3 @@
-using Britetia.Core.Game;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/mute, /kick and /ban a user in the room.</summary>

@@ -1,5 +1,3 @@
-using Britetia.Core.Game;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/dance, /wave, /sit and /stand.</summary>

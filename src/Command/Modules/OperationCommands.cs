@@ -1,5 +1,3 @@
-using Britetia.Services.Abstractions;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/cancel cancels the running operation.</summary>

@@ -1,5 +1,3 @@
-using Britetia.Core.Game;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/go to a room by id; /reload the current room.</summary>

@@ -1,5 +1,3 @@
-using Britetia.Core.Game;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/turn faces the user's avatar in a direction.</summary>

@@ -1,4 +1,3 @@
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/profile opens a user's profile in the client.</summary>

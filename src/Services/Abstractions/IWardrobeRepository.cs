@@ -1,5 +1,3 @@
-using Britetia.Core;
-
 namespace Britetia.Services.Abstractions;
 
 public sealed record Outfit(string Figure, Gender Gender);
