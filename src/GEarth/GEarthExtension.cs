@@ -15,8 +15,8 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
 {
     private readonly ILogger _logger = loggerFactory.CreateLogger<GEarthExtension>();
     private readonly Lock _sync = new(), _write = new();
-    private readonly List<(Direction D, string N, Action<InterceptArgs> H)> _handlers = [];
-    private readonly List<(Direction D, string N, TaskCompletionSource<Packet> T)> _waiters = [];
+    private readonly List<(Direction D, string N, Action<InterceptArgs> X)> _handlers = [];
+    private readonly List<(Direction D, string N, TaskCompletionSource<Packet> X)> _waiters = [];
     private NetworkStream? _stream;
 
     public event EventHandler<GameConnectedEventArgs>? Connected;
@@ -35,7 +35,7 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
 
     public void Send(Packet packet)
     {
-        if (IsConnected) Write(4, (byte)(packet.Header.Direction == Direction.Out ? 1 : 0), packet.ToBytes());
+        if (IsConnected) Write(4, packet.Header.Direction == Direction.Out, packet.ToBytes());
         else _logger.LogWarning("Not connected to a hotel: {Packet} dropped.", packet);
     }
 
@@ -114,22 +114,23 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
         if (raw.Length >= 6 && Messages.TryGetHeader(direction, BinaryPrimitives.ReadInt16BigEndian(raw.AsSpan(4)), out var header))
         {
             var args = new InterceptArgs(new Packet(header, raw[6..]));
-            Action<InterceptArgs>[] handlers;
-            lock (_sync) handlers = [.. _handlers.Where(h => h.D == direction && h.N == header.Name).Select(h => h.H)];
-            foreach (var handler in handlers)
+            foreach (var handler in Find(_handlers, header))
             {
                 args.Packet.Position = 0;
                 try { handler(args); }
                 catch (Exception e) { _logger.LogError(e, "A handler of {Name} failed.", header.Name); }
             }
             var bytes = args.Packet.ToBytes();
-            var edited = args.IsModified || !bytes.AsSpan().SequenceEqual(raw);
+            var edited = !bytes.AsSpan().SequenceEqual(raw);
             message = $"{(args.IsBlocked || parts[0] == "1" ? 1 : 0)}\t{parts[1]}\t{parts[2]}\t{(edited ? "1" + Encoding.Latin1.GetString(bytes) : parts[3])}";
-            TaskCompletionSource<Packet>[] waiters;
-            lock (_sync) waiters = [.. _waiters.Where(w => w.D == direction && w.N == header.Name).Select(w => w.T)];
-            foreach (var w in waiters) w.TrySetResult(new Packet(args.Packet.Header, args.Packet.Body));
+            foreach (var w in Find(_waiters, header)) w.TrySetResult(new Packet(args.Packet.Header, args.Packet.Body));
         }
         Write(2, Encoding.Latin1.GetBytes(message));
+    }
+
+    private T[] Find<T>(List<(Direction D, string N, T X)> list, Header header)
+    {
+        lock (_sync) return [.. list.Where(e => e.D == header.Direction && e.N == header.Name).Select(e => e.X)];
     }
 
     private void End()
@@ -141,26 +142,14 @@ public sealed class GEarthExtension(GEarthOptions gEarthOptions, IMessageManager
 
     private void Write(short id, params object[] values)
     {
-        var body = new MemoryStream();
-        foreach (var value in values)
-            switch (value)
-            {
-                case string s: Sized(Encoding.Latin1.GetBytes(s), 2); break;
-                case byte[] b: Sized(b, 4); break;
-                case bool b: body.WriteByte((byte)(b ? 1 : 0)); break;
-                case byte b: body.WriteByte(b); break;
-            }
-        var frame = new Packet(new Header(Direction.Out, id, ""), body.ToArray()).ToBytes();
+        var frame = new Packet(new Header(Direction.Out, id, ""), [.. values.SelectMany<object, object>(v => v switch
+        {
+            string s => [(short)s.Length, Encoding.Latin1.GetBytes(s)],
+            byte[] b => [b.Length, b],
+            _ => [v],
+        })]).ToBytes();
         try { lock (_write) (_stream ?? throw new IOException("Not connected to G-Earth.")).Write(frame); }
         catch (Exception e) when (e is IOException or ObjectDisposedException) { _logger.LogWarning("G-Earth message {Id} not written: {Error}", id, e.Message); }
-
-        void Sized(byte[] b, int size)
-        {
-            var n = new byte[4];
-            BinaryPrimitives.WriteInt32BigEndian(n, b.Length);
-            body.Write(n, 4 - size, size);
-            body.Write(b);
-        }
     }
 
     private sealed class Reader(byte[] data)

@@ -20,18 +20,12 @@ public interface IInterceptor
     Task<Packet> ReceiveAsync(Direction direction, string name, TimeSpan? timeout = null, CancellationToken cancellationToken = default);
 }
 
-/// <summary>One intercepted message: its packet (set = modified) and whether a handler blocked it.</summary>
+/// <summary>One intercepted message: its packet (edit or replace it to change the message) and whether a handler blocked it.</summary>
 public sealed class InterceptArgs(Packet packet)
 {
     public string Name => Packet.Header.Name;
     public bool IsBlocked { get; private set; }
-    public bool IsModified { get; private set; }
-
-    public Packet Packet
-    {
-        get;
-        set { field = value; IsModified = true; }
-    } = packet;
+    public Packet Packet { get; set; } = packet;
 
     public void Block() => IsBlocked = true;
 }

@@ -9,7 +9,7 @@ public enum Direction { In, Out }
 /// <summary>A message header as G-Earth's message list names it.</summary>
 public sealed record Header(Direction Direction, short Value, string Name);
 
-/// <summary>A game packet: big-endian values, strings as a uint16 byte count and UTF-8; reads advance Position, writes append.</summary>
+/// <summary>A game packet: big-endian values, strings as a uint16 byte count and UTF-8; reads advance Position, writes append (enums as int); ToBytes gives length, header, body.</summary>
 public sealed class Packet(Header header, IEnumerable<byte>? body = null)
 {
     private readonly List<byte> _body = [.. body ?? []];
@@ -33,7 +33,6 @@ public sealed class Packet(Header header, IEnumerable<byte>? body = null)
     public bool ReadBool() => ReadByte() != 0;
     public string ReadString() => Encoding.UTF8.GetString(Take((ushort)ReadShort()));
 
-    /// <summary>Appends each value by its type: int, short, long, byte, bool, string or enum (as int).</summary>
     public Packet Write(params object[] values)
     {
         foreach (var value in values)
@@ -45,6 +44,7 @@ public sealed class Packet(Header header, IEnumerable<byte>? body = null)
                 byte b => [b],
                 bool b => [(byte)(b ? 1 : 0)],
                 string s => Str(s),
+                byte[] raw => raw,
                 Enum e => Big(Convert.ToInt32(e), 4),
                 _ => throw new ArgumentException($"Cannot write a {value?.GetType().Name ?? "null"}.")
             });
@@ -78,7 +78,6 @@ public sealed class Packet(Header header, IEnumerable<byte>? body = null)
         return [.. Big(bytes.Length, 2), .. bytes];
     }
 
-    /// <summary>The raw game packet: int32 length, int16 header, body.</summary>
     public byte[] ToBytes() => [.. Big(2 + _body.Count, 4), .. Big(Header.Value, 2), .. _body];
 
     public override string ToString() => $"{(Header.Direction == Direction.In ? "in" : "out")}:{Header.Name} ({_body.Count} bytes)";

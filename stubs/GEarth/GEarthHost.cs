@@ -128,7 +128,7 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
             _out.WriteLine(valid ? $"sent to {side} {Head(header, toServer)}{Hex(packet.Body)}" : $"dropped a SendMessage to {side}");
             if (valid) lock (_sent) _sent.Add(packet);
         }
-        else _out.WriteLine(id == 98 ? $"log: {r.ReadString(Latin1)}" : $"skipped message id {id}");
+        else _out.WriteLine($"skipped message id {id}");
     }
 
     public async Task<GamePacket> NextSentAsync(string name, TimeSpan timeout)

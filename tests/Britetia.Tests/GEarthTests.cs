@@ -66,14 +66,12 @@ public class GEarthTests
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        var extension = new GEarthExtension(new GEarthOptions { Port = ((IPEndPoint)listener.LocalEndpoint).Port }, new MessageManager(), NullLoggerFactory.Instance);
-        var run = extension.RunAsync();
+        var run = new GEarthExtension(new GEarthOptions { Port = ((IPEndPoint)listener.LocalEndpoint).Port }, new MessageManager(), NullLoggerFactory.Instance).RunAsync();
         using (var client = await listener.AcceptTcpClientAsync())
         {
-            var stream = client.GetStream();
-            await stream.WriteAsync(new byte[] { 0, 0, 0, 3, 0, 99, 7, 0, 0, 0, 2, 0, 2 });
+            await client.GetStream().WriteAsync(new byte[] { 0, 0, 0, 3, 0, 99, 7, 0, 0, 0, 2, 0, 2 });
             var head = new byte[6];
-            await stream.ReadExactlyAsync(head).AsTask().WaitAsync(Wait);
+            await client.GetStream().ReadExactlyAsync(head).AsTask().WaitAsync(Wait);
             Assert.Equal(1, head[5]);
         }
         await run.WaitAsync(Wait);

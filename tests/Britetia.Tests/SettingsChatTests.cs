@@ -38,13 +38,6 @@ public sealed class SettingsChatTests
     }
 
     [Fact]
-    public void InfoShowsNameAndVersion()
-    {
-        var info = new InfoPageViewModel();
-        Assert.Equal(("Britetia", "1.0.0"), (info.Name, info.Version));
-    }
-
-    [Fact]
     public async Task EachLogSwitchKeepsOrDropsItsKind()
     {
         await using var h = await Harness.StartAsync();

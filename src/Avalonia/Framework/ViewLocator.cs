@@ -8,10 +8,7 @@ public sealed class ViewLocator : ViewLocatorBase
     protected override string GetViewName(object viewModel)
     {
         var name = viewModel.GetType().Name;
-        name = name.EndsWith("ViewModel") ? name[..^"ViewModel".Length] : name;
-        var type = new[] { name + "View", name + "Page", name }
-            .Select(n => typeof(ViewLocator).Assembly.GetType("Britetia.Avalonia.Views." + n))
-            .FirstOrDefault(t => t is not null);
-        return type?.FullName ?? "Britetia.Avalonia.Views." + name + "View";
+        name = "Britetia.Avalonia.Views." + (name.EndsWith("ViewModel") ? name[..^"ViewModel".Length] : name);
+        return new[] { name + "View", name + "Page", name }.FirstOrDefault(n => typeof(ViewLocator).Assembly.GetType(n) is not null) ?? name + "View";
     }
 }

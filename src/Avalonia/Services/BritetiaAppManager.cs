@@ -32,7 +32,6 @@ public sealed class BritetiaAppManager(ILoggerFactory loggerFactory, IHostApplic
 
         remoteExtension.Connected += (_, e) =>
         {
-            _logger.LogInformation("Connected to {Host} with the {ClientType} client.", e.Host, e.ClientType);
             uiContext.Invoke(() => (application.Resources["IsModern"], application.Resources["IsOrigins"]) = (e.ClientType.IsModern(), !e.ClientType.IsModern()));
             _ = gameDataManager.LoadAsync(e.Host);
         };
@@ -42,7 +41,6 @@ public sealed class BritetiaAppManager(ILoggerFactory loggerFactory, IHostApplic
         {
             try { await remoteExtension.RunAsync(hostApplicationLifetime.ApplicationStopping); }
             catch (Exception ex) { _logger.LogError(ex, "The extension stopped with an error."); }
-            _logger.LogInformation("G-Earth closed the connection.");
             hostApplicationLifetime.StopApplication();
         });
     }
