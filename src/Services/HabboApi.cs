@@ -1,7 +1,5 @@
 using System.Text.Json;
-
 using Britetia.Services.Abstractions;
-
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 

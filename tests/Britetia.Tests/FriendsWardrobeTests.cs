@@ -1,18 +1,15 @@
 using System.Reflection;
 using System.Windows.Input;
-
 using Britetia.Core;
 using Britetia.Core.Game;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
-
 using HanumanInstitute.MvvmDialogs;
 using HanumanInstitute.MvvmDialogs.Avalonia;
-
 using ReactiveUI.Primitives;
-
 using Xunit;
+using static Britetia.Tests.GameStateTests;
 
 namespace Britetia.Tests;
 
@@ -21,13 +18,6 @@ public class FriendsWardrobeTests
     private const string Fig = "hd-180-1.ch-210-66.lg-270-82";
     private static readonly string Dir = Directory.CreateTempSubdirectory().FullName;
 
-    private sealed class Stub : IUiContext, IFigureConverterService
-    {
-        public void Invoke(Action action) => action();
-        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-        public string ToModernFigure(string figure) => figure;
-    }
-
     public class Yes : DispatchProxy
     {
         protected override object? Invoke(MethodInfo? m, object?[]? a) => m!.Name == "ShowFrameworkDialogAsync" ? Task.FromResult<object?>(true) : null;
@@ -35,18 +25,13 @@ public class FriendsWardrobeTests
 
     private static IDialogService Dialogs => new DialogService(DispatchProxy.Create<IDialogManager, Yes>());
 
-    private static async Task LoginAsync(Harness h)
-    {
-        foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", "login.txt")).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
-    }
-
     [Fact]
     public async Task FriendsFilterRemoveFollowAndFollowTheGame()
     {
         await using var h = await Harness.StartAsync();
-        var vm = new FriendsPageViewModel(new Stub(), Dialogs, h.Extension, new Stub(), new FriendManager(h.Extension, h.LoggerFactory));
+        var vm = new FriendsPageViewModel(new Fakes(), Dialogs, h.Extension, new Fakes(), new FriendManager(h.Extension, h.LoggerFactory));
         Assert.True(vm.IsLoading);
-        await LoginAsync(h);
+        await Replay(h, Lines("login.txt"));
         Assert.False(vm.IsLoading);
         Assert.Equal(["Alice", "Bob", "Carol"], vm.Friends.Select(f => f.Name));
         vm.ShowOnlineOnly = true;
@@ -72,14 +57,14 @@ public class FriendsWardrobeTests
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
         await using var h = await Harness.StartAsync();
         var state = new GameStateService(h.Extension, null!, new ProfileManager(h.Extension, h.LoggerFactory), null!, null!, null!, null!, h.LoggerFactory);
-        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Stub(), state);
+        var vm = new WardrobePageViewModel(h.Extension, Dialogs, new JsonWardrobeRepository(h.LoggerFactory), new Fakes(), state);
         Assert.NotEmpty(vm.EmptyStatus);
 
         var import = vm.ImportWardrobeCmd.Execute().ToTask();
         await h.NextSentAsync("GetWardrobe");
         await h.SendAsync("{in:Wardrobe}{i:0}{i:2}{i:1}{s:\"hd-1\"}{s:\"M\"}{i:2}{s:\"hd-2\"}{s:\"F\"}");
         await import;
-        await LoginAsync(h);
+        await Replay(h, Lines("login.txt"));
         ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
         ((ICommand)vm.AddCurrentFigureCmd).Execute(null);
         Assert.Equal([("hd-1", Gender.Male), ("hd-2", Gender.Female), (Fig, Gender.Male)], vm.Outfits.Select(o => (o.Figure, o.Gender)));
