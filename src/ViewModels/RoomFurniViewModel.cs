@@ -35,6 +35,7 @@ public sealed class RoomFurniViewModel : ReactiveObject
         roomManager.Entering += (_, _) => OnUi(_all.Clear);
         roomManager.Left += (_, _) => OnUi(_all.Clear);
         Operations.PropertyChanged += (_, _) => uiContext.Invoke(() => { this.RaisePropertyChanged(nameof(IsLoading)); this.RaisePropertyChanged(nameof(LoadingStatus)); });
+        Gifts.GameData.Loaded += (_, _) => OnUi(() => { foreach (var f in _all.Values.ToList()) Put(f.Furni); Gifts.Gifts.Clear(); });
         OnUi(() => { foreach (var f in roomManager.Furni) Put(f); });
 
         IEnumerable<Furni> Selection() => ContextSelection.Select(f => f.Furni).ToList();
