@@ -1,6 +1,3 @@
-using Britetia.Core.Game;
-using Britetia.Messages;
-
 namespace Britetia.Command.Modules;
 
 /// <summary>/go to a room by id; /reload the current room.</summary>
@@ -19,7 +16,7 @@ public sealed class RoomCommands(RoomManager roomManager) : CommandModule
 
     private bool Go(int roomId)
     {
-        Send(Direction.Out, "GetGuestRoom", roomId, 0, 1);
+        Send("GetGuestRoom", roomId, 0, 1);
         return true;
     }
 }
