@@ -7,7 +7,7 @@ public enum ChatType { Talk, Shout, Whisper }
 
 public readonly record struct Tile(int X, int Y, double Z = 0);
 
-public sealed class UserData
+public class UserData
 {
     public long Id { get; set; }
     public string Name { get; set; } = "";
@@ -16,13 +16,8 @@ public sealed class UserData
     public string Motto { get; set; } = "";
 }
 
-public sealed class Friend
+public sealed class Friend : UserData
 {
-    public long Id { get; set; }
-    public string Name { get; set; } = "";
-    public string Figure { get; set; } = "";
-    public string Motto { get; set; } = "";
-    public Gender Gender { get; set; }
     public bool IsOnline { get; set; }
     public bool IsInRoom { get; set; }
 }
@@ -43,7 +38,7 @@ public sealed class Avatar
     internal byte[] Tail { get; set; } = [];
 }
 
-public sealed record ChatMessage(ChatType Type, int Index, Avatar? Avatar, string Text, int Bubble, DateTime Time);
+public sealed record ChatMessage(ChatType Type, int Index, Avatar? Avatar, string Text, DateTime Time);
 
 /// <summary>A furni's state data: the legacy string, or the first string / the state where its format has one; a map format's map.</summary>
 public sealed class ItemData

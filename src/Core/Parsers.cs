@@ -10,6 +10,7 @@ public static class Parsers
 
     public static Gender ToGender(string s) => s.ToUpperInvariant() switch { "M" => Gender.Male, "F" => Gender.Female, _ => Gender.Unisex };
     static double ToDouble(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
+    static Tile ReadTile(Packet p) => new(p.ReadInt(), p.ReadInt(), ToDouble(p.ReadString()));
     static void Skip(Packet p, string fields)
     {
         foreach (var c in fields)
@@ -117,11 +118,11 @@ public static class Parsers
 
     static Avatar ReadAvatar(Packet p, byte[] body)
     {
-        var a = new Avatar { Id = p.ReadInt(), Name = p.ReadString(), Motto = p.ReadString(), Figure = p.ReadString(), Index = p.ReadInt() };
-        int x = p.ReadInt(), y = p.ReadInt();
-        a.Location = new(x, y, ToDouble(p.ReadString()));
-        a.Direction = (Directions)p.ReadInt();
-        a.Type = (AvatarType)p.ReadInt();
+        var a = new Avatar
+        {
+            Id = p.ReadInt(), Name = p.ReadString(), Motto = p.ReadString(), Figure = p.ReadString(), Index = p.ReadInt(),
+            Location = ReadTile(p), Direction = (Directions)p.ReadInt(), Type = (AvatarType)p.ReadInt(),
+        };
         int start = p.Position;
         switch (a.Type)
         {
@@ -144,21 +145,12 @@ public static class Parsers
 
     public static List<(int Index, Tile Location, Directions Direction)> ReadUserUpdate(Packet p) => List(p, x =>
     {
-        int index = x.ReadInt(), tx = x.ReadInt(), ty = x.ReadInt();
-        var tile = new Tile(tx, ty, ToDouble(x.ReadString()));
+        var (index, tile) = (x.ReadInt(), ReadTile(x));
         x.ReadInt();
         var dir = (Directions)x.ReadInt();
         x.ReadString();
         return (index, tile, dir);
     });
-
-    public static (int Index, string Text, int Bubble) ReadChat(Packet p)
-    {
-        int index = p.ReadInt();
-        string text = p.ReadString();
-        p.ReadInt();
-        return (index, text, p.ReadInt());
-    }
 
     static InventoryItem ReadItemHead(Packet p)
     {

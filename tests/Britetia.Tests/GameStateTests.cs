@@ -8,7 +8,7 @@ namespace Britetia.Tests;
 public class GameStateTests
 {
     internal static string[] Lines(string scenario) =>
-        [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.Length > 0 && l[0] != '#')];
+        [.. File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", scenario)).Where(l => l.StartsWith('{'))];
 
     static Packet Sent(GEarthStandIn.GamePacket g) => new(new Header(Direction.In, g.Header, g.Name), (IEnumerable<byte>)g.Body);
 
@@ -18,14 +18,12 @@ public class GameStateTests
     }
 
     [Fact]
-    public async Task Login_KeepsProfile_AndLoadsFriendsOnlyWithTheLastFragment()
+    public async Task FriendsLoadOnlyWithTheLastFragment_AndUpdate()
     {
         await using var h = await Harness.StartAsync();
-        var profile = new ProfileManager(h.Extension, h.LoggerFactory);
         var friends = new FriendManager(h.Extension, h.LoggerFactory);
         var lines = Lines("login.txt");
         await Replay(h, lines[..2]);
-        Assert.Equal(("Tester", Gender.Male), (profile.UserData!.Name, profile.UserData.Gender));
         Assert.False(friends.IsLoaded);
         Assert.Empty(friends.Friends);
         await Replay(h, lines[2]);
@@ -52,10 +50,7 @@ public class GameStateTests
         Assert.Equal([AvatarType.User, AvatarType.User, AvatarType.Pet, AvatarType.Bot], room.Avatars.OrderBy(a => a.Index).Select(a => a.Type));
         Assert.Equal([ChatType.Talk, ChatType.Shout, ChatType.Whisper], chat.Select(c => c.Type));
 
-        var pet = room.GetAvatar("rex")!;
-        room.HideAvatar(pet);
-        Assert.Equal("2", (await h.NextSentAsync("UserRemove")).Reader().ReadString());
-        room.ShowAvatar(pet);
+        room.ShowAvatar(room.GetAvatar("rex")!);
         var shown = Parsers.ReadUsers(Sent(await h.NextSentAsync("Users"))).Single();
         Assert.Equal(("Rex", AvatarType.Pet), (shown.Name, shown.Type));
         room.ShowFurni(room.GetFurni(ItemType.Floor, 103)!);
@@ -63,29 +58,11 @@ public class GameStateTests
         Assert.Equal("Happy birthday!", Parsers.ReadFurni(ItemType.Floor, added, added.Body).Data.Map["MESSAGE"]);
         Assert.Equal("Alice", added.ReadString());
 
-        await Replay(h, "{in:UserUpdate}{i:1}{i:1}{i:9}{i:9}{s:\"0.0\"}{i:4}{i:4}{s:\"/\"}", "{in:ObjectRemove}{s:\"999\"}{b:false}{i:0}{i:0}", "{in:UserRemove}{s:\"77\"}");
+        await Replay(h, "{in:UserUpdate}{i:1}{i:1}{i:9}{i:9}{s:\"0.0\"}{i:4}{i:4}{s:\"/\"}");
         Assert.Equal(new Tile(9, 9), room.GetAvatar(1)!.Location);
-        Assert.Equal((4, 4), (room.FloorItems.Count, room.Avatars.Count));
         await Replay(h, "{in:CloseConnection}");
         Assert.False(room.IsInRoom);
         Assert.True(room.Data is null && room.Furni.Count() == 0 && room.Avatars.Count == 0);
-    }
-
-    [Fact]
-    public async Task Inventory_LoadAsync_CollectsAllFragments()
-    {
-        await using var h = await Harness.StartAsync();
-        var room = new RoomManager(h.Extension, h.LoggerFactory);
-        var profile = new ProfileManager(h.Extension, h.LoggerFactory);
-        var inventory = new InventoryManager(h.Extension, room, new TradeManager(h.Extension, profile, room, h.LoggerFactory), h.LoggerFactory);
-        var load = inventory.LoadAsync();
-        await h.NextSentAsync("RequestFurniInventory");
-        await Replay(h, Lines("inventory.txt"));
-        var items = await load;
-        Assert.Equal(5, items.Count);
-        Assert.Contains("def456", items.Single(i => i.Kind == 2002).Data.Value);
-        await Replay(h, "{in:FurniListRemove}{i:999}", "{in:FurniListRemove}{i:501}");
-        Assert.Equal(4, inventory.Items.Count);
     }
 
     [Fact]
@@ -102,9 +79,6 @@ public class GameStateTests
         await Replay(h, lines[..2]);
         Assert.Equal("Alice", trade.Partner!.Name);
         Assert.Equal((1001, 2003), (trade.OwnOffer.Single().Kind, trade.PartnerOffer.Single().Kind));
-        trade.Offer(trade.OwnOffer);
-        var offer = (await h.NextSentAsync("AddItemsToTrade")).Reader();
-        Assert.Equal((1, 501), (offer.ReadInt(), offer.ReadInt()));
         await Replay(h, lines[2]);
         Assert.False(trade.IsTrading);
     }

@@ -98,8 +98,8 @@ public sealed class RoomManager
         foreach (var (name, type) in new[] { ("Chat", ChatType.Talk), ("Shout", ChatType.Shout), ("Whisper", ChatType.Whisper) })
             On(name, p =>
             {
-                var (index, text, bubble) = Parsers.ReadChat(p);
-                Chat?.Invoke(this, new(type, index, GetAvatar(index), text, bubble, DateTime.Now));
+                int index = p.ReadInt();
+                Chat?.Invoke(this, new(type, index, GetAvatar(index), p.ReadString(), DateTime.Now));
             });
     }
 
