@@ -152,27 +152,12 @@ public static class Parsers
         return (index, tile, dir);
     });
 
-    static InventoryItem ReadItemHead(Packet p)
+    public static InventoryItem ReadInventoryItem(Packet p)
     {
         var i = new InventoryItem { ItemId = p.ReadInt(), Type = p.ReadString().ToUpperInvariant() == "S" ? ItemType.Floor : ItemType.Wall, Id = p.ReadInt(), Kind = p.ReadInt() };
         p.ReadInt();
-        return i;
-    }
-
-    public static InventoryItem ReadInventoryItem(Packet p)
-    {
-        var i = ReadItemHead(p);
         i.Data = ReadItemData(p);
         Skip(p, i.Type == ItemType.Floor ? "bbbbibisi" : "bbbbibi");
-        return i;
-    }
-
-    public static InventoryItem ReadTradeItem(Packet p)
-    {
-        var i = ReadItemHead(p);
-        p.ReadBool();
-        i.Data = ReadItemData(p);
-        Skip(p, i.Type == ItemType.Floor ? "iiii" : "iii");
         return i;
     }
 }

@@ -66,7 +66,7 @@ public class GameStateTests
     }
 
     [Fact]
-    public async Task Trade_OpensWithPartner_KeepsOffers_AndCloses()
+    public async Task Trade_OpensWithPartner_AndCloses()
     {
         await using var h = await Harness.StartAsync();
         var profile = new ProfileManager(h.Extension, h.LoggerFactory);
@@ -76,10 +76,9 @@ public class GameStateTests
         trade.OpenTrade(room.GetAvatar("Alice")!);
         Assert.Equal(1, (await h.NextSentAsync("OpenTrading")).Reader().ReadInt());
         var lines = Lines("trade.txt");
-        await Replay(h, lines[..2]);
+        await Replay(h, lines[0]);
         Assert.Equal("Alice", trade.Partner!.Name);
-        Assert.Equal((1001, 2003), (trade.OwnOffer.Single().Kind, trade.PartnerOffer.Single().Kind));
-        await Replay(h, lines[2]);
+        await Replay(h, lines[1]);
         Assert.False(trade.IsTrading);
     }
 }

@@ -6,7 +6,7 @@ namespace Britetia.Core.GameData;
 /// <summary>Holds the hotel's furni data, external texts and variables, loaded through IGameDataLoader.</summary>
 public sealed class GameDataManager(IGameDataLoader gameDataLoader, ILoggerFactory loggerFactory) : IGameDataManager
 {
-    private static readonly JsonSerializerOptions Json = new() { PropertyNameCaseInsensitive = true };
+    private static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web);
     private readonly ILogger _logger = loggerFactory.CreateLogger<GameDataManager>();
     private Dictionary<(ItemType, int), FurniInfo> _byKind = [];
     private Dictionary<string, FurniInfo> _byIdentifier = [];
