@@ -13,5 +13,8 @@ public sealed class ComponentsConfig : ConfigObject
     public Dictionary<string, bool> Active { get; set; } = [];
     public ClickToAction ClickToAction { get; set => Set(ref field, value); }
     public bool ClickToSkipFriends { get; set => Set(ref field, value); } = true;
+    public bool ChatBlockPets { get; set => Set(ref field, value); } = true;
+    public bool ChatBlockBots { get; set => Set(ref field, value); } = true;
+    public bool ChatBlockWired { get; set => Set(ref field, value); } = true;
     public int AntiIdleInterval { get; set => Set(ref field, value); } = 60;
 }

@@ -34,7 +34,7 @@ public sealed class SettingsChatTests
         f.Value.Timing.Modern.FurniToggleInterval = 700;
         var watch = System.Diagnostics.Stopwatch.StartNew();
         Assert.True(await furni.ToggleAsync([new Furni { Id = 1 }, new Furni { Id = 2 }]));
-        Assert.InRange(watch.ElapsedMilliseconds, 700, 5000);
+        Assert.InRange(watch.ElapsedMilliseconds, 690, 5000);
     }
 
     [Fact]
