@@ -1,5 +1,4 @@
 using System.Globalization;
-using Britetia.Messages;
 
 namespace Britetia.Core;
 

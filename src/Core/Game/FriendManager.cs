@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using Britetia.Interceptor;
-using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;

@@ -1,6 +1,4 @@
 using System.Collections.Concurrent;
-using Britetia.Extension;
-using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;

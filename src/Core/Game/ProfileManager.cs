@@ -1,5 +1,4 @@
 using Britetia.Interceptor;
-using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;

@@ -1,5 +1,3 @@
-using Britetia.Extension;
-using Britetia.Messages;
 using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;
