@@ -159,4 +159,13 @@ public static class Parsers
         Skip(p, i.Type == ItemType.Floor ? "bbbbibisi" : "bbbbibi");
         return i;
     }
+
+    public static InventoryItem ReadTradeItem(Packet p)
+    {
+        var i = new InventoryItem { ItemId = p.ReadInt(), Type = p.ReadString().ToUpperInvariant() == "S" ? ItemType.Floor : ItemType.Wall, Id = p.ReadInt(), Kind = p.ReadInt() };
+        Skip(p, "ib");
+        i.Data = ReadItemData(p);
+        Skip(p, i.Type == ItemType.Floor ? "iiii" : "iii");
+        return i;
+    }
 }

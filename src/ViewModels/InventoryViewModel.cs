@@ -54,6 +54,7 @@ public sealed class InventoryViewModel : ReactiveObject
             if (offer.Items.Count > 0 && await dialog.ShowAsync() == FAContentDialogResult.Primary) await OfferAsync(offer);
         });
         PlaceItemsCmd = ReactiveCommand.CreateFromTask(() => PlaceAsync(Selection.SelectedItems!));
+        inventoryManager.Loaded += (_, _) => Dispatcher.UIThread.Post(Refresh);
         inventoryManager.ItemAdded += (_, _) => Dispatcher.UIThread.Post(Refresh);
         inventoryManager.ItemRemoved += (_, _) => Dispatcher.UIThread.Post(Refresh);
     }

@@ -48,7 +48,7 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
     readonly TaskCompletionSource _connected = new(TaskCreationOptions.RunContinuationsAsynchronously);
     readonly ConcurrentDictionary<string, TaskCompletionSource<string[]>> _pending = new();
     readonly List<GamePacket> _sent = [];
-    readonly HashSet<GamePacket> _claimed = [];
+    readonly HashSet<GamePacket> _claimed = new(ReferenceEqualityComparer.Instance);
     readonly object _writeLock = new();
     readonly int[] _next = new int[2];
     TcpListener? _listener;

@@ -46,6 +46,9 @@ public class InventoryTests
             var r = (await h.NextSentAsync("AddItemsToTrade")).Reader();
             Assert.Equal(ids, Enumerable.Range(0, r.ReadInt()).Select(_ => r.ReadInt()));
         }
+        await h.SendAsync("{in:FurniListInvalidate}");
+        await h.NextSentAsync("RequestFurniInventory");
+        await h.NextSentAsync("RequestFurniInventory");
     }
 
     [Fact]

@@ -25,6 +25,7 @@ public sealed class InventoryManager
             foreach (var i in _pending) _items[i.ItemId] = i;
             logger.LogInformation("Inventory loaded: {Count} items", _items.Count);
             Interlocked.Exchange(ref _load, null)?.TrySetResult(Items);
+            Loaded?.Invoke(this, EventArgs.Empty);
         });
         On("FurniListAddOrUpdate", p =>
         {
@@ -33,6 +34,7 @@ public sealed class InventoryManager
             _items[i.ItemId] = i;
             if (added) ItemAdded?.Invoke(this, i);
         });
+        On("FurniListInvalidate", _ => { if (!_items.IsEmpty) LoadAsync(); });
         On("FurniListRemove", p =>
         {
             if (_items.TryRemove(p.ReadInt(), out var i)) ItemRemoved?.Invoke(this, i);
@@ -51,6 +53,7 @@ public sealed class InventoryManager
 
     private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
+    public event EventHandler? Loaded;
     public event EventHandler<InventoryItem>? ItemAdded;
     public event EventHandler<InventoryItem>? ItemRemoved;
 }
