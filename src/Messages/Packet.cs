@@ -29,6 +29,7 @@ public sealed class Packet(Header header, IEnumerable<byte>? body = null)
 
     public int ReadInt() => BinaryPrimitives.ReadInt32BigEndian(Take(4));
     public short ReadShort() => BinaryPrimitives.ReadInt16BigEndian(Take(2));
+    public long ReadLong() => BinaryPrimitives.ReadInt64BigEndian(Take(8));
     public byte ReadByte() => Take(1)[0];
     public bool ReadBool() => ReadByte() != 0;
     public string ReadString() => Encoding.UTF8.GetString(Take((ushort)ReadShort()));

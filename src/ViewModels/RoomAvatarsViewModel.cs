@@ -61,7 +61,7 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         BanCmd = ReactiveCommand.CreateFromTask<BanDuration>(async d =>
         {
             var a = Selected();
-            if (await dialogService.ShowMessageBoxAsync(null!, $"Ban {a.Name} ({d})?", "Ban", MessageBoxButton.YesNo, MessageBoxImage.Warning) == true)
+            if (await dialogService.ShowMessageBoxAsync(dialogService.DialogManager.GetMainWindow()?.ViewModel ?? this, $"Ban {a.Name} ({d})?", "Ban", MessageBoxButton.YesNo, MessageBoxImage.Warning) == true)
                 await roomModerationController.Ban([a], d);
         }, canBan);
         BounceCmd = ReactiveCommand.CreateFromTask(() => roomModerationController.Bounce([Selected()]), canBan);

@@ -43,9 +43,10 @@ public sealed class RoomGiftsViewModel : ReactiveObject
     {
         if (gift is null) return;
         var others = _room.Furni.Where(f => f != gift.Furni && !f.IsHidden).ToList();
+        var roomId = _room.CurrentRoomId;
         foreach (var f in others) _room.HideFurni(f);
         await Task.Delay(3000);
-        foreach (var f in others) _room.ShowFurni(f);
+        if (_room.CurrentRoomId == roomId) foreach (var f in others) _room.ShowFurni(f);
     }
 }
 

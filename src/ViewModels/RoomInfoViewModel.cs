@@ -1,8 +1,10 @@
 using Britetia.Core;
 using Britetia.Core.Game;
+using Britetia.Core.GameData;
 using Britetia.Extension;
 
 using ReactiveUI;
+using Splat;
 
 namespace Britetia.ViewModels;
 
@@ -20,7 +22,9 @@ public sealed class RoomInfoViewModel : ReactiveObject
             IsInRoom = roomManager.IsEnteringRoom || roomManager.IsInRoom;
             Data = IsInRoom ? roomManager.Data : null;
             IsLoading = IsInRoom && Data is null;
-            ThumbnailUrl = IsInRoom ? $"https://habbo-stories-content.s3.amazonaws.com/navigator-thumbnail/hh{extension.Host.Split('.')[0].Replace("game-", "")}/{roomManager.CurrentRoomId}.png" : null;
+            var thumbnails = Locator.Current.GetService<IGameDataManager>()?.Variables.GetValueOrDefault("navigator.thumbnail.url_base")
+                ?? $"https://habbo-stories-content.s3.amazonaws.com/navigator-thumbnail/hh{extension.Host.Split('.')[0].Replace("game-", "")}/";
+            ThumbnailUrl = IsInRoom ? $"{thumbnails}{roomManager.CurrentRoomId}.png" : null;
         }
         roomManager.Entering += (_, _) => Update();
         roomManager.Entered += (_, _) => Update();

@@ -27,6 +27,7 @@ public sealed class GameReader(byte[] data)
     ReadOnlySpan<byte> Take(int n) => n > Remaining ? throw new EndOfStreamException() : data.AsSpan((_position += n) - n, n);
     public int ReadInt() => BinaryPrimitives.ReadInt32BigEndian(Take(4));
     public short ReadShort() => BinaryPrimitives.ReadInt16BigEndian(Take(2));
+    public long ReadLong() => BinaryPrimitives.ReadInt64BigEndian(Take(8));
     public bool ReadBool() => Take(1)[0] != 0;
     public string ReadString(Encoding? encoding = null) => (encoding ?? UTF8).GetString(Take((ushort)ReadShort()));
     public byte[] ReadRest() => Take(Remaining).ToArray();
@@ -39,6 +40,7 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
     {
         ["i"] = (value => int.Parse(value), r => $"{r.ReadInt()}"),
         ["u"] = (value => short.Parse(value), r => $"{r.ReadShort()}"),
+        ["l"] = (value => long.Parse(value), r => $"{r.ReadLong()}"),
         ["b"] = (value => bool.Parse(value), r => r.ReadBool() ? "true" : "false"),
         ["s"] = (value => value is ['"', .., '"'] ? Regex.Replace(value[1..^1], @"\\(.)", "$1") : value,
             r => $"\"{r.ReadString().Replace("\\", "\\\\").Replace("\"", "\\\"")}\""),
@@ -125,7 +127,7 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
             var (toServer, _, length, header) = (r.ReadBool(), r.ReadInt(), r.ReadInt(), r.ReadShort());
             var (packet, side) = (new GamePacket(NameOf(header, toServer) ?? "", toServer, header, r.ReadRest()), toServer ? "server" : "client");
             bool valid = _hotelConnected && length == packet.Body.Length + 2;
-            _out.WriteLine(valid ? $"sent to {side} {Head(header, toServer)}{Hex(packet.Body)}" : $"dropped a SendMessage to {side}");
+            _out.WriteLine(valid ? $"sent to {side} {Head(header, toServer)}{Decode(packet.Body)}" : $"dropped a SendMessage to {side}");
             if (valid) lock (_sent) _sent.Add(packet);
         }
         else _out.WriteLine($"skipped message id {id}");
@@ -170,12 +172,26 @@ public sealed class GEarthHost(IReadOnlyList<MessageInfo> messages, TextWriter o
 
     string? NameOf(short header, bool toServer) => messages.FirstOrDefault(m => m.Id == header && m.IsOutgoing == toServer)?.Name;
     string Head(short header, bool toServer) => $"{{{(toServer ? "out" : "in")}:{NameOf(header, toServer) ?? header.ToString()}}}";
+    // Guesses the fields of a sent packet: a string where a length prefix is followed by that much text, else ints.
+    static string Decode(byte[] body)
+    {
+        var (r, text) = (new GameReader(body), new StringBuilder());
+        while (r.Remaining > 0)
+        {
+            int at = body.Length - r.Remaining, length = r.Remaining >= 2 ? body[at] << 8 | body[at + 1] : 0;
+            text.Append(length > 0 && length <= r.Remaining - 2 && body.AsSpan(at + 2, length).IndexOfAnyInRange((byte)0, (byte)31) < 0
+                ? $"{{s:{Kinds["s"].Read(r)}}}" : r.Remaining >= 4 ? $"{{i:{r.ReadInt()}}}" : Hex(r.ReadRest()));
+        }
+        return text.ToString();
+    }
+
     static string Hex(byte[] bytes) => string.Concat(bytes.Select(b => $" {b:X2}"));
 
     static byte[] Encode(Encoding strings, params object[] values) => [.. values.SelectMany(value => value switch
     {
         int n => Number(n, 4),
         short n => Number(n, 2),
+        long n => Number(n, 8),
         bool b => Number(b ? 1 : 0, 1),
         byte[] bytes => bytes,
         _ => Encode(strings, (short)strings.GetByteCount((string)value), strings.GetBytes((string)value)),

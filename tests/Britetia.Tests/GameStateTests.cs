@@ -18,12 +18,14 @@ public class GameStateTests
     }
 
     [Fact]
-    public async Task FriendsLoadOnlyWithTheLastFragment_AndUpdate()
+    public async Task ProfileAndFriends_FriendsLoadOnlyWithTheLastFragment_AndUpdate()
     {
         await using var h = await Harness.StartAsync();
-        var friends = new FriendManager(h.Extension, h.LoggerFactory);
+        var (profile, friends) = (new ProfileManager(h.Extension, h.LoggerFactory), new FriendManager(h.Extension, h.LoggerFactory));
         var lines = Lines("login.txt");
         await Replay(h, lines[..2]);
+        await Replay(h, "{in:FigureUpdate}{s:\"hd-600-1\"}{s:\"F\"}");
+        Assert.Equal(("Tester", "hd-600-1", Gender.Female), (profile.UserData!.Name, profile.UserData.Figure, profile.UserData.Gender));
         Assert.False(friends.IsLoaded);
         Assert.Empty(friends.Friends);
         await Replay(h, lines[2]);
@@ -58,6 +60,8 @@ public class GameStateTests
         Assert.Equal("Happy birthday!", Parsers.ReadFurni(ItemType.Floor, added, added.Body).Data.Map["MESSAGE"]);
         Assert.Equal("Alice", added.ReadString());
 
+        await Replay(h, "{in:ObjectRemove}{s:\"999\"}{b:false}{i:0}{i:0}", "{in:UserRemove}{s:\"99\"}");
+        Assert.Equal((4, 4), (room.FloorItems.Count, room.Avatars.Count));
         await Replay(h, "{in:UserUpdate}{i:1}{i:1}{i:9}{i:9}{s:\"0.0\"}{i:4}{i:4}{s:\"/\"}");
         Assert.Equal(new Tile(9, 9), room.GetAvatar(1)!.Location);
         await Replay(h, "{in:CloseConnection}");
