@@ -11,6 +11,7 @@ public sealed class CommandManager
     private readonly Dictionary<string, (string Usage, Func<string[], bool> Run)> _commands = new(StringComparer.OrdinalIgnoreCase);
     private readonly ILogger _logger;
     private readonly XabbotComponent _xabbot;
+    private bool _replied;
 
     public CommandManager(ILoggerFactory loggerFactory, IExtension extension, IEnumerable<CommandModule> enumerableCommandModule, ProfileManager profileManager, RoomManager roomManager, XabbotComponent xabbotComponent)
     {
@@ -27,7 +28,11 @@ public sealed class CommandManager
 
     internal void Add(string name, string usage, Func<string[], bool> run) => _commands[name] = (usage, run);
 
-    internal void Reply(string text) => _xabbot.ShowMessage(text);
+    internal void Reply(string text)
+    {
+        _replied = true;
+        _xabbot.ShowMessage(text);
+    }
 
     private void OnChat(InterceptArgs e)
     {
@@ -43,7 +48,9 @@ public sealed class CommandManager
         }
         try
         {
+            _replied = false;
             if (!command.Run(words[1..])) Reply($"Usage: /{words[0].ToLowerInvariant()} {command.Usage}");
+            else if (!_replied) Reply($"OK: {text}");
         }
         catch (Exception ex)
         {

@@ -13,7 +13,9 @@ public sealed class RoomEntryComponent : Component
     {
         var logger = loggerFactory.CreateLogger<RoomEntryComponent>();
         var path = Path.Combine(appPathProvider.AppDataPath, "room-passwords.json");
-        var passwords = File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<int, string>>(File.ReadAllText(path)) ?? [] : [];
+        Dictionary<int, string> passwords = [];
+        try { if (File.Exists(path)) passwords = JsonSerializer.Deserialize<Dictionary<int, string>>(File.ReadAllText(path)) ?? []; }
+        catch (Exception ex) when (ex is JsonException or IOException) { logger.LogWarning("Could not read {Path}: {Error}", path, ex.Message); }
         extension.Intercept(Direction.Out, "OpenFlatConnection", e =>
         {
             int roomId = e.Packet.ReadInt();

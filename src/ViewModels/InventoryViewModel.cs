@@ -46,7 +46,12 @@ public sealed class InventoryViewModel : ReactiveObject
             _ = Photos.UpdateAsync(inventoryManager.Items);
         }
         Photos = new(habboApi, OfferAsync);
-        LoadCmd = ReactiveCommand.CreateFromTask(async () => { await inventoryManager.LoadAsync(); Refresh(); });
+        LoadCmd = ReactiveCommand.CreateFromTask(async () =>
+        {
+            try { await inventoryManager.LoadAsync().WaitAsync(TimeSpan.FromSeconds(10)); }
+            catch (TimeoutException) { _logger.LogWarning("The inventory did not arrive."); }
+            Refresh();
+        });
         OfferItemsCmd = ReactiveCommand.CreateFromTask(async () =>
         {
             var offer = CreateOffer(Selection.SelectedItems!);

@@ -60,6 +60,8 @@ public sealed class CommandTests
         Assert.Contains("Unknown command", await ReplyAsync(h));
         Assert.StartsWith("blocked", await h.SendAsync(Chat("/mute Alice soon")));
         Assert.Contains("Usage: /mute", await ReplyAsync(h));
+        await h.SendAsync(Chat("/wave"));
+        Assert.Equal("OK: /wave", await ReplyAsync(h));
     }
 
     [Theory]
