@@ -25,6 +25,7 @@ public sealed class Harness : IAsyncDisposable
 
     public static async Task<Harness> StartAsync(string clientType = "NITRO")
     {
+        await StartTests.StartSessionAsync();
         var host = new GEarthHost(GEarthHost.LoadMessages(GEarthHost.DefaultMessagesFile), TextWriter.Null) { ClientType = clientType };
         host.Start(0);
         var loggerFactory = Microsoft.Extensions.Logging.LoggerFactory.Create(b => b.AddSimpleConsole().SetMinimumLevel(LogLevel.Warning));

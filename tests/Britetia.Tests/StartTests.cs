@@ -25,6 +25,9 @@ public class StartTests
     private static readonly Lazy<HeadlessUnitTestSession> Session =
         new(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
 
+    // Avalonia's UI thread is the first thread that asks for it: the harness makes it the session's before a test runs.
+    internal static Task StartSessionAsync() => Session.Value.Dispatch(() => { }, CancellationToken.None);
+
     [Fact]
     public Task StartResolvesTheAppAndEachPageShowsItsView() => Session.Value.Dispatch(() =>
     {
