@@ -50,7 +50,6 @@ public sealed class InventoryViewModel : ReactiveObject
         {
             try { await inventoryManager.LoadAsync().WaitAsync(TimeSpan.FromSeconds(10)); }
             catch (TimeoutException) { _logger.LogWarning("The inventory did not arrive."); }
-            Refresh();
         });
         OfferItemsCmd = ReactiveCommand.CreateFromTask(async () =>
         {

@@ -35,10 +35,10 @@ public sealed class GameDataTests
                 c.Response.Close();
             }
         });
-        Locator.CurrentMutable.RegisterConstant<IUiContext>(new InlineUi());
+        Locator.CurrentMutable.RegisterConstant<IUiContext>(new Fakes());
         var config = new ConfigurationBuilder().AddInMemoryCollection([new("GameData:BaseUrl", "http://127.0.0.1:1")]).Build();
         var manager = new GameDataManager(new HttpGameDataLoader(config, h.LoggerFactory), h.LoggerFactory);
-        var page = new GameDataPageViewModel(new FurniDataViewModel(h.Extension, new InlineUi(), manager),
+        var page = new GameDataPageViewModel(new FurniDataViewModel(h.Extension, new Fakes(), manager),
             new ExternalTextsViewModel(manager), new ExternalVariablesViewModel(manager));
         await manager.LoadAsync(h.Extension.Host);
         Assert.True(manager.IsLoaded && h.Extension.IsConnected);

@@ -1,4 +1,3 @@
-global using InlineUi = Britetia.Tests.Fakes;
 using Britetia.Configuration;
 using Britetia.Core.GameData;
 using Britetia.GEarth;
@@ -25,7 +24,7 @@ public sealed class Harness : IAsyncDisposable
 
     public static async Task<Harness> StartAsync(string clientType = "NITRO")
     {
-        await StartTests.StartSessionAsync();
+        await StartTests.RunUiJobsAsync();
         var host = new GEarthHost(GEarthHost.LoadMessages(GEarthHost.DefaultMessagesFile), TextWriter.Null) { ClientType = clientType };
         host.Start(0);
         var loggerFactory = Microsoft.Extensions.Logging.LoggerFactory.Create(b => b.AddSimpleConsole().SetMinimumLevel(LogLevel.Warning));

@@ -25,6 +25,7 @@ public class InventoryTests
         var load = vm.LoadCmd.Execute().ToTask();
         await Replay(h, Lines("inventory.txt"));
         await load;
+        await StartTests.RunUiJobsAsync();
         return (h, vm);
     }
 

@@ -7,7 +7,6 @@ using Britetia.Core.GameData;
 using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
-using Microsoft.Extensions.Hosting;
 using ReactiveUI.Primitives;
 using Xunit;
 
@@ -15,20 +14,16 @@ namespace Britetia.Tests;
 
 public class RoomFurniTests
 {
-    sealed class Cfg : IConfigProvider<AppConfig> { public AppConfig Value { get; } = new(); public void Load() { } public void Save() { } }
-    sealed class Life : IHostApplicationLifetime { public CancellationToken ApplicationStarted { get; } public CancellationToken ApplicationStopping { get; } public CancellationToken ApplicationStopped { get; } public void StopApplication() { } }
-    sealed class Ui : IUiContext { public void Invoke(Action a) => a(); public Task InvokeAsync(Action a) { a(); return Task.CompletedTask; } }
-    sealed class Files : IGameDataLoader { public Task<string> GetAsync(string h, string f, CancellationToken c) => File.ReadAllTextAsync("../../../../../stubs/gamedata/" + f, c); }
 
     static async Task<(Harness, RoomFurniViewModel)> LoadAsync(int interval = 500)
     {
         var h = await Harness.StartAsync();
-        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Cfg());
+        var (e, lf, cfg) = (h.Extension, h.LoggerFactory, new Fakes());
         cfg.Value.Timing.Modern.FurniPickupInterval = interval;
-        var (room, profile, data) = (new RoomManager(e, lf), new ProfileManager(e, lf), new GameDataManager(new Files(), lf));
+        var (room, profile, data) = (new RoomManager(e, lf), new ProfileManager(e, lf), new GameDataManager(new Fakes(), lf));
         await data.LoadAsync("");
-        var ops = new OperationManager(new Life(), new XabbotComponent(lf, e, profile, room));
-        var vm = new RoomFurniViewModel(cfg, new RoomFurniController(e, cfg, ops, profile, room), new Ui(), e, profile, room, new RoomGiftsViewModel(e, data, room));
+        var ops = new OperationManager(new Fakes(), new XabbotComponent(lf, e, profile, room));
+        var vm = new RoomFurniViewModel(cfg, new RoomFurniController(e, cfg, ops, profile, room), new Fakes(), e, profile, room, new RoomGiftsViewModel(e, data, room));
         foreach (var s in new[] { "login.txt", "room.txt" })
             foreach (var l in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "scenarios", s)).Where(l => l.StartsWith('{'))) await h.SendAsync(l);
         return (h, vm);

@@ -9,8 +9,6 @@ using Britetia.Services;
 using Britetia.Services.Abstractions;
 using Britetia.ViewModels;
 
-using Microsoft.Extensions.Hosting;
-
 using Xunit;
 
 using static Britetia.Tests.GameStateTests;
@@ -19,22 +17,9 @@ namespace Britetia.Tests;
 
 public sealed class RoomPageTests
 {
-    private sealed class Fake : IUiContext, IConfigProvider<AppConfig>, IHostApplicationLifetime
+    private static (Fakes, ProfileManager, RoomManager, OperationManager, RoomModerationController) Build(Harness h)
     {
-        public AppConfig Value { get; } = new();
-        public void Load() { }
-        public void Save() { }
-        public void Invoke(Action action) => action();
-        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
-        public CancellationToken ApplicationStarted => default;
-        public CancellationToken ApplicationStopping => default;
-        public CancellationToken ApplicationStopped => default;
-        public void StopApplication() { }
-    }
-
-    private static (Fake, ProfileManager, RoomManager, OperationManager, RoomModerationController) Build(Harness h)
-    {
-        var (f, p, r) = (new Fake(), new ProfileManager(h.Extension, h.LoggerFactory), new RoomManager(h.Extension, h.LoggerFactory));
+        var (f, p, r) = (new Fakes(), new ProfileManager(h.Extension, h.LoggerFactory), new RoomManager(h.Extension, h.LoggerFactory));
         var ops = new OperationManager(f, new XabbotComponent(h.LoggerFactory, h.Extension, p, r));
         return (f, p, r, ops, new RoomModerationController(h.Extension, f, ops, p, r));
     }

@@ -26,7 +26,8 @@ public class StartTests
         new(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
 
     // Avalonia's UI thread is the first thread that asks for it: the harness makes it the session's before a test runs.
-    internal static Task StartSessionAsync() => Session.Value.Dispatch(() => { }, CancellationToken.None);
+    // The session runs posted UI work only inside a dispatch, so this also runs what is waiting.
+    internal static Task RunUiJobsAsync() => Session.Value.Dispatch(() => Dispatcher.UIThread.RunJobs(), CancellationToken.None);
 
     [Fact]
     public Task StartResolvesTheAppAndEachPageShowsItsView() => Session.Value.Dispatch(() =>

@@ -16,7 +16,6 @@ public sealed class AvaloniaHostApplicationLifetime : IHostApplicationLifetime
     {
         _logger = loggerFactory.CreateLogger<AvaloniaHostApplicationLifetime>();
         _desktop = applicationLifetime as IClassicDesktopStyleApplicationLifetime;
-        AppDomain.CurrentDomain.ProcessExit += (_, _) => Stop();
         if (_desktop is null) _started.Cancel();
         else
         {
