@@ -20,7 +20,7 @@ public sealed class FurniPlacementController(ILoggerFactory loggerFactory, IConf
             var item = items[i++];
             _logger.LogInformation("Placing {Id} at {X},{Y}", item.ItemId, tile.X, tile.Y);
             extension.Send(Direction.Out, "PlaceObject", $"{item.ItemId} {tile.X} {tile.Y} {(int)Directions.North}");
-            await Task.Delay(config.Value.Timing.For(extension.ClientType).FurniPlaceInterval, cancellationToken);
+            if (i < items.Count) await Task.Delay(config.Value.Timing.For(extension.ClientType).FurniPlaceInterval, cancellationToken);
         }
     }
 }

@@ -22,10 +22,15 @@ public sealed class RoomModerationController
     public RoomModerationController(IExtension extension, IConfigProvider<AppConfig> config, IOperationManager operationManager, ProfileManager profileManager, RoomManager roomManager)
     {
         (_ext, _config, _ops, _profile, _room) = (extension, config, operationManager, profileManager, roomManager);
-        extension.Intercept(Direction.In, "YouAreController", _ => _isController = true);
-        extension.Intercept(Direction.In, "YouAreNotController", _ => _isController = false);
+        void Set(bool isController) { _isController = isController; RightsChanged?.Invoke(this, EventArgs.Empty); }
+        extension.Intercept(Direction.In, "YouAreController", _ => Set(true));
+        extension.Intercept(Direction.In, "YouAreNotController", _ => Set(false));
         roomManager.Entering += (_, _) => _isController = false;
+        roomManager.DataUpdated += (_, _) => Set(_isController);
     }
+
+    /// <summary>Raised when controller rights or the room's data arrive.</summary>
+    public event EventHandler? RightsChanged;
 
     public bool IsOwner => _profile.UserData is { } user && _room.Data?.OwnerId == user.Id;
     public bool CanMute => Can(_room.Data?.Moderation.WhoCanMute);

@@ -160,12 +160,4 @@ public static class Parsers
         return i;
     }
 
-    public static InventoryItem ReadTradeItem(Packet p)
-    {
-        var i = new InventoryItem { ItemId = p.ReadInt(), Type = p.ReadString().ToUpperInvariant() == "S" ? ItemType.Floor : ItemType.Wall, Id = p.ReadInt(), Kind = p.ReadInt() };
-        Skip(p, "ib");
-        i.Data = ReadItemData(p);
-        Skip(p, i.Type == ItemType.Floor ? "iiii" : "iii");
-        return i;
-    }
 }

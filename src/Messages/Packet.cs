@@ -63,14 +63,6 @@ public sealed class Packet(Header header, IEnumerable<byte>? body = null)
         return this;
     }
 
-    public Packet ReplaceInt(int value)
-    {
-        _body.RemoveRange(Position, 4);
-        _body.InsertRange(Position, Big(value, 4));
-        Position += 4;
-        return this;
-    }
-
     private static byte[] Big(long value, int size) => [.. Enumerable.Range(1, size).Select(i => (byte)(value >> 8 * (size - i)))];
 
     private static byte[] Str(string value)

@@ -30,6 +30,7 @@ public sealed class RoomAvatarViewModel(Avatar avatar, IFigureConverterService f
 public sealed class RoomAvatarsViewModel : ReactiveObject
 {
     private RoomAvatarViewModel? _selectedAvatar;
+    private int _rights;
 
     public RoomAvatarsViewModel(IExtension extension, IConfigProvider<AppConfig> config, IUiContext uiContext, IDialogService dialogService, IClipboardService clipboardService, ILauncherService launcherService, IOperationManager operationManager, IFigureConverterService figureConverterService, RoomModerationController roomModerationController, WardrobePageViewModel wardrobePageViewModel, ProfileManager profileManager, RoomManager roomManager, TradeManager tradeManager)
     {
@@ -42,7 +43,8 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         roomManager.Entering += (_, _) => uiContext.Invoke(Avatars.Clear);
         roomManager.Left += (_, _) => uiContext.Invoke(Avatars.Clear);
 
-        IObservable<bool> When(Func<RoomAvatarViewModel?, bool> can) => this.WhenAnyValue(x => x.SelectedAvatar, can);
+        roomModerationController.RightsChanged += (_, _) => uiContext.Invoke(() => this.RaiseAndSetIfChanged(ref _rights, _rights + 1, nameof(Rights)));
+        IObservable<bool> When(Func<RoomAvatarViewModel?, bool> can) => this.WhenAnyValue(x => x.SelectedAvatar, x => x.Rights, (a, _) => can(a));
         bool Other(RoomAvatarViewModel? a) => a is not null && a.Id != profileManager.UserData?.Id;
         var any = When(a => a is not null);
         var canBan = When(a => Other(a) && roomModerationController.CanBan);
@@ -75,6 +77,9 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         get => _selectedAvatar;
         set => this.RaiseAndSetIfChanged(ref _selectedAvatar, value);
     }
+
+    /// <summary>Counts rights changes, so the commands re-check.</summary>
+    public int Rights => _rights;
 
     public ReactiveCommand<RxVoid, RxVoid> CopyNameCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> CopyFigureCmd { get; }

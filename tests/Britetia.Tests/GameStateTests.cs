@@ -83,8 +83,6 @@ public class GameStateTests
         await Replay(h, lines[0]);
         Assert.Equal("Alice", trade.Partner!.Name);
         await Replay(h, lines[1]);
-        Assert.Equal((1001, 2003), (trade.OwnOffer.Single().Kind, trade.PartnerOffer.Single().Kind));
-        await Replay(h, lines[2]);
         Assert.False(trade.IsTrading);
     }
 }

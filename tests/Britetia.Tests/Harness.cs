@@ -51,7 +51,7 @@ public sealed class Harness : IAsyncDisposable
     }
 }
 
-/// <summary>The app's services for tests: UI work runs at once, copied text is kept, a temp data folder, default settings, a lifetime StopApplication stops, figures unchanged, game data from stubs/gamedata.</summary>
+/// <summary>The app's services for tests: UI work runs at once, default settings, game data from stubs/gamedata.</summary>
 internal sealed class Fakes : IUiContext, IClipboardService, IAppPathProvider, IConfigProvider<AppConfig>, IHostApplicationLifetime, IFigureConverterService, IGameDataLoader
 {
     private readonly CancellationTokenSource _stop = new();

@@ -64,6 +64,7 @@ public class InventoryTests
             Assert.StartsWith("blocked", await h.SendAsync($"{{out:MoveAvatar}}{{i:{tile}}}"));
             Assert.Equal(placed, (await h.NextSentAsync("PlaceObject")).Reader().ReadString());
         }
-        await place;
+        await place.WaitAsync(TimeSpan.FromMilliseconds(250)); // no placement wait after the last item
+        Assert.StartsWith("forwarded", await h.SendAsync("{out:MoveAvatar}{i:1}{i:1}"));
     }
 }

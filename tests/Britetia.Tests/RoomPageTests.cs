@@ -42,17 +42,23 @@ public sealed class RoomPageTests
     }
 
     [Fact]
-    public async Task AvatarsListUsersAndKickSendsKickUser()
+    public async Task AvatarsListUsersAndKickFollowsSelfOwnerAndControllerRights()
     {
         await using var h = await Harness.StartAsync();
         var (f, profile, room, ops, mod) = Build(h);
         var vm = new RoomAvatarsViewModel(h.Extension, f, f, null!, null!, null!, ops, null!, mod, null!, profile, room, null!);
         await Replay(h, Room);
         Assert.Equal(["Tester", "Alice"], vm.Avatars.Select(a => a.Name));
+        var kick = (ICommand)vm.KickCmd;
         vm.SelectedAvatar = vm.Avatars[0];
-        Assert.False(((ICommand)vm.KickCmd).CanExecute(null));
+        Assert.False(kick.CanExecute(null));
         vm.SelectedAvatar = vm.Avatars[1];
-        ((ICommand)vm.KickCmd).Execute(null);
+        Assert.True(kick.CanExecute(null));
+        await Replay(h, Room[2].Replace("{i:1}{s:\"Tester\"}", "{i:9}{s:\"Dave\"}"));
+        Assert.False(kick.CanExecute(null));
+        await Replay(h, "{in:YouAreController}{i:12345}{i:1}");
+        Assert.True(kick.CanExecute(null));
+        kick.Execute(null);
         Assert.Equal(2, (await h.NextSentAsync("KickUser")).Reader().ReadInt());
     }
 

@@ -1,4 +1,7 @@
+using Avalonia;
+using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
+using Avalonia.Input;
 using Avalonia.Headless;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
@@ -25,8 +28,7 @@ public class StartTests
     private static readonly Lazy<HeadlessUnitTestSession> Session =
         new(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
 
-    // Avalonia's UI thread is the first thread that asks for it: the harness makes it the session's before a test runs.
-    // The session runs posted UI work only inside a dispatch, so this also runs what is waiting.
+    // Makes the session's thread Avalonia's UI thread (the harness calls it first) and runs the UI work waiting.
     internal static Task RunUiJobsAsync() => Session.Value.Dispatch(() => Dispatcher.UIThread.RunJobs(), CancellationToken.None);
 
     [Fact]
@@ -47,6 +49,17 @@ public class StartTests
             return view is not { IsLoaded: true } || view.GetType().Namespace != typeof(MainWindow).Namespace;
         }).Select(p => p.Title).ToList();
         Assert.True(failed.Count == 0, "No view shown for: " + string.Join(", ", failed));
+        // The furni list's refresh button takes a click: the refresh drops a row that is not in the room.
+        var furni = Locator.Current.GetService<RoomFurniViewModel>()!;
+        furni.FilterArea = (new(0, 0), new(1, 1));
+        window.Content = new RoomFurniListView { DataContext = furni };
+        furni.Furni.Add(new(new(), furni.Gifts.GameData));
+        Dispatcher.UIThread.RunJobs();
+        var part = window.GetVisualDescendants().OfType<BoundToggleSplitButton>().Single().GetVisualDescendants().OfType<Button>().First();
+        var center = part.TranslatePoint(new Rect(part.Bounds.Size).Center, window)!.Value;
+        window.MouseDown(center, MouseButton.Left);
+        window.MouseUp(center, MouseButton.Left);
+        Assert.Empty(furni.Furni);
     }, CancellationToken.None);
 
     [Fact]

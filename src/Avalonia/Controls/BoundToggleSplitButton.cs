@@ -9,5 +9,5 @@ public class BoundToggleSplitButton : ToggleSplitButton
     static BoundToggleSplitButton() =>
         IsCheckedProperty.OverrideMetadata<BoundToggleSplitButton>(new(defaultBindingMode: BindingMode.TwoWay));
 
-    protected override Type StyleKeyOverride => typeof(ToggleSplitButton);
+    protected override Type StyleKeyOverride => typeof(SplitButton);
 }

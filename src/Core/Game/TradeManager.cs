@@ -2,7 +2,7 @@ using Microsoft.Extensions.Logging;
 
 namespace Britetia.Core.Game;
 
-/// <summary>The open trade, its partner and both offers; requests to open, offer in and close one.</summary>
+/// <summary>The open trade and its partner; requests to open, offer in and close one.</summary>
 public sealed class TradeManager
 {
     private readonly IExtension _extension;
@@ -15,26 +15,14 @@ public sealed class TradeManager
         {
             int userId = p.ReadInt(), _ = p.ReadInt(), otherId = p.ReadInt();
             Partner = roomManager.GetAvatar((long)(userId == profileManager.UserData?.Id ? otherId : userId));
-            (IsTrading, OwnOffer, PartnerOffer) = (true, [], []);
+            IsTrading = true;
             logger.LogInformation("Trade opened with {Partner}", Partner?.Name);
             Opened?.Invoke(this, EventArgs.Empty);
-        });
-        On("TradingItemList", p =>
-        {
-            for (int n = 0; n < 2; n++)
-            {
-                int userId = p.ReadInt();
-                var items = Parsers.List(p, Parsers.ReadTradeItem);
-                p.Position += 8;
-                if (userId == profileManager.UserData?.Id) OwnOffer = items;
-                else PartnerOffer = items;
-            }
-            Updated?.Invoke(this, EventArgs.Empty);
         });
         foreach (var name in new[] { "TradingClose", "TradingCompleted" })
             On(name, _ =>
             {
-                (IsTrading, Partner, OwnOffer, PartnerOffer) = (false, null, [], []);
+                (IsTrading, Partner) = (false, null);
                 logger.LogInformation("Trade closed");
                 Closed?.Invoke(this, EventArgs.Empty);
             });
@@ -42,8 +30,6 @@ public sealed class TradeManager
 
     public bool IsTrading { get; private set; }
     public Avatar? Partner { get; private set; }
-    public IReadOnlyList<InventoryItem> OwnOffer { get; private set; } = [];
-    public IReadOnlyList<InventoryItem> PartnerOffer { get; private set; } = [];
 
     public void OpenTrade(Avatar avatar) => _extension.Send(Direction.Out, "OpenTrading", avatar.Index);
     public void Offer(IEnumerable<InventoryItem> items)
@@ -56,6 +42,5 @@ public sealed class TradeManager
     private void On(string name, Action<Packet> handle) => _extension.Intercept(Direction.In, name, e => handle(e.Packet));
 
     public event EventHandler? Opened;
-    public event EventHandler? Updated;
     public event EventHandler? Closed;
 }
