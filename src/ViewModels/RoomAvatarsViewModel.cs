@@ -30,7 +30,6 @@ public sealed class RoomAvatarViewModel(Avatar avatar, IFigureConverterService f
 public sealed class RoomAvatarsViewModel : ReactiveObject
 {
     private RoomAvatarViewModel? _selectedAvatar;
-    private int _rights;
 
     public RoomAvatarsViewModel(IExtension extension, IConfigProvider<AppConfig> config, IUiContext uiContext, IDialogService dialogService, IClipboardService clipboardService, ILauncherService launcherService, IOperationManager operationManager, IFigureConverterService figureConverterService, RoomModerationController roomModerationController, WardrobePageViewModel wardrobePageViewModel, ProfileManager profileManager, RoomManager roomManager, TradeManager tradeManager)
     {
@@ -43,7 +42,7 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
         roomManager.Entering += (_, _) => uiContext.Invoke(Avatars.Clear);
         roomManager.Left += (_, _) => uiContext.Invoke(Avatars.Clear);
 
-        roomModerationController.RightsChanged += (_, _) => uiContext.Invoke(() => this.RaiseAndSetIfChanged(ref _rights, _rights + 1, nameof(Rights)));
+        roomModerationController.RightsChanged += (_, _) => uiContext.Invoke(() => Rights++);
         IObservable<bool> When(Func<RoomAvatarViewModel?, bool> can) => this.WhenAnyValue(x => x.SelectedAvatar, x => x.Rights, (a, _) => can(a));
         bool Other(RoomAvatarViewModel? a) => a is not null && a.Id != profileManager.UserData?.Id;
         var any = When(a => a is not null);
@@ -79,7 +78,7 @@ public sealed class RoomAvatarsViewModel : ReactiveObject
     }
 
     /// <summary>Counts rights changes, so the commands re-check.</summary>
-    public int Rights => _rights;
+    public int Rights { get; private set => this.RaiseAndSetIfChanged(ref field, value); }
 
     public ReactiveCommand<RxVoid, RxVoid> CopyNameCmd { get; }
     public ReactiveCommand<RxVoid, RxVoid> CopyFigureCmd { get; }
