@@ -1,7 +1,6 @@
 using Avalonia;
 using Avalonia.Controls.ApplicationLifetimes;
 
-using Britetia.Command;
 using Britetia.Extension;
 using Britetia.GEarth;
 using Britetia.Interceptor;
@@ -43,6 +42,5 @@ public static class Bootstrapper
             viewModelFactory: t => Locator.Current.GetService(t)));
         foreach (var type in new[] { typeof(IExtension), typeof(IInterceptor), typeof(IRemoteExtension) })
             r.Register(() => Locator.Current.GetService<GEarthExtension>(), type);
-        r.Register(() => Locator.Current.GetServices<CommandModule>().ToList(), typeof(IEnumerable<CommandModule>));
     }
 }

@@ -510,7 +510,7 @@ static class SplatRegistrations
 
         // Britetia.Command.CommandManager
         {
-            var lazy = new Lazy<Britetia.Command.CommandManager>(() => new Britetia.Command.CommandManager(resolver.GetService<Microsoft.Extensions.Logging.ILoggerFactory>() as Microsoft.Extensions.Logging.ILoggerFactory, resolver.GetService<Britetia.Extension.IExtension>() as Britetia.Extension.IExtension, resolver.GetService<IEnumerable<Britetia.Command.CommandModule>>() as IEnumerable<Britetia.Command.CommandModule>, resolver.GetService<Britetia.Core.Game.ProfileManager>() as Britetia.Core.Game.ProfileManager, resolver.GetService<Britetia.Core.Game.RoomManager>() as Britetia.Core.Game.RoomManager, resolver.GetService<Britetia.Components.XabbotComponent>() as Britetia.Components.XabbotComponent));
+            var lazy = new Lazy<Britetia.Command.CommandManager>(() => new Britetia.Command.CommandManager(resolver.GetService<Microsoft.Extensions.Logging.ILoggerFactory>() as Microsoft.Extensions.Logging.ILoggerFactory, resolver.GetService<Britetia.Extension.IExtension>() as Britetia.Extension.IExtension, resolver.GetServices<Britetia.Command.CommandModule>(), resolver.GetService<Britetia.Core.Game.ProfileManager>() as Britetia.Core.Game.ProfileManager, resolver.GetService<Britetia.Core.Game.RoomManager>() as Britetia.Core.Game.RoomManager, resolver.GetService<Britetia.Components.XabbotComponent>() as Britetia.Components.XabbotComponent));
             Locator.CurrentMutable.Register(() => lazy, typeof(Lazy<Britetia.Command.CommandManager>));
             Locator.CurrentMutable.Register(() => lazy.Value, typeof(Britetia.Command.CommandManager));
         }

@@ -37,6 +37,7 @@ public class StartTests
         Bootstrapper.Register(["-p", "1"], global::Avalonia.Application.Current!);
         SplatRegistrations.SetupIOC();
         Assert.NotNull(Locator.Current.GetService<IApplicationManager>());
+        Assert.Subset(Locator.Current.GetService<Command.CommandManager>()!.Usages.ToHashSet(), new HashSet<string> { "/app", "/help", "/ct" });
         var main = Locator.Current.GetService<MainViewModel>()!;
         Assert.Equal(["General", "Wardrobe", "Inventory", "Friends", "Chat", "Room", "Game data", "Info", "Settings"], main.Pages.Select(p => p.Title));
         var window = new MainWindow { DataContext = main };
