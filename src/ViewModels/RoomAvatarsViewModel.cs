@@ -26,7 +26,7 @@ public sealed class RoomAvatarViewModel(Avatar avatar, IFigureConverterService f
     public string Figure => figureConverter.ToModernFigure(avatar.Figure);
 }
 
-/// <summary>The users in the room, with a command for each service: copy, profile, wardrobe, trade and moderation (J6).</summary>
+/// <summary>The users in the room, with a command for each service: copy, profile, wardrobe, trade and moderation.</summary>
 public sealed class RoomAvatarsViewModel : ReactiveObject
 {
     private RoomAvatarViewModel? _selectedAvatar;

@@ -18,7 +18,7 @@ namespace Britetia.ViewModels;
 
 public sealed record BannedUser(long UserId, string Name);
 
-/// <summary>The room's ban list, loaded on demand; unbans the selected users one by one (J8).</summary>
+/// <summary>The room's ban list, loaded on demand; unbans the selected users one by one.</summary>
 public sealed class RoomBansViewModel : ReactiveObject
 {
     private readonly List<BannedUser> _all = [];

@@ -8,7 +8,7 @@ using Splat;
 
 namespace Britetia.ViewModels;
 
-/// <summary>The current room's data and thumbnail; loading while entering until the data arrives (J5).</summary>
+/// <summary>The current room's data and thumbnail; loading while entering until the data arrives.</summary>
 public sealed class RoomInfoViewModel : ReactiveObject
 {
     private bool _isInRoom, _isLoading;

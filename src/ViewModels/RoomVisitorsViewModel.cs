@@ -25,7 +25,7 @@ public sealed class VisitorViewModel(long id, string name) : ReactiveObject
     public int Visits { get => _visits; set => this.RaiseAndSetIfChanged(ref _visits, value); }
 }
 
-/// <summary>Everyone who entered or left the room since the user entered it; cleared on leaving (J7).</summary>
+/// <summary>Everyone who entered or left the room since the user entered it; cleared on leaving.</summary>
 public sealed class RoomVisitorsViewModel : ReactiveObject
 {
     private readonly Dictionary<long, VisitorViewModel> _all = [];

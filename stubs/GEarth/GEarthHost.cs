@@ -1,5 +1,5 @@
 // Stand-in for the G-Earth host program (not the real G-Earth): the host side of the remote-extension
-// protocol (shared/GEARTH.md) playing "the game" for one extension.
+// protocol playing "the game" for one extension.
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Net;
