@@ -31,7 +31,7 @@ public sealed class LightingComponent : Component
             if (!extension.Messages.TryGetHeader(Direction.In, "ItemUpdate", out var header)) return;
             foreach (var f in roomManager.WallItems.Where(f => f.Kind == Kind()))
             {
-                var p = new Packet(header, (IEnumerable<byte>)f.Raw);
+                var p = new Packet(header, f.Raw);
                 if (IsActive) Dim(p);
                 extension.Send(p);
             }

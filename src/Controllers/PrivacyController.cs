@@ -14,7 +14,7 @@ public sealed class PrivacyController
                 byte[] body = e.Packet.Body, find = Encoding.UTF8.GetBytes(user);
                 bool found = false;
                 for (int at; (at = body.AsSpan().IndexOf(find)) >= 0; found = true) body.AsSpan(at, find.Length).Fill((byte)'*');
-                if (found) e.Packet = new Packet(e.Packet.Header, (IEnumerable<byte>)body);
+                if (found) e.Packet = new Packet(e.Packet.Header, body);
             });
     }
 }

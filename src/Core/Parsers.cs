@@ -140,7 +140,7 @@ public static class Parsers
     }
 
     public static object[] UsersEntry(Avatar a) =>
-        [1, (int)a.Id, a.Name, a.Motto, a.Figure, a.Index, a.Location.X, a.Location.Y, a.Location.Z.ToString(CultureInfo.InvariantCulture), a.Direction, a.Type, .. a.Tail.Cast<object>()];
+        [1, (int)a.Id, a.Name, a.Motto, a.Figure, a.Index, a.Location.X, a.Location.Y, a.Location.Z.ToString(CultureInfo.InvariantCulture), a.Direction, a.Type, .. a.Tail];
 
     public static List<(int Index, Tile Location, Directions Direction)> ReadUserUpdate(Packet p) => List(p, x =>
     {

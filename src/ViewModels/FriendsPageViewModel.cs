@@ -26,7 +26,7 @@ public sealed class FriendsPageViewModel : ReactiveObject
             if (ids.Count == 0) return;
             var owner = dialogService.DialogManager.GetMainWindow()?.ViewModel ?? this;
             if (await dialogService.ShowMessageBoxAsync(owner, $"Remove {"friend".ToQuantity(ids.Count)}?", "Remove friends", MessageBoxButton.YesNo) == true)
-                interceptor.Send(Direction.Out, "RemoveFriend", [ids.Count, .. ids.Cast<object>()]);
+                interceptor.Send(Direction.Out, "RemoveFriend", [ids.Count, .. ids]);
         });
         FollowFriendCmd = ReactiveCommand.Create<FriendViewModel>(f => interceptor.Send(Direction.Out, "FollowFriend", (int)f.Id));
         void Reset()

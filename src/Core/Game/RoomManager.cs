@@ -126,7 +126,7 @@ public sealed class RoomManager
 
     public void ShowFurni(Furni furni)
     {
-        _interceptor.Send(Direction.In, furni.Type == ItemType.Floor ? "ObjectAdd" : "ItemAdd", [.. furni.Raw.Cast<object>(), furni.OwnerName]);
+        _interceptor.Send(Direction.In, furni.Type == ItemType.Floor ? "ObjectAdd" : "ItemAdd", [.. furni.Raw, furni.OwnerName]);
         SetHidden(furni, false);
     }
 

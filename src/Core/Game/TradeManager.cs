@@ -34,7 +34,7 @@ public sealed class TradeManager
     public void OpenTrade(Avatar avatar) => _extension.Send(Direction.Out, "OpenTrading", avatar.Index);
     public void Offer(IEnumerable<InventoryItem> items)
     {
-        var ids = items.Select(i => (object)(int)i.ItemId).ToList();
+        var ids = items.Select(i => (int)i.ItemId).ToList();
         _extension.Send(Direction.Out, "AddItemsToTrade", [ids.Count, .. ids]);
     }
     public void Close() => _extension.Send(Direction.Out, "CloseTrading");
