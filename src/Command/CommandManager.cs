@@ -13,12 +13,12 @@ public sealed class CommandManager
     private readonly XabbotComponent _xabbot;
     private bool _replied;
 
-    public CommandManager(ILoggerFactory loggerFactory, IExtension extension, IEnumerable<CommandModule> enumerableCommandModule, ProfileManager profileManager, RoomManager roomManager, XabbotComponent xabbotComponent)
+    public CommandManager(ILoggerFactory loggerFactory, IExtension extension, IEnumerable<CommandModule> commandModules, ProfileManager profileManager, RoomManager roomManager, XabbotComponent xabbotComponent)
     {
         _logger = loggerFactory.CreateLogger<CommandManager>();
         _xabbot = xabbotComponent;
         Extension = extension;
-        foreach (var module in enumerableCommandModule) module.Attach(this);
+        foreach (var module in commandModules) module.Attach(this);
         foreach (var name in new[] { "Chat", "Shout", "Whisper" })
             extension.Intercept(Direction.Out, name, OnChat);
     }
