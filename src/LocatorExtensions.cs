@@ -8,11 +8,6 @@ internal static class LocatorExtensions
 	/// </summary>
 	public static T GetRequiredService<T>(this IReadonlyDependencyResolver resolver)
 	{
-		T val = resolver.GetService<T>();
-		if (val == null)
-		{
-			throw new Exception("Failed to resolve service " + typeof(T).FullName + ".");
-		}
-		return val;
+		return resolver.GetService<T>() ?? throw new Exception("Failed to resolve service " + typeof(T).FullName + ".");
 	}
 }
